@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class AppExitCreator : MonoBehaviour {
+	public GameObject AppExitPrefab;
+	// Use this for initialization
+	void Start () {
+		// Creates the persistent AppExit only if none exists yet, then removes itself.
+		AppExit ap = FindObjectOfType<AppExit>();
+		if (!ap){
+			GameObject go = Instantiate(AppExitPrefab) as GameObject;
+			go.name = "AppExit";
+		}
+		Destroy(gameObject);
+	}
+}
