@@ -82,7 +82,7 @@ public class SaveLoadData : MonoBehaviour {
 		}
 	}
 	
-	public static void saveFloat(string key,float value,bool savingtofile){
+	public static void saveFloat(string key,float value,bool savingtofile = false){
 		if(PlayerPrefs.GetInt("savePrefs") == 1)
 		{
 			string text = value.ToString("0.000");
@@ -125,7 +125,7 @@ public class SaveLoadData : MonoBehaviour {
 		}
 	}
 	
-	public static void saveString(string key,string value,bool savingtofile){
+	public static void saveString(string key,string value,bool savingtofile = false){
 		if(PlayerPrefs.GetInt("savePrefs") == 1)
 		{
 			EncryptedPlayerPrefs.SetString(key, value);
@@ -145,7 +145,7 @@ public class SaveLoadData : MonoBehaviour {
 		}
 	}
 	
-	public static void saveInt(string key,int value,bool savingtofile){
+	public static void saveInt(string key,int value,bool savingtofile = false){
 		if(PlayerPrefs.GetInt("savePrefs") == 1)
 		{
 			string intvalue = value + string.Empty;
@@ -174,7 +174,7 @@ public class SaveLoadData : MonoBehaviour {
 		saveInt(key,leido,false);
 	}
 	
-	public static int loadInt(string key,int defaultvalue){
+	public static int loadInt(string key,int defaultvalue = 0){
 		// Chequeo si existe la key y que no tenga errores
 		if(PlayerPrefs.HasKey(key)){
 			int leer = 0;
@@ -372,7 +372,7 @@ public class SaveLoadData : MonoBehaviour {
 		}
 	}
 	
-	public static void deleteKey(string key,bool savetofile){
+	public static void deleteKey(string key,bool savetofile = false){
 		if(PlayerPrefs.GetInt("savePrefs") == 1 && PlayerPrefs.HasKey(key))
 		{
 			EncryptedPlayerPrefs.DeleteKey(key);

@@ -86,7 +86,7 @@ public class AdjustPos : MonoBehaviour {
 		
 		
 		// Default leaves the object where it is and ignores its offsets.
-		if (align != AlignPos.Default)	
+		if (align != AlignPos.none)	
 			tr.position = CameraUI.ViewportToWorldPoint(newPos);
 	}
 	

@@ -1,0 +1,28 @@
+// Stand-in for the FingerGestures input plug-in (gesture and finger events).
+// Declarations only where a later issue brings the behaviour (see README.md).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class FingerGestures : MonoBehaviour {
+	public class Finger {
+		public int Index { get; set; }
+		public Vector2 DeltaPosition { get; set; }
+	}
+	public enum SwipeDirection { Right, Left }
+}
+public class FingerEvent {
+	public FingerGestures.Finger Finger { get; set; }
+}
+public class FingerDownEvent : FingerEvent {
+}
+public class FingerUpEvent : FingerEvent {
+}
+public class FingerMotionEvent : FingerEvent {
+	public FingerMotionPhase Phase { get; set; }
+}
+public enum FingerMotionPhase { Started, Updated }
+public class SwipeGesture {
+	public FingerGestures.SwipeDirection Direction { get; set; }
+}

@@ -1,0 +1,31 @@
+// Stand-in for Unity 4's immediate-mode GUI and the editor attributes the scripts carry.
+// Declarations only where a later issue brings the behaviour (see README.md).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine {
+	public class GUI {
+		public static void Label(Rect position, string text, GUIStyle style) { throw new NotImplementedException("main menu"); }
+	}
+	public class GUIStyle {
+		public TextAnchor alignment { get; set; }
+		public int fontSize { get; set; }
+		public GUIStyleState normal { get; set; }
+	}
+	public class GUIStyleState {
+		public Color textColor { get; set; }
+	}
+	public enum TextAnchor { UpperLeft }
+	public class RangeAttribute : Attribute {
+		public RangeAttribute(float min, float max) { }
+	}
+	public class AddComponentMenu : Attribute {
+		public AddComponentMenu(string menuName) { }
+	}
+}
+
+namespace UnityEngine.SocialPlatforms {
+	// Unity's social-platform API: Metricas.cs names the namespace but uses none of its types.
+	static class Placeholder { }
+}
