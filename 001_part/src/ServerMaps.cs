@@ -547,7 +547,7 @@ public class ServerMaps : MonoBehaviour
 	
 	public static void local_add_line_1(string id_mission, 
 	                                    string id_user, string description, 
-	                                    string path,int difficult, int zombies, int humans_permitted, string weather,
+	                                    string path,int region,int difficult, int zombies, int humans_permitted, string weather,
 	                                    int controlversion)
 	{
 		// Values are joined with ';', so a description or path containing ';' shifts every later
@@ -556,6 +556,7 @@ public class ServerMaps : MonoBehaviour
 			"id_user;"+id_user+";"+
 				"description;"+description+";"+
 					"path;"+path+";"+
+					"region;"+region+";"+
 						"difficult;"+difficult+";"+
 							"zombies;"+zombies+";"+
 								"humans_permitted;"+humans_permitted+";"+

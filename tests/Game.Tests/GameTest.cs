@@ -17,6 +17,7 @@ public abstract class GameTest : IDisposable {
 		SaveLoadData.fileloaded = false;
 		Metricas.filepath = string.Empty;
 		Metricas.Datos.Clear();
+		Metricas.flurry_session_initiated = false;
 		FlurryAndroid.events.Clear();
 	}
 
