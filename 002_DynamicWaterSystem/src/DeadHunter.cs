@@ -9,7 +9,7 @@ public static class DeadHunter {
 	public static int[] daily_reward_value = { 100, 2, 200, 5, 5, 3, 1 };
 	public static int dogs_for_login_facebook = 3;
 	public static float effects_volumen = 1f;
-	public static int ejes;
+	public static int ejes = 1;
 	public static bool es_arma_cedida;
 	public static string flurry_app = "FLURRY_API_KEY_PLACEHOLDER";
 	public static int gold_for_login_facebook = 10;

@@ -1,7 +1,10 @@
 using UnityEngine;
-using System;
-using System.Collections.Generic;
 
+/// <summary>
+/// Keeps the music of its object at the music setting.
+/// </summary>
 public class MusicVolume : MonoBehaviour {
-	public void updateVolume() { throw new NotImplementedException("main menu"); }
+	public void updateVolume() {
+		GetComponent<AudioSource>().volume = DeadHunter.music_volumen;
+	}
 }

@@ -1,5 +1,5 @@
-// Stand-in for the FingerGestures input plug-in (gesture and finger events).
-// Declarations only where a later issue brings the behaviour (see README.md).
+// Stand-in for the FingerGestures input plug-in: its gesture and finger events, which the host builds
+// and delivers as Unity messages (OnSwipe, OnFingerDown, OnFingerMove, OnFingerUp) as its recognizers do.
 using System;
 using System.Collections;
 using System.Collections.Generic;

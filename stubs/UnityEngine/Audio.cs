@@ -1,4 +1,4 @@
-// Stand-in for Unity 4's audio API.
+// Stand-in for Unity 4's audio API: a source keeps its clip, volume and whether it plays; nothing sounds.
 // Declarations only where a later issue brings the behaviour (see README.md).
 using System;
 using System.Collections;
@@ -12,8 +12,9 @@ namespace UnityEngine {
 		public bool mute { get; set; }
 		public float pan { get; set; }
 		public float volume { get; set; }
-		public void Play() { throw new NotImplementedException("main menu"); }
-		public void Stop() { throw new NotImplementedException("playing a mission"); }
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { throw new NotImplementedException("playing a mission"); }
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity 4's Input (touches, keys, mouse).
+// Stand-in for Unity 4's Input (touches, keys, mouse): the host sets what is held down.
 // Declarations only where a later issue brings the behaviour (see README.md).
 using System;
 using System.Collections;
@@ -10,7 +10,10 @@ namespace UnityEngine {
 		public static int touchCount { get; set; }
 		public static Touch GetTouch(int index) { throw new NotImplementedException("playing a mission"); }
 		public static Touch[] touches { get; set; }
-		public static bool GetKey(KeyCode key) { throw new NotImplementedException("main menu"); }
+		static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>();
+		public static bool GetKey(KeyCode key) { return keysHeld.Contains(key); }
+		// Stand-in only: the host holds a key down (Escape is Android's back button) or releases it.
+		public static void SetKey(KeyCode key, bool held) { if (held) keysHeld.Add(key); else keysHeld.Remove(key); }
 		public static bool GetMouseButtonDown(int button) { throw new NotImplementedException("playing a mission"); }
 		public static bool GetMouseButtonUp(int button) { throw new NotImplementedException("playing a mission"); }
 	}

@@ -28,7 +28,17 @@ namespace UnityEngine {
 		public Bounds bounds { get; set; }
 		public Vector3[] vertices { get; set; }
 		public Color[] colors { get; set; }
-		public void RecalculateBounds() { throw new NotImplementedException("main menu"); }
+		public void RecalculateBounds() {
+			if (vertices == null || vertices.Length == 0) { bounds = new Bounds(); return; }
+			Vector3 min = vertices[0], max = vertices[0];
+			foreach (Vector3 v in vertices) {
+				min = new Vector3(Mathf.Min(min.x, v.x), Mathf.Min(min.y, v.y), Mathf.Min(min.z, v.z));
+				max = new Vector3(Mathf.Max(max.x, v.x), Mathf.Max(max.y, v.y), Mathf.Max(max.z, v.z));
+			}
+			Bounds b = new Bounds();
+			b.SetMinMax(min, max);
+			bounds = b;
+		}
 	}
 	public class MeshFilter : Component {
 		public Mesh mesh { get; set; }
@@ -38,10 +48,23 @@ namespace UnityEngine {
 	}
 	public class RenderTexture : Texture {
 	}
+	// A perspective camera with Unity's default field of view (60 degrees); its aspect is the screen's
+	// unless set. Viewport points run from (0,0) bottom-left to (1,1) top-right, z = depth along its view.
 	public class Camera : Behaviour {
-		public float aspect { get; set; }
-		public Vector3 ViewportToWorldPoint(Vector3 position) { throw new NotImplementedException("main menu"); }
-		public Vector3 WorldToViewportPoint(Vector3 position) { throw new NotImplementedException("main menu"); }
+		const float halfFovTan = 0.57735027f;
+		float aspect_;
+		public float aspect { get { return aspect_ > 0 ? aspect_ : (float)Screen.width / Screen.height; } set { aspect_ = value; } }
+
+		public Vector3 ViewportToWorldPoint(Vector3 position) {
+			float h = position.z * halfFovTan;
+			return transform.position + transform.rotation * new Vector3((position.x * 2 - 1) * h * aspect, (position.y * 2 - 1) * h, position.z);
+		}
+
+		public Vector3 WorldToViewportPoint(Vector3 position) {
+			Vector3 p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+			float h = p.z * halfFovTan;
+			return new Vector3(p.x / (h * aspect) / 2 + 0.5f, p.y / h / 2 + 0.5f, p.z);
+		}
 	}
 	public class ParticleSystem : Component {
 		public float startSize { get; set; }
