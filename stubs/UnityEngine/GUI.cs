@@ -1,17 +1,17 @@
 // Stand-in for Unity 4's immediate-mode GUI and the editor attributes the scripts carry.
-// Declarations only where a later issue brings the behaviour (see README.md).
+// Nothing is rendered here: GUI.Label draws nothing.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
 	public class GUI {
-		public static void Label(Rect position, string text, GUIStyle style) { throw new NotImplementedException("main menu"); }
+		public static void Label(Rect position, string text, GUIStyle style) { }
 	}
 	public class GUIStyle {
 		public TextAnchor alignment { get; set; }
 		public int fontSize { get; set; }
-		public GUIStyleState normal { get; set; }
+		public GUIStyleState normal { get; set; } = new GUIStyleState();
 	}
 	public class GUIStyleState {
 		public Color textColor { get; set; }

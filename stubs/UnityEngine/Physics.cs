@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 	public class Collider : Component {
-		public bool enabled { get; set; }
+		public bool enabled { get; set; } = true;
 	}
 	public class BoxCollider : Collider {
 	}

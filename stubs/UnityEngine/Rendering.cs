@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 	public class Renderer : Component {
-		public bool enabled { get; set; }
+		public bool enabled { get; set; } = true;
 		public Material material { get; set; }
 		public Material[] materials { get; set; }
 		public Material[] sharedMaterials { get; set; }
