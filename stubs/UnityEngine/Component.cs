@@ -12,16 +12,13 @@ namespace UnityEngine {
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return go.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return go.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
 	}
@@ -104,8 +101,6 @@ namespace UnityEngine {
 		}
 
 		public Transform root { get { return parent_ == null ? this : parent_.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 
 		public Transform Find(string name) {
 			Transform current = this;

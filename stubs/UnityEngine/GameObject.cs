@@ -77,18 +77,17 @@ namespace UnityEngine {
 
 		public T GetComponentInChildren<T>() where T : Component { return GetComponentsInChildren<T>().FirstOrDefault(); }
 
-		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component {
+		// As Unity's: the components of the active objects of the hierarchy.
+		public T[] GetComponentsInChildren<T>() where T : Component {
 			var found = new List<T>();
-			Collect(this, includeInactive, found);
+			Collect(this, found);
 			return found.ToArray();
 		}
 
-		static void Collect<T>(GameObject go, bool includeInactive, List<T> found) where T : Component {
-			if (!includeInactive && !go.activeInHierarchy) return;
+		static void Collect<T>(GameObject go, List<T> found) where T : Component {
+			if (!go.activeInHierarchy) return;
 			found.AddRange(go.GetComponents<T>());
-			foreach (Transform child in go.transform.children) Collect(child.gameObject, includeInactive, found);
+			foreach (Transform child in go.transform.children) Collect(child.gameObject, found);
 		}
 
 		public static GameObject Find(string name) {
@@ -104,7 +103,6 @@ namespace UnityEngine {
 		}
 
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 
 		public void SendMessage(string methodName, object value, SendMessageOptions options) {
 			bool received = false;

@@ -25,7 +25,6 @@ namespace UnityEngine {
 
 		public void CancelInvoke() { invocations.Clear(); }
 		public void CancelInvoke(string methodName) { invocations.RemoveAll(i => i.method == methodName); }
-		public bool IsInvoking(string methodName) { return invocations.Exists(i => i.method == methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) {
 			var co = new Coroutine(routine);
@@ -34,16 +33,11 @@ namespace UnityEngine {
 			return co;
 		}
 
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
 		public Coroutine StartCoroutine(string methodName, object value) {
 			MethodInfo m = Find(methodName, value);
 			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
 			return StartCoroutine((IEnumerator)m.Invoke(this, value == null ? null : new[] { value }));
 		}
-
-		public void StopCoroutine(string methodName) { coroutines.ForEach(c => { if (c.method == methodName) c.done = true; }); }
-		public void StopAllCoroutines() { coroutines.ForEach(c => c.done = true); }
 
 		internal MethodInfo Find(string methodName, object value) {
 			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
@@ -86,11 +80,10 @@ namespace UnityEngine {
 	public sealed class Coroutine : YieldInstruction {
 		readonly Stack<IEnumerator> routine = new Stack<IEnumerator>();
 		internal bool done;
-		internal string method;
 		internal int steppedFrame = -1;
 		object waitingOn;
 
-		internal Coroutine(IEnumerator routine) { this.routine.Push(routine); method = routine.GetType().Name.Split('>')[0].TrimStart('<'); }
+		internal Coroutine(IEnumerator routine) { this.routine.Push(routine); }
 
 		internal override bool keepWaiting { get { return !done; } }
 

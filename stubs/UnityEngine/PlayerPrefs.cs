@@ -40,7 +40,6 @@ namespace UnityEngine {
 		public static string GetString(string key, string defaultValue) { return Get(key, 's') ?? defaultValue; }
 		public static bool HasKey(string key) { return Store.ContainsKey(key); }
 		public static void DeleteKey(string key) { if (Store.Remove(key)) Save(); }
-		public static void DeleteAll() { Store.Clear(); Save(); }
 		public static void Save() { File.WriteAllText(file, JsonSerializer.Serialize(store)); }
 	}
 }

@@ -7,11 +7,10 @@ using System.IO;
 namespace UnityEngine {
 	public class TextAsset : Object {
 		public string text { get; internal set; }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
 	}
 
 	public static class Resources {
-		public static string folder { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
+		static string folder { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 
