@@ -89,7 +89,7 @@ namespace UnityEngine {
 		}
 
 		internal void AttachTo(Transform newParent) {
-			if (parent_ != null) parent_.children.Remove(this);
+			if (parent_ != null) parent_.children.RemoveAll(c => ReferenceEquals(c, this));
 			parent_ = newParent;
 			if (newParent != null) newParent.children.Add(this);
 		}

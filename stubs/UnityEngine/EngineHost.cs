@@ -173,12 +173,12 @@ namespace UnityEngine {
 				foreach (Transform t in Tree(go.transform).Reverse()) {
 					foreach (Component c in t.gameObject.components.ToList()) DestroyComponent(c);
 					t.gameObject.destroyed = true;
-					scene.Remove(t.gameObject);
+					scene.RemoveAll(g => ReferenceEquals(g, t.gameObject));
 				}
 				go.transform.AttachTo(null);
 			} else if (o is Component c) {
 				DestroyComponent(c);
-				c.gameObject.components.Remove(c);
+				c.gameObject.components.RemoveAll(x => ReferenceEquals(x, c));
 			} else {
 				o.destroyed = true;
 			}
