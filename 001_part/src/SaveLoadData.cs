@@ -315,6 +315,7 @@ public class SaveLoadData : MonoBehaviour {
 					string [] minilifielement = s.Split(';');
 					if(minilifielement.Length == 2){
 						Datos.Add(minilifielement[0],minilifielement[1]);
+						EncryptedPlayerPrefs.SetString(minilifielement[0], minilifielement[1]);
 					}
 				}
 				fileloaded = true;

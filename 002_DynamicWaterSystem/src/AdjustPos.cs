@@ -85,7 +85,7 @@ public class AdjustPos : MonoBehaviour {
 		}
 		
 		
-		// Default leaves the object where it is and ignores its offsets.
+		// none leaves the object where it is and ignores its offsets.
 		if (align != AlignPos.none)	
 			tr.position = CameraUI.ViewportToWorldPoint(newPos);
 	}

@@ -17,19 +17,70 @@ public static class Weapon {
 	public static int id_arma_primaria;
 	public static int id_arma_secundaria = 1;
 	public static int id_arma_selected;
+	public static List<int> is_primary = new List<int>();
+	public static List<int> ismoneyorgold = new List<int>();
+	public static List<int> orden_listado_arma = new List<int>();
+	public static List<int> price = new List<int>();
+	public static float selected_actual_capacity;
+	public static float selected_actual_power;
+	public static float selected_actual_stability;
+	public static float selected_actual_zoom;
+	public static int selected_status_upgrade_capacity;
+	public static int selected_status_upgrade_power;
+	public static int selected_status_upgrade_stability;
+	public static int selected_status_upgrade_zoom;
+	public static float shop_actual_capacity;
+	public static float shop_actual_power;
+	public static float shop_actual_stability;
+	public static float shop_actual_zoom;
+	public static List<Vector2> stability_amplitude = new List<Vector2>();
+	public static List<Vector2> stability_amplitude_max = new List<Vector2>();
+	public static List<float> time_infrared_max = new List<float>();
+	public static List<float> time_infrared_min = new List<float>();
+	public static List<float> time_next_fire = new List<float>();
+	public static List<float> time_next_recarga = new List<float>();
+	public static List<int> tipo_recarga = new List<int>();
+	public static List<int> upgrade_gold_1 = new List<int>();
+	public static List<int> upgrade_gold_2 = new List<int>();
+	public static List<int> upgrade_gold_3 = new List<int>();
+	public static List<int> upgrade_gold_4 = new List<int>();
+	public static List<int> upgrade_times_1 = new List<int>();
+	public static List<int> upgrade_times_2 = new List<int>();
+	public static List<int> upgrade_times_3 = new List<int>();
+	public static List<int> upgrade_times_4 = new List<int>();
+	public static List<string> weapon_description = new List<string>();
+	public static bool weapons_loaded;
+	public static List<float> zoom_max = new List<float>();
+	public static List<float> zoom_min = new List<float>();
+	static List<int> mejora_1 = new List<int>();
+	static List<int> mejora_2 = new List<int>();
+	static List<int> mejora_3 = new List<int>();
+	static List<int> mejora_4 = new List<int>();
+
 	public static int idweapon_minimum_requeriments(float power, float stability, float capacity, float zoom) {
 		// The primary of lowest listing order that reaches all of them at its max upgrades; 0 if none.
 		int best = -1;
-		for (int i = 0; i < id_arma.Count; i++)
-			if (is_primary[i] == 1 && (best < 0 || orden_listado_arma[i] < orden_listado_arma[best]) && cumple(i, DeadHunter.num_max_status, power, stability, capacity, zoom))
+		for (int i = 0; i < id_arma.Count; i++) {
+			if (is_primary[i] != 1) continue;
+			if (best >= 0 && orden_listado_arma[i] >= orden_listado_arma[best]) continue;
+			if (cumple(i, DeadHunter.num_max_status, power, stability, capacity, zoom))
 				best = i;
+		}
 		return best < 0 ? 0 : id_arma[best];
 	}
-	public static List<int> is_primary = new List<int>();
-	public static List<int> ismoneyorgold = new List<int>();
+
 	public static void Load_armas() {
 		TextAsset file = (TextAsset)Resources.Load("weapons", typeof(TextAsset));
-		foreach (System.Collections.IList list in new System.Collections.IList[] { arma_name, arma_prefab_name, bullets_max, bullets_max_max, damageShoot, damageShoot_max, forceShoot, id_arma, is_primary, ismoneyorgold, orden_listado_arma, price, stability_amplitude, stability_amplitude_max, time_infrared_max, time_infrared_min, time_next_fire, time_next_recarga, tipo_recarga, upgrade_gold_1, upgrade_gold_2, upgrade_gold_3, upgrade_gold_4, upgrade_times_1, upgrade_times_2, upgrade_times_3, upgrade_times_4, weapon_description, zoom_max, zoom_min, mejora_1, mejora_2, mejora_3, mejora_4 })
+		System.Collections.IList[] lists = {
+			arma_name, arma_prefab_name, bullets_max, bullets_max_max, damageShoot, damageShoot_max,
+			forceShoot, id_arma, is_primary, ismoneyorgold, orden_listado_arma, price,
+			stability_amplitude, stability_amplitude_max, time_infrared_max, time_infrared_min,
+			time_next_fire, time_next_recarga, tipo_recarga, weapon_description, zoom_max, zoom_min,
+			upgrade_gold_1, upgrade_gold_2, upgrade_gold_3, upgrade_gold_4,
+			upgrade_times_1, upgrade_times_2, upgrade_times_3, upgrade_times_4,
+			mejora_1, mejora_2, mejora_3, mejora_4
+		};
+		foreach (System.Collections.IList list in lists)
 			list.Clear();
 		armas_primarias_total = 0;
 		foreach (string line in file.text.Split('\n')) {
@@ -73,35 +124,23 @@ public static class Weapon {
 		}
 		weapons_loaded = true;
 	}
+
 	public static int mejora_capacity_selected(int status) { return mejora_selected(status); }
+
 	public static int mejora_power_selected(int status) { return mejora_selected(status); }
+
 	public static int mejora_stability_selected(int status) { return mejora_selected(status); }
+
 	public static int mejora_zoom_selected(int status) { return mejora_selected(status); }
-	public static List<int> orden_listado_arma = new List<int>();
-	public static List<int> price = new List<int>();
-	public static float selected_actual_capacity;
-	public static float selected_actual_power;
-	public static float selected_actual_stability;
-	public static float selected_actual_zoom;
-	public static int selected_status_upgrade_capacity;
-	public static int selected_status_upgrade_power;
-	public static int selected_status_upgrade_stability;
-	public static int selected_status_upgrade_zoom;
-	public static float shop_actual_capacity;
-	public static float shop_actual_power;
-	public static float shop_actual_stability;
-	public static float shop_actual_zoom;
-	public static List<Vector2> stability_amplitude = new List<Vector2>();
-	public static List<Vector2> stability_amplitude_max = new List<Vector2>();
+
 	public static int status_capacidad_needed() { return needed(0, 0, LoadMission.mission_recomended_capacity, 0); }
+
 	public static int status_power_needed() { return needed(LoadMission.mission_recomended_power, 0, 0, 0); }
+
 	public static int status_stability_needed() { return needed(0, LoadMission.mission_recomended_stability, 0, 0); }
+
 	public static int status_zoom_needed() { return needed(0, 0, 0, LoadMission.mission_recomended_zoom); }
-	public static List<float> time_infrared_max = new List<float>();
-	public static List<float> time_infrared_min = new List<float>();
-	public static List<float> time_next_fire = new List<float>();
-	public static List<float> time_next_recarga = new List<float>();
-	public static List<int> tipo_recarga = new List<int>();
+
 	public static void update_parameters_arma_cedida() {
 		selected_status_upgrade_power = LoadMission.temporal_level_power_arma_cedida;
 		selected_status_upgrade_stability = LoadMission.temporal_level_stability_arma_cedida;
@@ -109,6 +148,7 @@ public static class Weapon {
 		selected_status_upgrade_capacity = LoadMission.temporal_level_capacity_arma_cedida;
 		selected_stats(LoadMission.temporal_arma_cedida_id);
 	}
+
 	public static void update_parameters_selected() {
 		selected_status_upgrade_power = level(id_arma_selected, "power");
 		selected_status_upgrade_stability = level(id_arma_selected, "stability");
@@ -116,25 +156,13 @@ public static class Weapon {
 		selected_status_upgrade_capacity = level(id_arma_selected, "capacity");
 		selected_stats(id_arma_selected);
 	}
+
 	public static void update_parameters_shop(int id_weapon) {
 		shop_actual_power = power_at(id_weapon, level(id_weapon, "power"));
 		shop_actual_stability = stability_at(id_weapon, level(id_weapon, "stability"));
 		shop_actual_zoom = zoom_at(id_weapon, level(id_weapon, "zoom"));
 		shop_actual_capacity = capacity_at(id_weapon, level(id_weapon, "capacity"));
 	}
-	public static List<int> upgrade_gold_1 = new List<int>();
-	public static List<int> upgrade_gold_2 = new List<int>();
-	public static List<int> upgrade_gold_3 = new List<int>();
-	public static List<int> upgrade_gold_4 = new List<int>();
-	public static List<int> upgrade_times_1 = new List<int>();
-	public static List<int> upgrade_times_2 = new List<int>();
-	public static List<int> upgrade_times_3 = new List<int>();
-	public static List<int> upgrade_times_4 = new List<int>();
-	public static List<string> weapon_description = new List<string>();
-	public static bool weapons_loaded;
-	public static List<float> zoom_max = new List<float>();
-	public static List<float> zoom_min = new List<float>();
-	static List<int> mejora_1 = new List<int>(), mejora_2 = new List<int>(), mejora_3 = new List<int>(), mejora_4 = new List<int>();
 
 	static float F(string value) { return float.Parse(value, CultureInfo.InvariantCulture); }
 
@@ -149,9 +177,13 @@ public static class Weapon {
 	}
 
 	static float step(float from, float to, int level) { return from + (to - from) * level / DeadHunter.num_max_status; }
+
 	static float power_at(int id, int level) { return step(damageShoot[id], damageShoot_max[id], level); }
+
 	static float stability_at(int id, int level) { return step(stability_amplitude[id].x, stability_amplitude_max[id].x, level); }
+
 	static float zoom_at(int id, int level) { return step(zoom_min[id], zoom_max[id], level); }
+
 	static float capacity_at(int id, int level) { return Mathf.Round(step(bullets_max[id], bullets_max_max[id], level)); }
 
 	// Whether the weapon at these upgrade levels meets the recommendations (0: none); stability is

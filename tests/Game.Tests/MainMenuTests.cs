@@ -89,6 +89,7 @@ public class MainMenuTests : GameTest {
 		EngineHost.Frames(2, 1f / 30);
 		Assert.True(menu.ui_options.activeSelf);
 		Assert.True(DeadHunter.is_ui_window_opened);
+		Assert.Equal(0.15f, GameObject.Find("MusicMenu").GetComponent<AudioSource>().volume);
 
 		foreach (string setting in new[] { "music", "soundfx", "notifications", "shadows", "invertireje" }) {
 			bool wasOn = GameObject.Find("ui_options/btn_" + setting + "/ok") != null;

@@ -38,11 +38,18 @@ public class SaveDataTests : GameTest {
 
 	[Fact]
 	public void CorruptMainFileFallsBackToTheBackup() {
+		SaveLoadData.saveString("name", "Ana");
 		SaveLoadData.saveInt("gold", 12, true);
+		SaveLoadData.saveInt("money", 340, true);
 		File.WriteAllText(MainFile, "corrupt");
-		SaveLoadData.Datos.Clear();
-		SaveLoadData.load_from_file();
-		Assert.Equal("12", SaveLoadData.Datos["gold"]);
+		for (int start = 0; start < 2; start++) { // the corrupt start, then a restart
+			EngineHost.Reset();
+			SaveLoadData.Datos.Clear();
+			SaveLoadData.load_from_file();
+			Assert.Equal(12, SaveLoadData.loadInt("gold"));
+			Assert.Equal(340, SaveLoadData.loadInt("money"));
+			Assert.Equal("Ana", SaveLoadData.loadString("name", ""));
+		}
 	}
 
 	[Fact]
