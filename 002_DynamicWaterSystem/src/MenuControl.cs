@@ -50,6 +50,8 @@ public class MenuControl : MonoBehaviour {
 			Weapon.id_arma_selected	= SaveLoadData.loadInt("id_arma_selected",0);
 			Weapon.id_arma_primaria	= SaveLoadData.loadInt("id_arma_primaria",0);
 			Weapon.id_arma_secundaria	= SaveLoadData.loadInt ("id_arma_secundaria",1);
+			SaveLoadData.saveInt("weapon_"+Weapon.id_arma_primaria+"_unlocked", 1, false);
+			SaveLoadData.saveInt("weapon_"+Weapon.id_arma_secundaria+"_unlocked", 1, false);
 
 		}
 

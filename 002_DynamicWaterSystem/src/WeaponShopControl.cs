@@ -733,7 +733,7 @@ public class WeaponShopControl : MonoBehaviour
 			actual_money=SaveLoadData.loadInt("gold", 0);
 		}
 		
-		ui_confirmar_compra.SetActive(false);
+		close_purchase_question();
 		
 		// Packs can be bought again and again, so ownership is not checked for them.
 		if(isselectprimary == 2)
@@ -999,7 +999,7 @@ public class WeaponShopControl : MonoBehaviour
 			zoom_value.Commit();
 			stability_value.Commit();
 			capacity_value.Commit();
-			zoom_value.Commit();
+			power_value.Commit();
 		}
 		else
 		{

@@ -23,8 +23,10 @@ public abstract class GameTest : IDisposable {
 		Metricas.filepath = string.Empty;
 		Metricas.Datos.Clear();
 		Metricas.flurry_session_initiated = false;
+		Metricas.estadisticas_fileloaded = false;
 		FlurryAndroid.events.Clear();
 		EtceteraAndroid.Reset();
+		InAppBilling.Reset();
 		Input.SetKey(KeyCode.Escape, false);
 		foreach (var (field, value) in gameData)
 			field.SetValue(null, value is Array array ? array.Clone() : value is System.Collections.IList list ? Activator.CreateInstance(field.FieldType, list) : value);
