@@ -16,7 +16,7 @@ public class DHStorekit : MonoBehaviour {
 	public tk2dTextMesh purchasing_text;
 
 	/// <summary>
-	/// tipomoneda 2 opens on the gold packs, any other value on the coin packs. No caller passes a caller.
+	/// tipomoneda 2 opens on the gold packs, any other value on the coin packs; both screens pass no caller.
 	/// </summary>
 	public void pre_load_store(int tipomoneda, GameObject caller) {
 		DeadHunter.is_ui_window_opened = true;

@@ -42,7 +42,8 @@ public class ShopTests : GameTest {
 	}
 
 	static void Swipe(FingerGestures.SwipeDirection direction) {
-		GameObject.Find("WeaponShopControl").SendMessage("OnSwipe", new SwipeGesture { Direction = direction }, SendMessageOptions.RequireReceiver);
+		SwipeGesture gesture = new SwipeGesture { Direction = direction };
+		GameObject.Find("WeaponShopControl").SendMessage("OnSwipe", gesture, SendMessageOptions.RequireReceiver);
 	}
 
 	static string[] Stats(string[] names) { return Array.ConvertAll(names, n => Shown(Desc + "weapon/" + n)); }
@@ -59,7 +60,8 @@ public class ShopTests : GameTest {
 		Assert.True(Showing(Desc + "selected"));
 		Assert.False(Showing(Desc + "btn_buy"));
 		Assert.False(Showing(Desc + "btn_previous"));
-		Assert.Equal(new[] { "20", "20", "40", "10x", "10x", "14x", "60%", "60%", "76%", "5", "5", "9", "3s", "5s", "2.5", "1.2" },
+		Assert.Equal(new[] { "20", "20", "40", "10x", "10x", "14x", "60%", "60%", "76%", "5", "5", "9", "3s", "5s", "2.5",
+			"1.2" },
 			Stats(new[] { "power_value", "power_min", "power_max", "zoom_value", "zoom_min", "zoom_max", "stability_value",
 				"stability_min", "stability_max", "capacity_value", "capacity_min", "capacity_max", "infrared_value",
 				"infrared_max", "reload_time_value", "fire_rate_value" }));
@@ -71,7 +73,8 @@ public class ShopTests : GameTest {
 		Assert.True(Showing(Desc + "btn_buy/money_icon"));
 		Assert.False(Showing(Desc + "btn_buy/gold_icon"));
 		Assert.Equal(new[] { "-", "30", "54", "-", "-", "5", "9" },
-			Stats(new[] { "power_value", "power_min", "power_max", "zoom_value", "stability_value", "capacity_min", "capacity_max" }));
+			Stats(new[] { "power_value", "power_min", "power_max", "zoom_value", "stability_value", "capacity_min",
+				"capacity_max" }));
 		string[] order = { "Assault Sniper", "Heavy Sniper", "Tactical Sniper", "Anti-Materiel Rifle", "Railgun" };
 		foreach (string name in order) {
 			Press(Desc + "btn_next");
@@ -139,7 +142,7 @@ public class ShopTests : GameTest {
 		Assert.Equal(2, SaveLoadData.loadInt("id_arma_selected"));
 		Assert.True(Showing(Desc + "selected"));
 		Assert.Equal("30", Shown(Desc + "weapon/power_value"));
-		Assert.Contains("arma_comprada;Marksman Rifle;coste;2000", File.ReadAllLines(Path.Combine(dataPath, Metricas.myfilename)));
+		Assert.Contains("arma_comprada;Marksman Rifle;coste;2000", MetricsLines());
 		Assert.Equal("Marksman Rifle", FlurryAndroid.events.Find(e => e.name == "ArmaComprada").parameters["arma_comprada"]);
 		Assert.True(Showing("fireExplosionFX(Clone)"));
 
@@ -227,7 +230,11 @@ public class ShopTests : GameTest {
 	}
 
 	static long Now() { return ConvertTime.convert_seconds(DateTime.Now); }
-	static bool Lit(string stat, string box) { return GameObject.Find(Improve + stat + "/bar/" + box).GetComponent<Renderer>().enabled; }
+	static bool Lit(string stat, string box) {
+		return GameObject.Find(Improve + stat + "/bar/" + box).GetComponent<Renderer>().enabled;
+	}
+
+	string[] MetricsLines() { return File.ReadAllLines(Path.Combine(dataPath, Metricas.myfilename)); }
 	static double TimeLeft(string stat) { return TimeSpan.Parse(Shown(Improve + stat + "/wait/time_left")).TotalSeconds; }
 
 	[Fact]
@@ -237,7 +244,8 @@ public class ShopTests : GameTest {
 		Assert.Equal("Hunter Rifle", Shown(Improve + "weapon_name"));
 		string[] texts = { "power_value", "maxzoom_value", "stability_value", "capacity_value",
 			"max_power_value", "max_zoom_value", "max_stability_value", "max_capacity_value" };
-		Assert.Equal(new[] { "20", "10.0x", "60%", "5", "40", "14.0x", "76%", "9" }, Array.ConvertAll(texts, n => Shown(Improve + n)));
+		Assert.Equal(new[] { "20", "10.0x", "60%", "5", "40", "14.0x", "76%", "9" },
+			Array.ConvertAll(texts, n => Shown(Improve + n)));
 		Assert.Equal("100", Shown(Improve + "power/upgrade/btn_upgrade/price"));
 		Assert.True(Lit("power", "box0"));
 		Assert.False(Lit("power", "box1"));
@@ -257,7 +265,7 @@ public class ShopTests : GameTest {
 		Assert.Equal("2", Shown(Improve + "power/wait/btn_now/gold_price"));
 		Assert.InRange(TimeLeft("power"), 58, 60);
 		Assert.Equal("20", Shown(Improve + "power_value"));
-		Assert.Contains("arma;Hunter Rifle;mejora;power;nivel;1;coste;100", File.ReadAllLines(Path.Combine(dataPath, Metricas.myfilename)));
+		Assert.Contains("arma;Hunter Rifle;mejora;power;nivel;1;coste;100", MetricsLines());
 		Assert.Equal(new[] { "Hunter Riflepower" }, DeadHunter.notif_id);
 
 		SaveLoadData.saveInt("future_weapon_0_power_timestamp", (int)Now());
