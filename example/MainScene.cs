@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 // The "main" scene as its scene file would build it: the menu's objects, their inspector fields and
@@ -65,6 +66,93 @@ public static class MainScene {
 		menu.ui_options = Options(menuObject);
 		Configurator(camera, m);
 		new GameObject("AppExitCreator").AddComponent<AppExitCreator>().AppExitPrefab = (GameObject)Resources.Load("Prefabs/AppExit");
+		GameObject ui = new GameObject("UI");
+		FacebookPanel(ui.transform);
+		GooglePlayPanel(ui.transform);
+	}
+
+	// The friends' leaderboard: the login offer, a row template that the list is built from, the pop-up of
+	// a selected friend, the new-friends reward and the invite block below the list.
+	static void FacebookPanel(Transform parent) {
+		GameObject root = Child("ui_FACEBOOK", parent);
+		Transform r = root.transform;
+		DHFacebook fb = root.AddComponent<DHFacebook>();
+		fb.initOnStart = true;
+		fb.players_obj = new List<GameObject>();
+		fb.dog_received_requestids = new List<string>();
+		fb.dog_received_friendsnames = new List<string>();
+		fb.ui_container_login = Child("login", r);
+		Button("btn_login", fb.ui_container_login.transform, root, "FacebookInit");
+		fb.ui_container_login_gold = Child("reward", fb.ui_container_login.transform);
+		fb.ui_login_gold_value = Text("gold_value", fb.ui_container_login_gold.transform);
+		fb.ui_login_dogs_value = Text("dogs_value", fb.ui_container_login_gold.transform);
+		fb.ui_container_login_noconection = Child("noconnection", r);
+		fb.loading_player_obj = Child("loading", r);
+
+		fb.ui_container_players = Child("players", r);
+		Transform players = fb.ui_container_players.transform;
+		fb.scrollableArea = Child("scroll", players).AddComponent<tk2dUIScrollableArea>();
+		fb.content_list = Child("content", fb.scrollableArea.transform).transform;
+		fb.player_template = PlayerRow(fb.content_list);
+		fb.more_friends_template = Child("more_friends", fb.content_list);
+		Button("btn_invite", fb.more_friends_template.transform, root, "invitefriends");
+		fb.ui_btn_getnewfriends_reward = Text("reward_value", fb.more_friends_template.transform);
+		Button("btn_logout", players, root, "facebook_logout");
+
+		fb.ui_panel_newfriends = Child("newfriends", r);
+		fb.ui_panel_newfriends_reward = Text("reward_value", fb.ui_panel_newfriends.transform);
+		Button("btn_accept", fb.ui_panel_newfriends.transform, root, "aceptar_reward_newfriends");
+
+		fb.ui_panel = Child("panel", r);
+		Transform panel = fb.ui_panel.transform;
+		fb.ui_panel_standard = Child("standard", panel);
+		tk2dUIItem send = Button("btn_send_dog", fb.ui_panel_standard.transform, root, "senddog_toSelectedfriend");
+		fb.btn_send_dog1 = send.gameObject.AddComponent<tk2dSlicedSprite>();
+		fb.countertext = Text("text", send.transform);
+		tk2dUIItem request = Button("btn_request_dog", fb.ui_panel_standard.transform, root, "requestdog");
+		fb.btn_request_dog1 = request.gameObject.AddComponent<tk2dSlicedSprite>();
+		fb.countertext_request = Text("text", request.transform);
+		fb.ui_panel_received_dog = Child("received", panel);
+		fb.ui_received_title = Text("title", fb.ui_panel_received_dog.transform);
+		Button("btn_get_dogs", fb.ui_panel_received_dog.transform, root, "getDogsFromRequests");
+		fb.ui_panel_requested_dog = Child("requested", panel);
+		fb.ui_requested_title = Text("title", fb.ui_panel_requested_dog.transform);
+		send = Button("btn_send_dog", fb.ui_panel_requested_dog.transform, root, "senddog_toSelectedfriend");
+		fb.btn_send_dog2 = send.gameObject.AddComponent<tk2dSlicedSprite>();
+		fb.countertext2 = Text("text", send.transform);
+		Button("btn_close", panel, root, "de_selected_player");
+	}
+
+	// A leaderboard row: pressing it selects (or deselects) that friend.
+	static GameObject PlayerRow(Transform parent) {
+		tk2dUIItem row = Button("player_template", parent, null, "select_this_player");
+		row.sendMessageTarget = row.gameObject;
+		fb_player_info info = row.gameObject.AddComponent<fb_player_info>();
+		info.ui_pos = Text("pos", row.transform);
+		info.ui_name = Text("name", row.transform);
+		info.ui_score = Text("score", row.transform);
+		info.bubble_received_dog = Child("bubble_received_dog", row.transform);
+		info.bubble_request_dog = Child("bubble_request_dog", row.transform);
+		info.bgbt = Child("selected", row.transform);
+		info.plus = Child("plus", row.transform);
+		return row.gameObject;
+	}
+
+	// Google Play: the sign-in button (its sprite by language), the player's name and kills, the boards.
+	static void GooglePlayPanel(Transform parent) {
+		GameObject root = Child("ui_GOOGLEPLAY", parent);
+		DHGamecenter gp = root.AddComponent<DHGamecenter>();
+		gp.icon_gamecenter = Child("icon", root.transform);
+		tk2dUIItem login = Button("btn_login", root.transform, root, "ConnectGoogle");
+		gp.login_googleplay_obj = login.gameObject;
+		gp.login_googleplay_sprite = login.gameObject.AddComponent<tk2dSprite>();
+		gp.login_googleplay_sprite.Collection = login.gameObject.AddComponent<tk2dSpriteCollectionData>();
+		gp.login_googleplay_sprite.Collection.spriteNames = new[] { "gsignin_en", "gsignin_es" };
+		gp.achievement_button = Button("btn_achievements", root.transform, root, "goAchievement").gameObject;
+		gp.leaderboard_button = Button("btn_leaderboard", root.transform, root, "goLeaderboard").gameObject;
+		gp.googleplayservices_obj = Child("player", root.transform);
+		gp.name_text = Text("name", gp.googleplayservices_obj.transform);
+		gp.score_text = Text("score", gp.googleplayservices_obj.transform);
 	}
 
 	static GameObject Options(GameObject menuObject) {

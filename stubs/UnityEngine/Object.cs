@@ -64,7 +64,10 @@ namespace UnityEngine {
 				foreach (Component c in go.components)
 					if (type.IsInstanceOfType(c) && !c.destroyed) found.Add(c);
 			}
-			return found.ToArray();
+			// As in Unity, an array of the type asked, so that the scripts' "as T[]" finds it.
+			Object[] result = (Object[])Array.CreateInstance(type, found.Count);
+			found.CopyTo(result);
+			return result;
 		}
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }

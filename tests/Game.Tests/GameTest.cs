@@ -25,6 +25,8 @@ public abstract class GameTest : IDisposable {
 		Metricas.flurry_session_initiated = false;
 		FlurryAndroid.events.Clear();
 		EtceteraAndroid.Reset();
+		FacebookAndroid.Reset(); PlayGameServices.Reset(); FBParameters.reset_values();
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Input.SetKey(KeyCode.Escape, false);
 		foreach (var (field, value) in gameData)
 			field.SetValue(null, value is Array array ? array.Clone() : value is System.Collections.IList list ? Activator.CreateInstance(field.FieldType, list) : value);
