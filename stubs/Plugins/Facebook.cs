@@ -45,7 +45,9 @@ public static class FacebookAndroid {
 		dialogs.Add(new KeyValuePair<string, Dictionary<string, string>>(dialogType, copy));
 		string to;
 		parameters.TryGetValue("to", out to);
-		FacebookManager.DialogCompleted("fbconnect://success?request=" + dialogs.Count + (to == null ? "" : "&to%5B0%5D=" + to));
+		string url = "fbconnect://success?request=" + dialogs.Count;
+		if (to != null) url += "&to%5B0%5D=" + to;
+		FacebookManager.DialogCompleted(url);
 	}
 
 	public static void logout() {
@@ -76,9 +78,18 @@ public static class FacebookManager {
 	public static event Action<P31Error> dialogFailedEvent;
 
 	internal static void SessionOpened() { if (sessionOpenedEvent != null) sessionOpenedEvent(); }
-	internal static void ReauthorizationSucceeded() { if (reauthorizationSucceededEvent != null) reauthorizationSucceededEvent(); }
-	internal static void ReauthorizationFailed(P31Error error) { if (reauthorizationFailedEvent != null) reauthorizationFailedEvent(error); }
-	internal static void DialogCompleted(string url) { if (dialogCompletedWithUrlEvent != null) dialogCompletedWithUrlEvent(url); }
+
+	internal static void DialogCompleted(string url) {
+		if (dialogCompletedWithUrlEvent != null) dialogCompletedWithUrlEvent(url);
+	}
+
+	internal static void ReauthorizationSucceeded() {
+		if (reauthorizationSucceededEvent != null) reauthorizationSucceededEvent();
+	}
+
+	internal static void ReauthorizationFailed(P31Error error) {
+		if (reauthorizationFailedEvent != null) reauthorizationFailedEvent(error);
+	}
 
 	internal static void Reset() {
 		sessionOpenedEvent = null; loginFailedEvent = null; reauthorizationSucceededEvent = null;

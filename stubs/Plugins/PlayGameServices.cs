@@ -56,8 +56,13 @@ public static class GPGManager {
 	public static event Action<string, string> unlockAchievementFailedEvent;
 	public static event Action<string, bool> unlockAchievementSucceededEvent;
 
-	internal static void AuthenticationSucceeded(string id) { if (authenticationSucceededEvent != null) authenticationSucceededEvent(id); }
-	internal static void AuthenticationFailed(string error) { if (authenticationFailedEvent != null) authenticationFailedEvent(error); }
+	internal static void AuthenticationSucceeded(string id) {
+		if (authenticationSucceededEvent != null) authenticationSucceededEvent(id);
+	}
+
+	internal static void AuthenticationFailed(string error) {
+		if (authenticationFailedEvent != null) authenticationFailedEvent(error);
+	}
 
 	internal static void UnlockAchievementSucceeded(string id, bool newlyUnlocked) {
 		if (unlockAchievementSucceededEvent != null) unlockAchievementSucceededEvent(id, newlyUnlocked);

@@ -55,22 +55,22 @@ namespace Prime31 {
 
 		// The paths the game asks: posting the user's score, the app's scores (one entry a player, best
 		// first), the user's app requests, and deleting one of them by its id.
-		void Answer(string path, string verb, Dictionary<string, object> parameters, Action<string, object> completionHandler) {
+		void Answer(string path, string verb, Dictionary<string, object> parameters, Action<string, object> handler) {
 			string[] parts = path.Trim('/').Split('/');
 			if (!FacebookAndroid.isSessionValid()) {
-				completionHandler(NoSession, null);
+				handler(NoSession, null);
 			} else if (verb == "POST" && path == "me/scores") {
 				scores[me.id] = long.Parse(parameters["score"].ToString());
-				completionHandler(null, true);
+				handler(null, true);
 			} else if (verb == "GET" && parts.Length == 2 && parts[0] != "me" && parts[1] == "scores") {
-				completionHandler(null, Data(AppScores()));
+				handler(null, Data(AppScores()));
 			} else if (verb == "GET" && path == "me/apprequests") {
-				completionHandler(null, Data(new List<object>(appRequests)));
+				handler(null, Data(new List<object>(appRequests)));
 			} else if (verb == "DELETE" && parts.Length == 1 && appRequests.Exists(r => (string)r["id"] == parts[0])) {
 				appRequests.RemoveAll(r => (string)r["id"] == parts[0]);
-				completionHandler(null, true);
+				handler(null, true);
 			} else {
-				completionHandler("(#803) Some of the aliases you requested do not exist: " + path, null);
+				handler("(#803) Some of the aliases you requested do not exist: " + path, null);
 			}
 		}
 

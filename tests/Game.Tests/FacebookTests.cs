@@ -28,7 +28,9 @@ public class FacebookTests : GameTest {
 	}
 
 	static void Press(GameObject parent, string path) { parent.transform.Find(path).GetComponent<tk2dUIItem>().Press(); }
-	static string Shown(GameObject parent, string path) { return parent.transform.Find(path).GetComponent<tk2dTextMesh>().shownText; }
+	static string Shown(GameObject parent, string path) {
+		return parent.transform.Find(path).GetComponent<tk2dTextMesh>().shownText;
+	}
 	GameObject Row(int i) { return fb.players_obj[i]; }
 	void Select(int row) { Row(row).GetComponent<tk2dUIItem>().Press(); }
 	static string Counter(string name) { return GameObject.Find(name).GetComponent<tk2dTextMesh>().shownText; }
@@ -191,11 +193,27 @@ public class FacebookTests : GameTest {
 	}
 
 	[Fact]
+	public void SampleModeShowsSampleFriendsAndRequestsWithoutASession() {
+		Application.LoadLevel("main");
+		fb = UnityEngine.Object.FindObjectOfType<DHFacebook>();
+		fb.sample_friends = true;
+		fb.sample_notifications = true;
+		EngineHost.Frames(2, 1f / 30);
+		Assert.False(fb.ui_container_login.activeSelf);
+		Assert.Equal(5, fb.players_obj.Count);
+		Assert.Equal("Player < YOU", Shown(Row(1), "name"));
+		Assert.True(Row(1).transform.Find("bubble_received_dog").gameObject.activeSelf);
+		Assert.True(Row(2).transform.Find("bubble_request_dog").gameObject.activeSelf);
+		Assert.False(FacebookAndroid.isSessionValid());
+	}
+
+	[Fact]
 	public void InGameLoginGrantsItsRewardAndClosesTheUnpausedGame() {
 		GameObject popup = FacebookInGamePopup.Build();
 		EngineHost.Frames(1, 1f / 30);
 		Assert.Equal(0f, Time.timeScale);
-		Assert.Equal("REQUEST FREE DOGS TO YOUR FACEBOOK FRIENDS IN THE MAIN MENU", popup.GetComponent<tk2dTextMesh>().shownText);
+		string message = "REQUEST FREE DOGS TO YOUR FACEBOOK FRIENDS IN THE MAIN MENU";
+		Assert.Equal(message, popup.GetComponent<tk2dTextMesh>().shownText);
 		Assert.True(popup.transform.Find("btn_close").gameObject.activeSelf);
 
 		popup.SendMessage("FacebookInit", SendMessageOptions.RequireReceiver);
