@@ -78,14 +78,15 @@ public static class MainScene {
 		Transform r = root.transform;
 		DHFacebook fb = root.AddComponent<DHFacebook>();
 		fb.initOnStart = true;
+		// Lists the scene file holds empty (the script reads them before it fills them).
 		fb.players_obj = new List<GameObject>();
 		fb.dog_received_requestids = new List<string>();
 		fb.dog_received_friendsnames = new List<string>();
 		fb.ui_container_login = Child("login", r);
 		Button("btn_login", fb.ui_container_login.transform, root, "FacebookInit");
 		fb.ui_container_login_gold = Child("reward", fb.ui_container_login.transform);
-		fb.ui_login_gold_value = Text("gold_value", fb.ui_container_login_gold.transform);
-		fb.ui_login_dogs_value = Text("dogs_value", fb.ui_container_login_gold.transform);
+		fb.ui_login_gold_value = Text("gold_reward", fb.ui_container_login_gold.transform);
+		fb.ui_login_dogs_value = Text("dogs_reward", fb.ui_container_login_gold.transform);
 		fb.ui_container_login_noconection = Child("noconnection", r);
 		fb.loading_player_obj = Child("loading", r);
 

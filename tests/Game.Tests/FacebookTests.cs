@@ -46,12 +46,12 @@ public class FacebookTests : GameTest {
 		Service.addFriend("3", "John Smith", 50);
 		StartMenu();
 		Assert.True(fb.ui_container_login.activeSelf);
-		Assert.Equal("+10", Shown(fb.ui_container_login, "reward/gold_value"));
-		Assert.Equal("+3", Shown(fb.ui_container_login, "reward/dogs_value"));
+		Assert.Equal("+10", Shown(fb.ui_container_login, "reward/gold_reward"));
+		Assert.Equal("+3", Shown(fb.ui_container_login, "reward/dogs_reward"));
 
 		LogIn();
 		Assert.Equal("10", Counter("gold"));
-		Assert.Equal("3", Counter("dogs_value"));
+		Assert.Equal("3", Counter("dogs/dogs_value"));
 		Assert.Equal(120, Service.scores["100001"]);
 		Assert.True(fb.ui_container_players.activeSelf);
 		Assert.False(fb.ui_container_login.activeSelf);
@@ -173,7 +173,7 @@ public class FacebookTests : GameTest {
 		Assert.Equal("Maria and 6 friends send you 7 dogs!", Shown(fb.ui_panel_received_dog, "title"));
 		Press(fb.ui_panel_received_dog, "btn_get_dogs");
 		Assert.Equal(3 + 5, SaveLoadData.loadInt("dogs_received"));
-		Assert.Equal("8", Counter("dogs_value"));
+		Assert.Equal("8", Counter("dogs/dogs_value"));
 		Assert.False(Row(1).transform.Find("bubble_received_dog").gameObject.activeSelf);
 		Assert.Equal(new[] { asked, unknown, stranger }, Service.appRequests.ConvertAll(r => (string)r["id"]));
 
