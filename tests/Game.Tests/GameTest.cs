@@ -27,6 +27,8 @@ public abstract class GameTest : IDisposable {
 		FlurryAndroid.events.Clear();
 		EtceteraAndroid.Reset();
 		InAppBilling.Reset();
+		FacebookAndroid.Reset(); PlayGameServices.Reset(); FBParameters.reset_values();
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Input.SetKey(KeyCode.Escape, false);
 		foreach (var (field, value) in gameData)
 			field.SetValue(null, value is Array array ? array.Clone() : value is System.Collections.IList list ? Activator.CreateInstance(field.FieldType, list) : value);
