@@ -1,7 +1,7 @@
 // Stand-in for the app store's in-app billing service that the store window (DHStorekit) lists and buys
 // its products through (the game names no billing plug-in, so the members are the few the store calls):
 // it lists its products' prices and answers every purchase unpaid, as cancelled by the user; only the
-// host's own payNextPurchase makes the next purchase paid.
+// test's own payNextPurchase makes the next purchase paid.
 using System;
 using System.Collections.Generic;
 
@@ -26,7 +26,7 @@ public static class InAppBilling {
 		answer(productId, paid);
 	}
 
-	// Stand-in only: the host pays for the next purchase.
+	// Stand-in only: a test pays for the next purchase.
 	public static void payNextPurchase() { payNext = true; }
 
 	// Stand-in only: a fresh device, with nothing paid in advance.
