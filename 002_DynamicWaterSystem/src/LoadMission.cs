@@ -28,7 +28,7 @@ public static class LoadMission {
 	public static int last_mission_completado_played;
 	public static int last_number_mission_played;
 	public static int last_type_mission_played;
-	public static int last_type_mission_selected;
+	public static int last_type_mission_selected = 1;
 	public static List<string> maps_titles = new List<string>();
 	public static string mission_daytext;
 	public static string mission_description;

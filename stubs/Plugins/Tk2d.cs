@@ -62,9 +62,31 @@ public class tk2dUIProgressBar : MonoBehaviour {
 public class tk2dUIScrollableArea : MonoBehaviour {
 	public float ContentLength { get; set; }
 }
+// The host types in a text input or picks in a toggle group by setting Text / SelectedIndex; the control
+// then sends its change message to its target, as the player's touch would.
 public class tk2dUITextInput : MonoBehaviour {
-	public string Text { get; set; }
+	string text;
+	public GameObject sendMessageTarget;
+	public string SendMessageOnTextChangeMethodName = "";
+	public string Text {
+		get { return text; }
+		set {
+			text = value;
+			if (sendMessageTarget && SendMessageOnTextChangeMethodName != "")
+				sendMessageTarget.SendMessage(SendMessageOnTextChangeMethodName, this, SendMessageOptions.DontRequireReceiver);
+		}
+	}
 }
 public class tk2dUIToggleButtonGroup : MonoBehaviour {
-	public int SelectedIndex { get; set; }
+	int selectedIndex;
+	public GameObject sendMessageTarget;
+	public string SendMessageOnChangeMethodName = "";
+	public int SelectedIndex {
+		get { return selectedIndex; }
+		set {
+			selectedIndex = value;
+			if (sendMessageTarget && SendMessageOnChangeMethodName != "")
+				sendMessageTarget.SendMessage(SendMessageOnChangeMethodName, this, SendMessageOptions.DontRequireReceiver);
+		}
+	}
 }

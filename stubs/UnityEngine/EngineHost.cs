@@ -20,6 +20,7 @@ namespace UnityEngine {
 		static readonly List<Exception> errors = new List<Exception>();
 		static string pendingLevel;
 		static AsyncOperation pendingOperation;
+		static bool pendingShown;
 
 		public static bool quitRequested { get; internal set; }
 
@@ -28,7 +29,7 @@ namespace UnityEngine {
 			foreach (GameObject go in scene.ToList()) go.destroyed = true;
 			scene.Clear(); awaiting.Clear(); toDestroy.Clear(); errors.Clear();
 			sceneBuilders.Clear(); prefabBuilders.Clear(); prefabs.Clear();
-			pendingLevel = null; pendingOperation = null; quitRequested = false; deferAwake = 0;
+			pendingLevel = null; pendingOperation = null; pendingShown = false; quitRequested = false; deferAwake = 0;
 			Time.Reset();
 			Application.loadedLevelName = null;
 			PlayerPrefs.Reload();
@@ -93,7 +94,9 @@ namespace UnityEngine {
 			}
 			foreach (Object o in toDestroy.ToList()) DestroyNow(o);
 			toDestroy.Clear();
-			if (pendingLevel != null) {
+			// An asynchronous load asked for in a frame goes through one more frame, showing its progress.
+			if (pendingLevel != null && pendingOperation != null && !pendingShown) pendingShown = true;
+			else if (pendingLevel != null) {
 				string level = pendingLevel;
 				AsyncOperation op = pendingOperation;
 				pendingLevel = null; pendingOperation = null;
@@ -195,7 +198,7 @@ namespace UnityEngine {
 		}
 
 		internal static void LoadLevel(string name, AsyncOperation operation) {
-			if (inFrame) { pendingLevel = name; pendingOperation = operation; return; }
+			if (inFrame) { pendingLevel = name; pendingOperation = operation; pendingShown = false; return; }
 			Load(name);
 			if (operation != null) operation.isDone = true;
 			ThrowErrors();
