@@ -20,7 +20,7 @@ namespace UnityEngine {
 		static readonly List<Exception> errors = new List<Exception>();
 		static string pendingLevel;
 		static AsyncOperation pendingOperation;
-		static bool pendingShown;
+		static int pendingFrames;
 
 		public static bool quitRequested { get; internal set; }
 
@@ -29,7 +29,7 @@ namespace UnityEngine {
 			foreach (GameObject go in scene.ToList()) go.destroyed = true;
 			scene.Clear(); awaiting.Clear(); toDestroy.Clear(); errors.Clear();
 			sceneBuilders.Clear(); prefabBuilders.Clear(); prefabs.Clear();
-			pendingLevel = null; pendingOperation = null; pendingShown = false; quitRequested = false; deferAwake = 0;
+			pendingLevel = null; pendingOperation = null; pendingFrames = 0; quitRequested = false; deferAwake = 0;
 			Time.Reset();
 			Application.loadedLevelName = null;
 			PlayerPrefs.Reload();
@@ -94,8 +94,8 @@ namespace UnityEngine {
 			}
 			foreach (Object o in toDestroy.ToList()) DestroyNow(o);
 			toDestroy.Clear();
-			// An asynchronous load asked for in a frame goes through one more frame, showing its progress.
-			if (pendingLevel != null && pendingOperation != null && !pendingShown) pendingShown = true;
+			// An asynchronous load asked for in a frame ends two frames later, its progress showing meanwhile.
+			if (pendingLevel != null && pendingFrames > 0) pendingFrames--;
 			else if (pendingLevel != null) {
 				string level = pendingLevel;
 				AsyncOperation op = pendingOperation;
@@ -198,7 +198,7 @@ namespace UnityEngine {
 		}
 
 		internal static void LoadLevel(string name, AsyncOperation operation) {
-			if (inFrame) { pendingLevel = name; pendingOperation = operation; pendingShown = false; return; }
+			if (inFrame) { pendingLevel = name; pendingOperation = operation; pendingFrames = operation != null ? 2 : 0; return; }
 			Load(name);
 			if (operation != null) operation.isDone = true;
 			ThrowErrors();
