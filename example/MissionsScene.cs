@@ -9,8 +9,10 @@ public static class MissionsScene {
 		EngineHost.RegisterPrefab("Prefabs/UIUpperMenu", UpperMenu);
 		EngineHost.RegisterPrefab("Prefabs/notes", Notes);
 		EngineHost.RegisterPrefab("Prefabs/ui_box_accept", () => AcceptBox("ui_box_accept", "press_gotoweaponimprove"));
-		EngineHost.RegisterPrefab("Prefabs/ui_box_aceptar_con_shop", () => AcceptBox("ui_box_aceptar_con_shop", "press_gotoweaponstore"));
-		EngineHost.RegisterPrefab("Prefabs/ui_box_recomended", () => MandatoryBox("ui_box_recomended", "press_gotoweaponimprove"));
+		EngineHost.RegisterPrefab("Prefabs/ui_box_aceptar_con_shop",
+			() => AcceptBox("ui_box_aceptar_con_shop", "press_gotoweaponstore"));
+		EngineHost.RegisterPrefab("Prefabs/ui_box_recomended",
+			() => MandatoryBox("ui_box_recomended", "press_gotoweaponimprove"));
 		EngineHost.RegisterPrefab("Prefabs/ui_box_obligatoriobetterweapon",
 			() => MandatoryBox("ui_box_obligatoriobetterweapon", "press_gotoweaponstore"));
 		EngineHost.RegisterPrefab("Prefabs/ui_box_changetext", ChangeTextBox);
@@ -108,7 +110,8 @@ public static class MissionsScene {
 			typeof(ProgressBarSelected).GetField("show_" + stats[i]).SetValue(progress, true);
 			progress.value_text = Text("value", bar.transform);
 			progress.boxes = new Renderer[DeadHunter.num_max_status + 1];
-			for (int b = 0; b < progress.boxes.Length; b++) progress.boxes[b] = Child("box" + b, bar.transform).AddComponent<Renderer>();
+			for (int b = 0; b < progress.boxes.Length; b++)
+				progress.boxes[b] = Child("box" + b, bar.transform).AddComponent<Renderer>();
 			control.barras_arma_cedida[i] = progress;
 		}
 		GameObject box = Child("ui_box_arma", loan.transform);

@@ -198,7 +198,10 @@ namespace UnityEngine {
 		}
 
 		internal static void LoadLevel(string name, AsyncOperation operation) {
-			if (inFrame) { pendingLevel = name; pendingOperation = operation; pendingFrames = operation != null ? 2 : 0; return; }
+			if (inFrame) {
+				pendingLevel = name; pendingOperation = operation; pendingFrames = operation != null ? 2 : 0;
+				return;
+			}
 			Load(name);
 			if (operation != null) operation.isDone = true;
 			ThrowErrors();

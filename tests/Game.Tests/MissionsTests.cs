@@ -32,12 +32,17 @@ public class MissionsTests : GameTest {
 	// A recommended-equipment tag: its value, and whether it is met (green, its ok mark on).
 	static (string, bool) Tag(string name) {
 		Transform tag = GameObject.Find(Details + "ui_recommended/" + name).transform;
-		return (tag.Find("ui_value").GetComponent<tk2dTextMesh>().shownText, tag.Find("ui_ok").GetComponent<Renderer>().enabled);
+		return (tag.Find("ui_value").GetComponent<tk2dTextMesh>().shownText,
+			tag.Find("ui_ok").GetComponent<Renderer>().enabled);
 	}
 
 	[Fact]
 	public void TheScreenOpensOnTheFirstRegionWithTheMissionAndItsEquipment() {
-		Open();
+		MainScene.Register(); // reached from the main menu's play button
+		Application.LoadLevel("main");
+		EngineHost.Frames(2, 1f / 30);
+		Press("MenuControl/btn_play");
+		EngineHost.Frames(2, 1f / 30);
 		Assert.Equal("THE SUBURBS", Shown(Control + "title_region"));
 		Assert.Equal(("1/3", true, false), Box("btn_campaign"));
 		Assert.Equal(("", false, true), Box("btn_superzombie"));
@@ -173,7 +178,8 @@ public class MissionsTests : GameTest {
 		Assert.Equal("Heavy Sniper", Shown(loan + "arma_name"));
 		Assert.Equal(new[] { "75", "80%", "14.5x", "7" }, Array.ConvertAll(new[] { "power", "stability", "zoom", "capacity" },
 			stat => Shown(loan + "bar_" + stat + "/value")));
-		Assert.Equal(3, Array.FindAll(GameObject.Find(loan + "bar_power").GetComponentsInChildren<Renderer>(), r => r.enabled).Length - 1);
+		Renderer[] powerBar = GameObject.Find(loan + "bar_power").GetComponentsInChildren<Renderer>();
+		Assert.Equal(3, Array.FindAll(powerBar, r => r.enabled && r.name.StartsWith("box")).Length);
 		Assert.Equal("Heavy Sniper", Shown(loan + "ui_box_arma/arma_name"));
 		Assert.True(DeadHunter.is_ui_window_opened);
 		Press(loan + "ui_box_arma/btn_close");
@@ -361,5 +367,95 @@ public class MissionsTests : GameTest {
 		Press(Details + "btn_improve_weapon");
 		Press(Control + "btn_back");
 		Assert.Equal("missions", Application.loadedLevelName);
+	}
+}
+
+// The local missions list, run from the "ServerMaps" scene; its request for the server's list goes to the stand-in.
+public class ServerMapsTests : GameTest, IClassFixture<NetworkTests.StandIn> {
+	ServerMapsRequest request;
+
+	public ServerMapsTests(NetworkTests.StandIn standIn) { ServerMapsScene.Register(); }
+
+	void Open() {
+		Application.LoadLevel("ServerMaps");
+		EngineHost.Frames(2, 1f / 30);
+		request = UnityEngine.Object.FindObjectOfType<ServerMapsRequest>();
+	}
+
+	static void Press(string path) { GameObject.Find(path).GetComponent<tk2dUIItem>().Press(); }
+
+	static void SaveMission(string name, string description, int region) {
+		SaveMissions.checkpath();
+		ServerMaps.reset_local_lines();
+		ServerMaps.local_add_line_1("7", "3", description, name, region, 40, 5, 1, "rain", 1);
+		ServerMaps.local_add_line_2(1.5f, new Vector3(0, 90, 0), 2);
+		ServerMaps.local_add_line_zombie(1, 4, 5, 6, 7, 45f, 1, 1, 2, 3, 1.5f, 0.5f, 2f, 1f, 2f, 3f);
+		ServerMaps.save_local_mission(name);
+	}
+
+	localmission_info Row(string description) {
+		return request.localmission_infos.Find(i => i.ui_description.shownText == description);
+	}
+
+	[Fact]
+	public void TheLocalMissionsAreListedAndTheSelectedOnePlaysOrIsEdited() {
+		SaveMission("bridge", "Bridge", 2);
+		SaveMission("tower", "Tower", 1);
+		Open();
+		localmission_info bridge = Row("Bridge");
+		Assert.Equal(("THE HARBOUR", "40", "5"),
+			(bridge.ui_region.shownText, bridge.ui_difficult.shownText, bridge.ui_zombies.shownText));
+		Assert.Equal(2 * 11 + 25, request.scrollableArea.ContentLength);
+		Assert.False(request.mission_template.activeSelf || bridge.bgbt.activeSelf);
+		Press("ServerMapsRequest/btn_play"); // none selected yet
+		Assert.Equal("ServerMaps", Application.loadedLevelName);
+
+		bridge.GetComponent<tk2dUIItem>().Press();
+		Row("Tower").GetComponent<tk2dUIItem>().Press();
+		Assert.False(bridge.bgbt.activeSelf);
+		Assert.True(Row("Tower").bgbt.activeSelf);
+		bridge.GetComponent<tk2dUIItem>().Press();
+		Press("ServerMapsRequest/btn_play");
+		Assert.True(DeadHunter.MODE_TEST_LOCALMISSION);
+		Assert.Equal(("room2", "Bridge", 5),
+			(Application.loadedLevelName, LoadMission.mission_description, LoadMission.mission_zombies_objetive));
+
+		Open();
+		Row("Tower").GetComponent<tk2dUIItem>().Press();
+		Press("ServerMapsRequest/btn_edit");
+		Assert.True(DeadHunter.MODE_LEVEL_LOCAL_EDITOR);
+		Assert.Equal(("room", "Tower"), (Application.loadedLevelName, LoadMission.mission_description));
+
+		Open();
+		Press("ServerMapsRequest/btn_back");
+		Assert.Equal("missions", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void ANewLocalMissionNeedsANameAModeAndAnUnlockedMap() {
+		SaveLoadData.saveInt("region_unlocked_3", 1, false);
+		Open();
+		Press("ServerMapsRequest/btn_create");
+		EngineHost.Frames(1, 1f / 30);
+		ui_create_level create = UnityEngine.Object.FindObjectOfType<ui_create_level>();
+		Assert.False(create.btn_save.activeSelf || create.btn_share.activeSelf);
+		Assert.Equal(new[] { true, false, true, false }, Array.ConvertAll(create.colliders_button_maps, c => c.enabled));
+		Assert.Equal(new[] { false, true, false, true }, Array.ConvertAll(create.candados, c => c.activeSelf));
+		Collider button = create.btn_create.GetComponent<Collider>();
+		Assert.False(button.enabled);
+
+		create.textinput.Text = "Mine";
+		create.mode_toggle.SelectedIndex = 2;
+		Assert.False(button.enabled);
+		Assert.Equal(0.25f, create.bnt_create_sprite.color.a);
+		create.map_toggle.SelectedIndex = 2;
+		Assert.True(button.enabled);
+		Assert.Equal(1f, create.bnt_create_sprite.color.a);
+
+		Press("ui_create_level(Clone)/btn_create");
+		Assert.True(ServerMaps.newemptymission && DeadHunter.MODE_LEVEL_LOCAL_EDITOR);
+		Assert.Equal(("room3", "Mine", 100f),
+			(Application.loadedLevelName, LoadMission.mission_description, LoadMission.mission_recomended_power));
+		Assert.Empty(LoadMission.person_initial_position);
 	}
 }
