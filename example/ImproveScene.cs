@@ -5,7 +5,7 @@ using UnityEngine;
 public static class ImproveScene {
 	public static void Register() {
 		EngineHost.RegisterScene("improveweapon", Build);
-		EngineHost.RegisterPrefab("Prefabs/UIUpperMenu", ShopScene.UpperMenu);
+		EngineHost.RegisterPrefab("Prefabs/UIUpperMenu", MissionsScene.UpperMenu);
 		EngineHost.RegisterPrefab("Prefabs/ui_iap", ShopScene.Store);
 	}
 

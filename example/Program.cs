@@ -5,6 +5,8 @@ using UnityEngine;
 MainScene.Register();
 ShopScene.Register();
 ImproveScene.Register();
+MissionsScene.Register();
+ServerMapsScene.Register();
 Application.LoadLevel("main");
 EngineHost.Frames(150, 1f / 30);
 foreach (tk2dTextMesh text in UnityEngine.Object.FindObjectsOfType<tk2dTextMesh>())

@@ -5,7 +5,7 @@ using UnityEngine;
 public static class ShopScene {
 	public static void Register() {
 		EngineHost.RegisterScene("tienda", Build);
-		EngineHost.RegisterPrefab("Prefabs/UIUpperMenu", UpperMenu);
+		EngineHost.RegisterPrefab("Prefabs/UIUpperMenu", MissionsScene.UpperMenu);
 		EngineHost.RegisterPrefab("Prefabs/ui_iap", Store);
 	}
 
@@ -85,13 +85,6 @@ public static class ShopScene {
 		Button("btn_yes", shop.ui_confirmar_compra.transform, shopObject, "purchase_weapon_2");
 		Button("btn_no", shop.ui_confirmar_compra.transform, shopObject, "close_purchase_question");
 		shop.ui_confirmar_compra.SetActive(false);
-	}
-
-	internal static GameObject UpperMenu() {
-		GameObject menu = new GameObject("UIUpperMenu");
-		Text("money", menu.transform).gameObject.AddComponent<moneycontrol>();
-		Text("gold", menu.transform).gameObject.AddComponent<goldcontrol>();
-		return menu;
 	}
 
 	// The store window: the coin packs, then the gold packs, as LoadIAP lists them.
