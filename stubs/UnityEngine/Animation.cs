@@ -1,36 +1,77 @@
-// Stand-in for Unity 4's legacy Animation and its Animator.
-// Declarations only where a later issue brings the behaviour (see README.md).
+// Stand-in for Unity 4's legacy Animation and its Animator. The clips and the state machine are engine
+// assets: an Animation plays the clips the host gave it by name (nothing moves); an Animator keeps its
+// parameters, triggers, speed and enabled flag and reports the current state the host sets.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
 	public class Animation : Behaviour, IEnumerable {
-		public AnimationState this[string name] { get { throw new NotImplementedException("playing a mission"); } }
-		public bool Play() { throw new NotImplementedException("power-ups"); }
-		public bool Play(string animation) { throw new NotImplementedException("power-ups"); }
-		public void Stop() { throw new NotImplementedException("playing a mission"); }
-		public AnimationClip GetClip(string name) { throw new NotImplementedException("power-ups"); }
-		public IEnumerator GetEnumerator() { throw new NotImplementedException("playing a mission"); }
+		readonly List<AnimationState> states = new List<AnimationState>();
+
+		public AnimationClip clip { get; set; }
+
+		// null for a clip it does not hold.
+		public AnimationState this[string name] { get { return states.Find(s => s.name == name); } }
+
+		public void AddClip(AnimationClip clip, string newName) {
+			states.Add(new AnimationState { name = newName, clip = clip, speed = 1 });
+			if (this.clip == null) this.clip = clip;
+		}
+
+		public bool Play() { return clip != null && Play(clip.name); }
+
+		public bool Play(string animation) {
+			AnimationState state = this[animation];
+			if (state == null) return false;
+			Stop();
+			state.enabled = true;
+			return true;
+		}
+
+		public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0; } }
+		public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s == null ? null : s.clip; }
+		public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
 	}
 	public class AnimationClip : Object {
 		public WrapMode wrapMode { get; set; }
 	}
 	public class AnimationState {
+		public string name { get; internal set; }
+		public AnimationClip clip { get; internal set; }
+		public bool enabled { get; set; }
 		public float speed { get; set; }
 		public float time { get; set; }
 	}
 	public class Animator : Behaviour {
-		public float speed { get; set; }
-		public static int StringToHash(string name) { throw new NotImplementedException("playing a mission"); }
-		public void SetBool(string name, bool value) { throw new NotImplementedException("playing a mission"); }
-		public bool GetBool(string name) { throw new NotImplementedException("playing a mission"); }
-		public void SetFloat(string name, float value) { throw new NotImplementedException("playing a mission"); }
-		public void SetInteger(string name, int value) { throw new NotImplementedException("playing a mission"); }
-		public void SetTrigger(string name) { throw new NotImplementedException("playing a mission"); }
-		public void ResetTrigger(string name) { throw new NotImplementedException("playing a mission"); }
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { throw new NotImplementedException("playing a mission"); }
-		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { throw new NotImplementedException("playing a mission"); }
+		// Each copy of a prefab has its own (not copied by Instantiate).
+		[NonSerialized] readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+		[NonSerialized] readonly HashSet<string> triggers = new HashSet<string>();
+		int state;
+
+		public float speed { get; set; } = 1;
+
+		// A name's hash (FNV-1a), the same in every run.
+		public static int StringToHash(string name) {
+			uint h = 2166136261;
+			foreach (char c in name) h = (h ^ c) * 16777619;
+			return (int)h;
+		}
+
+		public void SetBool(string name, bool value) { parameters[name] = value; }
+		public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
+		public void SetFloat(string name, float value) { parameters[name] = value; }
+		public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) ? (float)v : 0; }
+		public void SetInteger(string name, int value) { parameters[name] = value; }
+		public void SetTrigger(string name) { triggers.Add(name); }
+		public void ResetTrigger(string name) { triggers.Remove(name); }
+		// Stand-in only: whether a trigger is set and not yet reset (the host's state machine reads it).
+		public bool IsTriggerSet(string name) { return triggers.Contains(name); }
+
+		// Stand-in only: the host puts the state machine in a state, by its full path ("Base Layer.x").
+		public void SetState(string fullPath) { state = StringToHash(fullPath); }
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { nameHash = state }; }
+		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
 	}
 	public struct AnimatorStateInfo {
 		public int nameHash { get; set; }

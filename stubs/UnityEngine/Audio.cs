@@ -1,5 +1,4 @@
 // Stand-in for Unity 4's audio API: a source keeps its clip, volume and whether it plays; nothing sounds.
-// Declarations only where a later issue brings the behaviour (see README.md).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,6 +14,6 @@ namespace UnityEngine {
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { throw new NotImplementedException("playing a mission"); }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 }

@@ -30,6 +30,8 @@ namespace UnityEngine {
 			sceneBuilders.Clear(); prefabBuilders.Clear(); prefabs.Clear();
 			pendingLevel = null; pendingOperation = null; quitRequested = false; deferAwake = 0;
 			Time.Reset();
+			Physics.Reset();
+			Input.Reset();
 			Application.loadedLevelName = null;
 			PlayerPrefs.Reload();
 		}
@@ -79,6 +81,7 @@ namespace UnityEngine {
 					if (!b.started && b.isActiveAndEnabled && !b.destroyed) { b.started = true; Call(b, "Start", null); }
 				foreach (MonoBehaviour b in behaviours)
 					if (b.started && b.isActiveAndEnabled && !b.destroyed) Call(b, "Update", null);
+				Physics.Triggers();
 				foreach (MonoBehaviour b in Behaviours(false)) RunInvokes(b);
 				foreach (MonoBehaviour b in Behaviours(true)) {
 					foreach (Coroutine co in b.coroutines.ToList()) {
@@ -90,6 +93,7 @@ namespace UnityEngine {
 					if (b.started && b.isActiveAndEnabled && !b.destroyed) Call(b, "LateUpdate", null);
 			} finally {
 				inFrame = false;
+				Input.EndFrame();
 			}
 			foreach (Object o in toDestroy.ToList()) DestroyNow(o);
 			toDestroy.Clear();

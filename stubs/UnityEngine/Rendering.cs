@@ -5,11 +5,25 @@ using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
+	// As Unity's, a renderer's materials are its own copies, made the first time they are asked for.
 	public class Renderer : Component {
+		Material[] shared = new Material[0];
+		[NonSerialized] readonly HashSet<Material> own = new HashSet<Material>();
+
 		public bool enabled { get; set; } = true;
-		public Material material { get; set; }
-		public Material[] materials { get; set; }
-		public Material[] sharedMaterials { get; set; }
+		public Material material {
+			get { if (shared.Length == 0) sharedMaterials = new[] { new Material() }; return materials[0]; }
+			set { sharedMaterials = new[] { value }; }
+		}
+		public Material[] materials {
+			get {
+				for (int i = 0; i < shared.Length; i++)
+					if (shared[i] != null && !own.Contains(shared[i])) { shared[i] = shared[i].Copy(); own.Add(shared[i]); }
+				return (Material[])shared.Clone();
+			}
+			set { sharedMaterials = value; }
+		}
+		public Material[] sharedMaterials { get { return (Material[])shared.Clone(); } set { shared = (Material[])value.Clone(); } }
 		public bool isVisible { get; set; }
 		public Bounds bounds { get; set; }
 	}
@@ -19,10 +33,14 @@ namespace UnityEngine {
 	}
 	public enum SkinQuality { Bone1 }
 	public class Material : Object {
-		public Color color { get; set; }
+		[NonSerialized] Dictionary<string, Color> colors = new Dictionary<string, Color>();
+		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get; set; }
-		public void SetColor(string propertyName, Color color) { throw new NotImplementedException("playing a mission"); }
-		public Color GetColor(string propertyName) { throw new NotImplementedException("playing a mission"); }
+		public void SetColor(string propertyName, Color color) { colors[propertyName] = color; }
+		public Color GetColor(string propertyName) { return colors.TryGetValue(propertyName, out Color c) ? c : Color.white; }
+		internal Material Copy() {
+			return new Material { name = name, mainTexture = mainTexture, colors = new Dictionary<string, Color>(colors) };
+		}
 	}
 	public class Mesh : Object {
 		public Bounds bounds { get; set; }
@@ -48,11 +66,12 @@ namespace UnityEngine {
 	}
 	public class RenderTexture : Texture {
 	}
-	// A perspective camera with Unity's default field of view (60 degrees); its aspect is the screen's
+	// A perspective camera, of Unity's default field of view (60 degrees) unless set; its aspect is the screen's
 	// unless set. Viewport points run from (0,0) bottom-left to (1,1) top-right, z = depth along its view.
 	public class Camera : Behaviour {
-		const float halfFovTan = 0.57735027f;
 		float aspect_;
+		public float fieldOfView { get; set; } = 60;
+		float halfFovTan { get { return (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2); } }
 		public float aspect { get { return aspect_ > 0 ? aspect_ : (float)Screen.width / Screen.height; } set { aspect_ = value; } }
 
 		public Vector3 ViewportToWorldPoint(Vector3 position) {
