@@ -128,6 +128,7 @@ public static class MissionsScene {
 		GameObject upper = new GameObject("UIUpperMenu");
 		Text("money", upper.transform).gameObject.AddComponent<moneycontrol>();
 		Text("gold", upper.transform).gameObject.AddComponent<goldcontrol>();
+		Text("rank", upper.transform).gameObject.AddComponent<rankcontrol>();
 		HeartsControl hearts = upper.AddComponent<HeartsControl>();
 		hearts.btn_more_energy = Child("btn_more_energy", upper.transform);
 		Button("btn_close", hearts.btn_more_energy.transform, upper, "hide_more_energy");

@@ -7,6 +7,7 @@ ShopScene.Register();
 ImproveScene.Register();
 MissionsScene.Register();
 ServerMapsScene.Register();
+RoomScene.Register();
 Application.LoadLevel("main");
 EngineHost.Frames(150, 1f / 30);
 foreach (tk2dTextMesh text in UnityEngine.Object.FindObjectsOfType<tk2dTextMesh>())
