@@ -72,6 +72,7 @@ public static class RoomScene {
 		mutantes.warning_orientation_w_template.SetActive(false);
 
 		Briefing();
+		if (DeadHunter.MODE_LEVEL_EDITOR || DeadHunter.MODE_LEVEL_LOCAL_EDITOR) EditorRoom.Build();
 		new GameObject("AppExitCreator").AddComponent<AppExitCreator>().AppExitPrefab = (GameObject)Resources.Load("Prefabs/AppExit");
 	}
 

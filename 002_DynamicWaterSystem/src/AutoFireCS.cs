@@ -400,6 +400,10 @@ public class AutoFireCS : MonoBehaviour {
 	// The next mission of the type; then what the mission unlocks (a type, a region, extreme mode), with
 	// the keys the missions screen shows as news. The keys are those LoadMission.busca_misiones_existentes reads.
 	void guarda_progreso() {
+		// A mission tried from the editor, or a local one (type 5), is no step of the campaign.
+		if (DeadHunter.MODE_LEVEL_TEST || LoadMission.mission_type > 4) {
+			return;
+		}
 		int region = LoadMission.mission_map;
 		int type = LoadMission.mission_type;
 		int next = LoadMission.number_mission + 1;
