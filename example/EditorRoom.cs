@@ -3,7 +3,7 @@ using UnityEngine;
 // The editor's part of a room scene, built by RoomScene when an editor mode is on: the mission editor
 // (ModeEditor with its camera, the list of the people with its row template, and for the editor of the
 // missions screen the list of the mission files and the test button) and, for a local mission, the local
-// editor's object with its form (ui_create_level: name, mode, map; create, save, share).
+// editor's object with the form of the ServerMaps scene (ui_create_level).
 public static class EditorRoom {
 	public static void Build() {
 		ModeEditor editor = new GameObject("ModeEditor").AddComponent<ModeEditor>();
@@ -32,35 +32,9 @@ public static class EditorRoom {
 		if (DeadHunter.MODE_LEVEL_LOCAL_EDITOR) {
 			GameObject local = new GameObject("ModeEditorLocal");
 			local.AddComponent<ModeEditorLocal>();
-			CreateLevelForm(local.transform);
+			// The same form as the ServerMaps scene's; its Start shows save and share here.
+			ServerMapsScene.CreateLevel().transform.parent = local.transform;
 		}
-	}
-
-	// The form of a local mission; its Start shows save and share outside the ServerMaps scene.
-	public static ui_create_level CreateLevelForm(Transform parent) {
-		ui_create_level form = Child("ui_create_level", parent).AddComponent<ui_create_level>();
-		Transform f = form.transform;
-		form.levelname = "";
-		form.textinput = Child("textinput", f).AddComponent<tk2dUITextInput>();
-		form.mode_toggle = Child("mode_toggle", f).AddComponent<tk2dUIToggleButtonGroup>();
-		form.map_toggle = Child("map_toggle", f).AddComponent<tk2dUIToggleButtonGroup>();
-		form.colliders_button_maps = new Collider[DeadHunter.numero_regiones];
-		form.candados = new GameObject[DeadHunter.numero_regiones];
-		for (int i = 0; i < DeadHunter.numero_regiones; i++) {
-			GameObject map = Child("btn_map" + (i + 1), form.map_toggle.transform);
-			form.colliders_button_maps[i] = map.AddComponent<BoxCollider>();
-			form.candados[i] = Child("candado", map.transform);
-		}
-		form.btn_create = Child("btn_create", f);
-		form.bnt_create_sprite = form.btn_create.AddComponent<tk2dSlicedSprite>();
-		form.btn_create.AddComponent<BoxCollider>();
-		Button(form.btn_create, form.gameObject, "create_level");
-		form.btn_save = Child("btn_save", f);
-		Button(form.btn_save, form.gameObject, "save_level");
-		form.btn_share = Child("btn_share", f);
-		Button(form.btn_share, form.gameObject, "share_level");
-		Button(Child("btn_close", f), form.gameObject, "close_ui");
-		return form;
 	}
 
 	static GameObject Child(string name, Transform parent) {

@@ -33,7 +33,7 @@ public static class ServerMapsScene {
 	}
 
 	// The form of a new local mission: its name, mode and map (a padlock on each locked map) and the buttons.
-	static GameObject CreateLevel() {
+	internal static GameObject CreateLevel() {
 		GameObject ui = new GameObject("ui_create_level");
 		Transform t = ui.transform;
 		ui_create_level create = ui.AddComponent<ui_create_level>();
