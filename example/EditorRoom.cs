@@ -1,4 +1,5 @@
 using UnityEngine;
+using static MainScene;
 
 // The editor's part of a room scene, built by RoomScene when an editor mode is on: the mission editor
 // (ModeEditor with its camera, the list of the people with its row template, and for the editor of the
@@ -25,9 +26,9 @@ public static class EditorRoom {
 			// A file's row is its button.
 			EditorFilename file = Child("fila_fichero", templates.transform).AddComponent<EditorFilename>();
 			file.texto = Text("texto", file.transform);
-			Button(file.gameObject, file.gameObject, "OpenFile");
+			Clickable(file.gameObject, file.gameObject, "OpenFile");
 			editor.fila_fichero = file.gameObject;
-			Button(Child("btn_test", ui), editor.gameObject, "test_mission");
+			Clickable(Child("btn_test", ui), editor.gameObject, "test_mission");
 		}
 		if (DeadHunter.MODE_LEVEL_LOCAL_EDITOR) {
 			GameObject local = new GameObject("ModeEditorLocal");
@@ -37,23 +38,8 @@ public static class EditorRoom {
 		}
 	}
 
-	static GameObject Child(string name, Transform parent) {
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent;
-		return go;
-	}
-
-	static tk2dTextMesh Text(string name, Transform parent) {
-		GameObject go = Child(name, parent);
-		go.AddComponent<Renderer>();
-		return go.AddComponent<tk2dTextMesh>();
-	}
-
-	static void Button(string name, Transform parent, GameObject target, string message) {
-		Button(Child(name, parent), target, message);
-	}
-
-	static void Button(GameObject go, GameObject target, string message) {
+	// A button made of an object that is already there.
+	static void Clickable(GameObject go, GameObject target, string message) {
 		tk2dUIItem item = go.AddComponent<tk2dUIItem>();
 		item.sendMessageTarget = target;
 		item.SendMessageOnClickMethodName = message;

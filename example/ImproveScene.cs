@@ -1,4 +1,5 @@
 using UnityEngine;
+using static MainScene;
 
 // The "improveweapon" scene (the upgrades of the selected weapon) as its scene file would build it; its
 // prefabs, the upper menu and the store window, are ShopScene's.
@@ -16,19 +17,19 @@ public static class ImproveScene {
 		improve.default_ease = iTween.EaseType.linear;
 		improve.uiuppermenu_prefab = (GameObject)Resources.Load("Prefabs/UIUpperMenu");
 		improve.ui_iap_prefab = (GameObject)Resources.Load("Prefabs/ui_iap");
-		improve.arma_pos_ref = ShopScene.Child("arma_pos_ref", m).transform;
-		improve.ui_weapon_name = ShopScene.Text("weapon_name", m);
-		improve.ui_power_value = ShopScene.Text("power_value", m);
-		improve.ui_maxzoom_value = ShopScene.Text("maxzoom_value", m);
-		improve.ui_stability_value = ShopScene.Text("stability_value", m);
-		improve.ui_capacity_value = ShopScene.Text("capacity_value", m);
-		improve.ui_max_power_value = ShopScene.Text("max_power_value", m);
-		improve.ui_max_zoom_value = ShopScene.Text("max_zoom_value", m);
-		improve.ui_max_stability_value = ShopScene.Text("max_stability_value", m);
-		improve.ui_max_capacity_value = ShopScene.Text("max_capacity_value", m);
-		improve.texto_change = ShopScene.Child("capacity_label", m).AddComponent<changeTextconditional>();
-		improve.texto_change.texto_to_change = ShopScene.Text("capacity_label_text", improve.texto_change.transform);
-		ShopScene.Button("btn_back", m, improveObject, "load_main_scene");
+		improve.arma_pos_ref = Child("arma_pos_ref", m).transform;
+		improve.ui_weapon_name = Text("weapon_name", m);
+		improve.ui_power_value = Text("power_value", m);
+		improve.ui_maxzoom_value = Text("maxzoom_value", m);
+		improve.ui_stability_value = Text("stability_value", m);
+		improve.ui_capacity_value = Text("capacity_value", m);
+		improve.ui_max_power_value = Text("max_power_value", m);
+		improve.ui_max_zoom_value = Text("max_zoom_value", m);
+		improve.ui_max_stability_value = Text("max_stability_value", m);
+		improve.ui_max_capacity_value = Text("max_capacity_value", m);
+		improve.texto_change = Child("capacity_label", m).AddComponent<changeTextconditional>();
+		improve.texto_change.texto_to_change = Text("capacity_label_text", improve.texto_change.transform);
+		Button("btn_back", m, improveObject, "load_main_scene");
 
 		// Each stat: its bar, its upgrade panel (the button with its price) and its wait panel (the time
 		// left and the button that finishes it at once for its gold price).
@@ -37,15 +38,15 @@ public static class ImproveScene {
 		ProgressBar[] bars = new ProgressBar[4];
 		tk2dTextMesh[] prices = new tk2dTextMesh[4], times = new tk2dTextMesh[4], golds = new tk2dTextMesh[4];
 		for (int i = 0; i < stats.Length; i++) {
-			Transform stat = ShopScene.Child(stats[i], m).transform;
+			Transform stat = Child(stats[i], m).transform;
 			bars[i] = Bar(stat);
-			panels[i] = ShopScene.Child("upgrade", stat);
-			tk2dUIItem upgrade = ShopScene.Button("btn_upgrade", panels[i].transform, improveObject, "upgrade_" + stats[i]);
-			prices[i] = ShopScene.Text("price", upgrade.transform);
-			waits[i] = ShopScene.Child("wait", stat);
-			times[i] = ShopScene.Text("time_left", waits[i].transform);
-			tk2dUIItem now = ShopScene.Button("btn_now", waits[i].transform, improveObject, "upgrade_" + stats[i] + "_now");
-			golds[i] = ShopScene.Text("gold_price", now.transform);
+			panels[i] = Child("upgrade", stat);
+			tk2dUIItem upgrade = Button("btn_upgrade", panels[i].transform, improveObject, "upgrade_" + stats[i]);
+			prices[i] = Text("price", upgrade.transform);
+			waits[i] = Child("wait", stat);
+			times[i] = Text("time_left", waits[i].transform);
+			tk2dUIItem now = Button("btn_now", waits[i].transform, improveObject, "upgrade_" + stats[i] + "_now");
+			golds[i] = Text("gold_price", now.transform);
 		}
 		improve.ui_bar_power = bars[0]; improve.ui_bar_stability = bars[1];
 		improve.ui_bar_zoom = bars[2]; improve.ui_bar_capacity = bars[3];
@@ -62,19 +63,19 @@ public static class ImproveScene {
 
 		GameObject checker = new GameObject("CheckUpgradeWeapons");
 		CheckUpgradeWeapons check = checker.AddComponent<CheckUpgradeWeapons>();
-		check.uibtn = ShopScene.Child("ui_upgrade_done", checker.transform);
-		ShopScene.Button("btn_close", check.uibtn.transform, checker, "cerrar");
+		check.uibtn = Child("ui_upgrade_done", checker.transform);
+		Button("btn_close", check.uibtn.transform, checker, "cerrar");
 		check.uibtn.SetActive(false);
 	}
 
 	// A bar of one box for each upgrade level from 0 to the top, and its yellow boxes up to the mission's need.
 	static ProgressBar Bar(Transform stat) {
-		ProgressBar bar = ShopScene.Child("bar", stat).AddComponent<ProgressBar>();
+		ProgressBar bar = Child("bar", stat).AddComponent<ProgressBar>();
 		bar.boxes = new Renderer[DeadHunter.num_max_status + 1];
 		bar.boxes_yellow = new Renderer[DeadHunter.num_max_status + 1];
 		for (int i = 0; i < bar.boxes.Length; i++) {
-			bar.boxes[i] = ShopScene.Child("box" + i, bar.transform).AddComponent<Renderer>();
-			bar.boxes_yellow[i] = ShopScene.Child("yellow" + i, bar.transform).AddComponent<Renderer>();
+			bar.boxes[i] = Child("box" + i, bar.transform).AddComponent<Renderer>();
+			bar.boxes_yellow[i] = Child("yellow" + i, bar.transform).AddComponent<Renderer>();
 			bar.boxes_yellow[i].enabled = false;
 		}
 		return bar;

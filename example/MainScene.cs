@@ -3,7 +3,7 @@ using UnityEngine;
 
 // The "main" scene as its scene file would build it: the menu's objects, their inspector fields and
 // the buttons' messages; and the prefabs it uses (those referenced from the inspector are built as
-// assets through the prefab registry too).
+// assets through the prefab registry too). Its Child, Text and Button make the objects of every scene.
 public static class MainScene {
 	public static void Register() {
 		EngineHost.RegisterScene("main", Build);
@@ -234,19 +234,19 @@ public static class MainScene {
 		return exit;
 	}
 
-	static GameObject Child(string name, Transform parent) {
+	internal static GameObject Child(string name, Transform parent) {
 		GameObject go = new GameObject(name);
 		if (parent != null) go.transform.parent = parent;
 		return go;
 	}
 
-	static tk2dTextMesh Text(string name, Transform parent) {
+	internal static tk2dTextMesh Text(string name, Transform parent) {
 		GameObject go = Child(name, parent);
 		go.AddComponent<Renderer>();
 		return go.AddComponent<tk2dTextMesh>();
 	}
 
-	static tk2dUIItem Button(string name, Transform parent, GameObject target, string message) {
+	internal static tk2dUIItem Button(string name, Transform parent, GameObject target, string message) {
 		tk2dUIItem item = Child(name, parent).AddComponent<tk2dUIItem>();
 		item.sendMessageTarget = target;
 		item.SendMessageOnClickMethodName = message;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using static MainScene;
 
 // The "missions" scene as its scene file would build it: the mission screen's objects, inspector fields and
 // buttons' messages, and the prefabs it uses (the boxes, the notes, the upper menu with the energy).
@@ -180,24 +181,5 @@ public static class MissionsScene {
 		box.AddComponent<hideAction>();
 		Button("btn_close", box.transform, box, "hide");
 		return box;
-	}
-
-	static GameObject Child(string name, Transform parent) {
-		GameObject go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent;
-		return go;
-	}
-
-	static tk2dTextMesh Text(string name, Transform parent) {
-		GameObject go = Child(name, parent);
-		go.AddComponent<Renderer>();
-		return go.AddComponent<tk2dTextMesh>();
-	}
-
-	static tk2dUIItem Button(string name, Transform parent, GameObject target, string message) {
-		tk2dUIItem item = Child(name, parent).AddComponent<tk2dUIItem>();
-		item.sendMessageTarget = target;
-		item.SendMessageOnClickMethodName = message;
-		return item;
 	}
 }

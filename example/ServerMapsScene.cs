@@ -1,4 +1,5 @@
 using UnityEngine;
+using static MainScene;
 
 // The "ServerMaps" scene as its scene file would build it: the list of the local missions with its row
 // template and buttons, and the prefab of the window that creates a local mission.
@@ -65,24 +66,5 @@ public static class ServerMapsScene {
 		group.sendMessageTarget = target;
 		group.SendMessageOnChangeMethodName = message;
 		return group;
-	}
-
-	static GameObject Child(string name, Transform parent) {
-		GameObject go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent;
-		return go;
-	}
-
-	static tk2dTextMesh Text(string name, Transform parent) {
-		GameObject go = Child(name, parent);
-		go.AddComponent<Renderer>();
-		return go.AddComponent<tk2dTextMesh>();
-	}
-
-	static tk2dUIItem Button(string name, Transform parent, GameObject target, string message) {
-		tk2dUIItem item = Child(name, parent).AddComponent<tk2dUIItem>();
-		item.sendMessageTarget = target;
-		item.SendMessageOnClickMethodName = message;
-		return item;
 	}
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using static MainScene;
 
 // The "tienda" scene (the weapon shop) as its scene file would build it, and the prefabs that it and the
 // "improveweapon" scene use: the upper menu with the money and gold counters, and the store window.
@@ -120,24 +121,5 @@ public static class ShopScene {
 		Button("btn_ok", store.ui_purchasing_process.transform, root, "close_ui_purchasing_info");
 		Button("btn_close", root.transform, root, "close_store");
 		return root;
-	}
-
-	internal static GameObject Child(string name, Transform parent) {
-		GameObject go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent;
-		return go;
-	}
-
-	internal static tk2dTextMesh Text(string name, Transform parent) {
-		GameObject go = Child(name, parent);
-		go.AddComponent<Renderer>();
-		return go.AddComponent<tk2dTextMesh>();
-	}
-
-	internal static tk2dUIItem Button(string name, Transform parent, GameObject target, string message) {
-		tk2dUIItem item = Child(name, parent).AddComponent<tk2dUIItem>();
-		item.sendMessageTarget = target;
-		item.SendMessageOnClickMethodName = message;
-		return item;
 	}
 }
