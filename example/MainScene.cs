@@ -69,6 +69,10 @@ public static class MainScene {
 		GameObject ui = new GameObject("UI");
 		FacebookPanel(ui.transform);
 		GooglePlayPanel(ui.transform);
+		// The play and improve buttons that the menu's tutorial lets through while it holds the rest of the screen.
+		Transform down = Child("ui_downcenter", ui.transform).transform;
+		Button("button_fire", down, menuObject, "load_next_scene");
+		Button("button_mejorarweapon", down, menuObject, "load_mejora_scene");
 	}
 
 	// The friends' leaderboard: the login offer, a row template that the list is built from, the pop-up of

@@ -3,6 +3,7 @@ using UnityEngine;
 
 // Loads the first scene, "main", as Unity would, runs five seconds of frames and prints what the menu shows.
 MainScene.Register();
+TutorialPrefab.Register();
 RoomScene.Register();
 ShopScene.Register();
 ImproveScene.Register();

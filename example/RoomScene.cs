@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 // The room scenes ("room", "room2", "room3", "room4", one a map) as their scene files would build them:
@@ -6,7 +7,9 @@ using UnityEngine;
 // carry people; and the prefabs they use: the person with its body parts (layer 13), the shot's trail
 // and blood, the upper menu of the result window.
 public static class RoomScene {
-	const int suelo = 8, cuerpo = 13;
+	const int suelo = 9, cuerpo = 13;
+	// The layer the tutorial's rays find people on (a capsule round each).
+	const int personaje = 8;
 
 	public static void Register() {
 		foreach (string room in new[] { "room", "room2", "room3", "room4" })
@@ -16,6 +19,9 @@ public static class RoomScene {
 		EngineHost.RegisterPrefab("Prefabs/sangre", Blood);
 		EngineHost.RegisterPrefab("Prefabs/UIUpperMenuRoom", UpperMenu);
 		EngineHost.RegisterPrefab("Prefabs/ui_arma_cedida", () => new GameObject("ui_arma_cedida"));
+		EngineHost.RegisterPrefab("Prefabs/boxhelp_ui", BoxWindow);
+		EngineHost.RegisterPrefab("Prefabs/dog", Dog);
+		EngineHost.RegisterPrefab("Prefabs/misil", Blast);
 	}
 
 	static void Build() {
@@ -72,7 +78,160 @@ public static class RoomScene {
 		mutantes.warning_orientation_w_template.SetActive(false);
 
 		Briefing();
+		PowerUps(prefab, autofire, spawns);
 		new GameObject("AppExitCreator").AddComponent<AppExitCreator>().AppExitPrefab = (GameObject)Resources.Load("Prefabs/AppExit");
+	}
+
+	// Power-ups, secret boxes and cameras: the extras' buttons with their counters, the move arrows and the
+	// zoom slider, the power-up question and the offer, the radar window, the dog's place, two secret boxes,
+	// the bullet camera of spawn 2, the intro camera path, the Facebook pop-up; and the inspector values
+	// of AutoFireCS that go with them.
+	static void PowerUps(GameObject prefab, AutoFireCS autofire, Transform[] spawns) {
+		autofire.allow_spankys = true;
+		autofire.allow_hollows = true;
+		autofire.allow_dogs = true;
+		autofire.allow_radar = true;
+		autofire.open_question_powerups = true;
+		Transform gui = prefab.transform.Find("CameraGUI");
+		Transform extras = Child("btn_extras", gui).transform;
+		autofire.ui_spankys_valor = Text("value", Button("btn_slowmotion", extras, prefab, "press_spankys").transform);
+		autofire.ui_hollows_valor = Text("value", Button("btn_bullethollow", extras, prefab, "press_hollows").transform);
+		autofire.ui_dogs_valor = Text("value", Button("btn_dogs", extras, prefab, "press_dogs").transform);
+		autofire.ui_radar_valor = Text("value", Button("btn_radar", extras, prefab, "press_radar").transform);
+		Button("btn_left", gui, prefab, "move_left");
+		Button("btn_right", gui, prefab, "move_right");
+		Button("btn_slider", gui, prefab, "zoom_slider");
+		Button("btn_si", autofire.ui_aceptar_powerup.transform, prefab, "aceptar_powerup");
+		Button("btn_no", autofire.ui_aceptar_powerup.transform, prefab, "no_activate_powerup");
+		Button("btn_comprar", autofire.ui_comprar_mas.transform, prefab, "comprar_mas");
+		Button("btn_no", autofire.ui_comprar_mas.transform, prefab, "no_activate_powerup");
+		autofire.ui_iap_prefab = (GameObject)Resources.Load("Prefabs/ui_iap");
+		autofire.misil_prefab = (GameObject)Resources.Load("Prefabs/misil");
+		autofire.dog_prefab = (GameObject)Resources.Load("Prefabs/dog");
+		autofire.dog_initialpos = new GameObject("dog_place").transform;
+		autofire.dog_initialpos.position = new Vector3(5, 0, -10);
+		autofire.radar = Radar(gui);
+		autofire.ui_facebook_ingame = FacebookInGamePopup.Build();
+		autofire.ui_facebook_ingame.SetActive(false);
+
+		GameObject boxWindow = (GameObject)Resources.Load("Prefabs/boxhelp_ui");
+		string[] boxes = { "secretbox", "secretbox2" };
+		Vector3[] places = { new Vector3(-6, 0.5f, -12), new Vector3(26, 0.5f, -12) };
+		for (int i = 0; i < boxes.Length; i++) {
+			GameObject box = new GameObject(boxes[i]);
+			box.transform.position = places[i];
+			box.AddComponent<BoxCollider>();
+			box.AddComponent<Rigidbody>();
+			boxhelp help = box.AddComponent<boxhelp>();
+			help.boxhelp_ui_prefab = boxWindow;
+			help.particles = Child("particles", box.transform);
+		}
+
+		TriggerBulletCam bulletcam = new GameObject("TriggerBulletCam").AddComponent<TriggerBulletCam>();
+		bulletcam.spawns_with_camera = new List<int> { 2 };
+		Camera camera = Child("BulletCam2", bulletcam.transform).AddComponent<Camera>();
+		camera.enabled = false;
+		bulletcam.camref = new List<Camera> { camera };
+		autofire.bulletcam = bulletcam;
+		CameraPath();
+	}
+
+	// The radar: the player's mark with the people's and boxes' mark templates (they blink), and the map
+	// of each region under it.
+	static RadarControl Radar(Transform gui) {
+		GameObject window = Child("ui_radar", gui);
+		RadarControl radar = window.AddComponent<RadarControl>();
+		radar.tr_player_mark = Child("player_mark", window.transform).transform;
+		radar.zombie_mark_template = Mark("zombie_mark", radar.tr_player_mark);
+		radar.human_mark_template = Mark("human_mark", radar.tr_player_mark);
+		radar.caja_mark_template = Mark("caja_mark", radar.tr_player_mark);
+		radar.tr_map = Child("map", window.transform);
+		GameObject[] maps = new GameObject[4];
+		for (int i = 0; i < maps.Length; i++) {
+			maps[i] = Child("map" + (i + 1), radar.tr_map.transform);
+			maps[i].SetActive(false);
+		}
+		radar.map1 = maps[0];
+		radar.map2 = maps[1];
+		radar.map3 = maps[2];
+		radar.map4 = maps[3];
+		window.SetActive(false);
+		return radar;
+	}
+
+	static GameObject Mark(string name, Transform parent) {
+		GameObject mark = Child(name, parent);
+		mark.AddComponent<Renderer>();
+		mark.AddComponent<tk2dRadar>();
+		return mark;
+	}
+
+	// The intro camera path over a zombie's way: six points that ZombieCamPath moves (or deletes), played
+	// on the briefing's zombie camera; the zombie and human layer templates beside it.
+	static void CameraPath() {
+		GameObject root = new GameObject("ZombieCamPath");
+		CameraPathBezier path = root.AddComponent<CameraPathBezier>();
+		for (int i = 0; i < 6; i++) {
+			path.points.Add(new Vector3(0, 1, i));
+			path.rotations.Add(null);
+		}
+		CameraPathBezierAnimator animator = root.AddComponent<CameraPathBezierAnimator>();
+		animator.bezier = path;
+		animator.animationTarget = GameObject.Find("UIGameInitial/camerarender").transform;
+		ZombieCamPath campath = root.AddComponent<ZombieCamPath>();
+		campath.camerapath = path;
+		campath.cameranimator = animator;
+		campath.ZombieCamTransform = animator.animationTarget;
+		Transform layers = Child("layers", root.transform).transform;
+		campath.zombie_layer_template = Child("zombie_layer", layers);
+		campath.human_layer_template = Child("human_layer", layers);
+	}
+
+	// The window of a shot secret box: the box turning, open and close, then the prize's icon and value.
+	static GameObject BoxWindow() {
+		GameObject root = new GameObject("boxhelp_ui");
+		Transform r = root.transform;
+		boxhelp_ui window = root.AddComponent<boxhelp_ui>();
+		window.secret_box = Child("secret_box", r);
+		window.title_text = Text("title", r);
+		window.mensaje_text = Text("mensaje", r);
+		window.valor_text = Text("valor", r);
+		window.btn_open = Button("btn_open", r, root, "open_box").gameObject;
+		window.btn_close = Button("btn_close", r, root, "close_box").gameObject;
+		window.btn_ok = Button("btn_ok", r, root, "close_box").gameObject;
+		window.icon_money = Child("icon_money", r);
+		window.icon_gold = Child("icon_gold", r);
+		window.icon_spankys = Child("icon_spankys", r);
+		window.icon_hollowbullets = Child("icon_hollowbullets", r);
+		return root;
+	}
+
+	// The dog: its run, bite and idle clips, the collider it bites with, the point it finds the ground from.
+	static GameObject Dog() {
+		GameObject dog = new GameObject("dog");
+		dogControl control = dog.AddComponent<dogControl>();
+		control.doganimation = dog.AddComponent<Animation>();
+		foreach (string clip in new[] { "run", "bite", "idle" })
+			control.doganimation.AddClip(new AnimationClip { name = clip }, clip);
+		control.dogcollider = dog.AddComponent<SphereCollider>();
+		control.dogcollider.isTrigger = true;
+		control.dogcollider.radius = 0.4f;
+		control.onlyRaycast = 1 << suelo;
+		control.dog_raycast = dog.transform;
+		return dog;
+	}
+
+	// The missile's blast: a trigger sphere that MisilTrigger grows, its wave particles; gone after a while.
+	static GameObject Blast() {
+		GameObject blast = new GameObject("misil");
+		MisilTrigger trigger = blast.AddComponent<MisilTrigger>();
+		trigger.col = blast.AddComponent<SphereCollider>();
+		trigger.col.isTrigger = true;
+		trigger.col.radius = 0.1f;
+		trigger.ondasystem = new[] { Child("onda", blast.transform).AddComponent<ParticleSystem>() };
+		trigger.ondasystem[0].startSize = 1;
+		blast.AddComponent<AutoDestruction>().timetodestroy = 3;
+		return blast;
 	}
 
 	// A parked car (its lights blink when shot), a truck whose trigger carries the people on its spawn
@@ -219,6 +378,11 @@ public static class RoomScene {
 		person.AddComponent<Animator>();
 		PersonControl2 control = person.AddComponent<PersonControl2>();
 		control.onlyRaycast = 1 << suelo;
+		person.layer = personaje;
+		CapsuleCollider capsule = person.AddComponent<CapsuleCollider>();
+		capsule.center = new Vector3(0, 0.9f, 0);
+		capsule.radius = 0.35f;
+		capsule.height = 1.8f;
 		SkinnedMeshRenderer mesh = Child("body", person.transform).AddComponent<SkinnedMeshRenderer>();
 		mesh.sharedMaterials = new[] { new Material { name = "body" } };
 		control.meshrenderer = mesh;

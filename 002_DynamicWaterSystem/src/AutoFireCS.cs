@@ -41,7 +41,7 @@ public class AutoFireCS : MonoBehaviour {
 	public GameObject sangre_prefab;
 	public fxAnimation fx_headshot;
 	public float tiempo_hasta_resultado = 2f;
-	// Power-ups (a later piece of work).
+	// Power-ups, and what the tutorials allow.
 	public bool allow_dogs;
 	public bool allow_hollows;
 	public bool allow_radar;
@@ -63,6 +63,38 @@ public class AutoFireCS : MonoBehaviour {
 	bool recargando;
 	float siguiente_disparo;
 	bool finalizado;
+	// Power-ups: the counters on their buttons, the dog (a prefab sent from its place), the radar window,
+	// the missile's blast, the bullet camera, and what the offers open (the store, the Facebook pop-up).
+	public tk2dTextMesh ui_spankys_valor;
+	public tk2dTextMesh ui_hollows_valor;
+	public tk2dTextMesh ui_dogs_valor;
+	public tk2dTextMesh ui_radar_valor;
+	public GameObject dog_prefab;
+	public Transform dog_initialpos;
+	public RadarControl radar;
+	public GameObject misil_prefab;
+	public TriggerBulletCam bulletcam;
+	public GameObject ui_iap_prefab;
+	public GameObject ui_facebook_ingame;
+	// Hollow bullets multiply each shot's damage while they last.
+	public float multiplicador_hollow = 2f;
+	public float tiempo_camara_bala = 1.5f;
+	// Field of view taken off at each touch of the zoom slider; metres moved at each touch of an arrow.
+	public float paso_zoom = 5f;
+	public float paso_movimiento = 4f;
+	// The power-up asked about (1 spankys, 2 hollow bullets, 3 dogs, 4 radar, 5 missiles), its saved
+	// count's key and its pack in the shop (whose price is in coins or gold); those in use.
+	static readonly string[] claves_powerups = { "", "spankys", "bullets_hollow", "dogs_received", "radarcells", "missiles" };
+	static readonly int[] packs_powerups = { 0, 12, 13, 15, 16, 14 };
+	int powerup_pedido;
+	bool spankys_activos;
+	bool hollows_activos;
+	bool radar_activo;
+	List<PersonControl2> ralentizados = new List<PersonControl2>();
+	List<PersonControl2> marcados_radar = new List<PersonControl2>();
+	dogControl perro;
+	PersonControl2 presa_perro;
+	Camera camara_bala_activa;
 
 	void Awake() {
 		if (!Weapon.weapons_loaded) {
@@ -129,6 +161,7 @@ public class AutoFireCS : MonoBehaviour {
 		Metricas.sendInitialMissionToFlurry();
 		mutantes.activarZombies();
 		actualiza_paneles();
+		inicia_powerups();
 	}
 
 	// Aiming: each finger movement (FingerManager's posX/posY) turns the view once, slower when zoomed.
@@ -159,6 +192,9 @@ public class AutoFireCS : MonoBehaviour {
 			action_recarga();
 			return;
 		}
+		if (!hay_misil()) {
+			return;
+		}
 		siguiente_disparo = Time.time + Weapon.time_next_fire[Weapon.id_arma_selected];
 		Invoke("disparar", 0f);
 	}
@@ -173,11 +209,16 @@ public class AutoFireCS : MonoBehaviour {
 		if (bullettrail_prefab) {
 			Instantiate(bullettrail_prefab, mytransform.position, mytransform.rotation);
 		}
+		if (Weapon.id_arma_selected == 5) {
+			lanza_misil();
+			return;
+		}
 		RaycastHit hit;
 		if (Physics.Raycast(mytransform.position, mytransform.forward, out hit, distancia_disparo, capas_disparo)) {
 			if (hit.transform.gameObject.layer == 13) {
 				impacto_persona(hit);
 			} else {
+				impacto_caja(hit);
 				car_control car = hit.transform.root.GetComponent<car_control>();
 				if (car) {
 					car.activa_alarma();
@@ -207,6 +248,7 @@ public class AutoFireCS : MonoBehaviour {
 		} else {
 			Metricas.played_disparos_alcanzados_secundaria++;
 		}
+		multiplier *= multiplicador_disparo();
 		Vector3 fuerza = mytransform.forward * Weapon.forceShoot[Weapon.id_arma_selected];
 		person.activaBody(Weapon.selected_actual_power, multiplier, fuerza, hit.transform, hit.point, zone);
 		if (human) {
@@ -226,6 +268,7 @@ public class AutoFireCS : MonoBehaviour {
 			}
 		}
 		if (person.isRigidbodyActivated) {
+			camara_bala(person, hit.point);
 			zombie_muerto();
 		}
 	}
@@ -441,6 +484,314 @@ public class AutoFireCS : MonoBehaviour {
 		}
 	}
 
-	public void add_dogs_from_fb() { throw new NotImplementedException("Facebook and Google Play"); }
-	public void update_powers_from_secretbox() { throw new NotImplementedException("power-ups"); }
+	// The counters on the power-up buttons, read again after a secret box or the Facebook login paid some.
+	public void update_powers_from_secretbox() {
+		tk2dTextMesh[] textos = { null, ui_spankys_valor, ui_hollows_valor, ui_dogs_valor, ui_radar_valor };
+		for (int i = 1; i < textos.Length; i++) {
+			if (textos[i]) {
+				textos[i].text = SaveLoadData.loadInt(claves_powerups[i], 0) + "";
+				textos[i].Commit();
+			}
+		}
+	}
+
+	public void add_dogs_from_fb() {
+		update_powers_from_secretbox();
+	}
+
+	// Play starts: the power-ups' counters, and the campaign's tutorial of the mission.
+	void inicia_powerups() {
+		update_powers_from_secretbox();
+		int tutorial = tutorial_de_mision();
+		if (tutorial > SaveLoadData.loadInt("tutorial_status", 0)) {
+			GameObject tuto = Instantiate(Resources.Load("Prefabs/MODE_TUTORIAL")) as GameObject;
+			tuto.name = "MODE_TUTORIAL";
+			ModeTutorial mode = tuto.GetComponent<ModeTutorial>();
+			if (mode) {
+				mode.ActivarTutorialGame(tutorial);
+			}
+		}
+	}
+
+	// The suburbs' first eight daily missions each teach one thing (the menus' tutorials follow the same
+	// numbers); a local or test mission teaches nothing.
+	int tutorial_de_mision() {
+		if (DeadHunter.MODE_TEST_LOCALMISSION || DeadHunter.MODE_LEVEL_TEST || LoadMission.mission_map != 1) {
+			return 0;
+		}
+		if (LoadMission.mission_type != 1 || LoadMission.number_mission > 8) {
+			return 0;
+		}
+		return LoadMission.number_mission;
+	}
+
+	// The power-up buttons.
+	void press_spankys() { pide_powerup(1, allow_spankys && !spankys_activos); }
+	void press_hollows() { pide_powerup(2, allow_hollows && !hollows_activos); }
+	void press_dogs() { pide_powerup(3, allow_dogs && !presa_perro); }
+	void press_radar() { pide_powerup(4, allow_radar && !radar_activo); }
+
+	// A power-up is asked about first (unless open_question_powerups is off), with play stopped; with none
+	// left the offer to buy more opens instead, or for dogs, before any Facebook login, the Facebook pop-up.
+	void pide_powerup(int tipo, bool permitido) {
+		if (!permitido || endgame || ui_aceptar_powerup.activeSelf || ui_comprar_mas.activeSelf) {
+			return;
+		}
+		powerup_pedido = tipo;
+		if (SaveLoadData.loadInt(claves_powerups[tipo], 0) <= 0) {
+			if (tipo == 3 && ui_facebook_ingame && PlayerPrefs.GetInt("fblogged") == 0) {
+				login_to_fb_opened = true;
+				ui_facebook_ingame.SetActive(true);
+				return;
+			}
+			Time.timeScale = 0;
+			ui_comprar_mas.SetActive(true);
+			return;
+		}
+		if (open_question_powerups) {
+			Time.timeScale = 0;
+			ui_aceptar_powerup.SetActive(true);
+		} else {
+			activa_powerup(tipo);
+		}
+	}
+
+	void aceptar_powerup() {
+		ui_aceptar_powerup.SetActive(false);
+		Time.timeScale = 1;
+		activa_powerup(powerup_pedido);
+	}
+
+	// Closes the question or the offer and play goes on.
+	void no_activate_powerup() {
+		ui_aceptar_powerup.SetActive(false);
+		ui_comprar_mas.SetActive(false);
+		Time.timeScale = 1;
+	}
+
+	// The offer opens the store on the currency of the power-up's pack.
+	void comprar_mas() {
+		GameObject tienda = Instantiate(ui_iap_prefab) as GameObject;
+		DHStorekit store = tienda.GetComponent<DHStorekit>();
+		if (store) {
+			int moneda = Weapon.ismoneyorgold[packs_powerups[powerup_pedido]] == 1 ? 2 : 1;
+			store.pre_load_store(moneda, gameObject);
+		}
+	}
+
+	// Spends one of the power-up and sets it going for DeadHunter.tiempo_para_consumibles (the dog for its bite).
+	void activa_powerup(int tipo) {
+		int quedan = SaveLoadData.loadInt(claves_powerups[tipo], 0);
+		if (quedan <= 0 || (tipo == 3 && !envia_perro())) {
+			return;
+		}
+		SaveLoadData.saveInt(claves_powerups[tipo], quedan - 1, false);
+		float tiempo = DeadHunter.tiempo_para_consumibles;
+		if (tipo == 1) {
+			spankys_activos = true;
+			DeadHunter.spankys_usados++;
+			Metricas.played_spankys_consumidos++;
+			Metricas.estadisticas_saveIntIncremental("spankys_usados", 1);
+			ralentizados = personas_vivas();
+			foreach (PersonControl2 person in ralentizados) {
+				person.updateSpeedAnimation(true);
+				person.AddSpankyMaterial();
+			}
+			Invoke("fin_spankys", tiempo);
+		} else if (tipo == 2) {
+			hollows_activos = true;
+			DeadHunter.hollowbullets_usados++;
+			Metricas.played_bulletshollows_consumidos++;
+			Invoke("fin_hollows", tiempo);
+		} else if (tipo == 3) {
+			Metricas.played_dogs_consumidos++;
+			Metricas.estadisticas_saveIntIncremental("dogs_usados", 1);
+		} else if (tipo == 4) {
+			radar_activo = true;
+			Metricas.played_radar_consumidos++;
+			radar.gameObject.SetActive(true);
+			radar.activarRadar();
+			marcados_radar = personas_vivas();
+			foreach (PersonControl2 person in marcados_radar) {
+				person.AddRadarMaterial();
+			}
+			Invoke("fin_radar", tiempo);
+		}
+		update_powers_from_secretbox();
+	}
+
+	List<PersonControl2> personas_vivas() {
+		List<PersonControl2> people = new List<PersonControl2>();
+		foreach (PersonControl2 person in mutantes.zombiesPersonControl) {
+			if (person && !person.isdead) people.Add(person);
+		}
+		foreach (PersonControl2 person in mutantes.humanPersonControl) {
+			if (person && !person.isdead) people.Add(person);
+		}
+		return people;
+	}
+
+	void fin_spankys() {
+		spankys_activos = false;
+		foreach (PersonControl2 person in ralentizados) {
+			if (person) {
+				person.updateSpeedAnimation(false);
+				person.RemoveSpankysMaterial();
+			}
+		}
+	}
+
+	void fin_hollows() {
+		hollows_activos = false;
+	}
+
+	void fin_radar() {
+		radar_activo = false;
+		radar.desactivarRadar();
+		radar.gameObject.SetActive(false);
+		foreach (PersonControl2 person in marcados_radar) {
+			if (person) person.RemoveRadarMaterial();
+		}
+	}
+
+	// The dog runs from its place to the living zombie nearest to it; false when there is none.
+	bool envia_perro() {
+		PersonControl2 presa = null;
+		float distancia = float.MaxValue;
+		foreach (PersonControl2 zombie in mutantes.zombiesPersonControl) {
+			if (!zombie || zombie.isdead || zombie.ishuman) continue;
+			float d = (zombie.transform.position - dog_initialpos.position).sqrMagnitude;
+			if (d < distancia) {
+				distancia = d;
+				presa = zombie;
+			}
+		}
+		if (!presa) {
+			return false;
+		}
+		presa_perro = presa;
+		GameObject dog = Instantiate(dog_prefab, dog_initialpos.position, dog_initialpos.rotation) as GameObject;
+		perro = dog.GetComponent<dogControl>();
+		perro.initialpos = dog_initialpos;
+		perro.targetOfthePerson = presa.transform;
+		perro.waypoints_intermedios = new List<Transform>();
+		perro.isActive = true;
+		InvokeRepeating("vigila_perro", 0.1f, 0.1f);
+		return true;
+	}
+
+	// Once the dog reaches its zombie it bites and holds it for DeadHunter.action_dog_time, then goes; a
+	// zombie killed before that sends it away.
+	void vigila_perro() {
+		if (!presa_perro || presa_perro.isdead) {
+			CancelInvoke("vigila_perro");
+			perro.gameObject.SetActive(false);
+			presa_perro = null;
+		} else if (perro.targetOfthePerson == null) {
+			CancelInvoke("vigila_perro");
+			perro.activatedog();
+			presa_perro.action_dog_on();
+			Invoke("fin_perro", DeadHunter.action_dog_time);
+		}
+	}
+
+	void fin_perro() {
+		presa_perro = null;
+	}
+
+	// Hollow bullets multiply a shot's damage while they last.
+	float multiplicador_disparo() {
+		return hollows_activos ? multiplicador_hollow : 1f;
+	}
+
+	// With the rocket launcher (weapon 5) a shot spends a missile; with none left the offer opens instead.
+	bool hay_misil() {
+		if (Weapon.id_arma_selected != 5 || SaveLoadData.loadInt("missiles", 0) > 0) {
+			return true;
+		}
+		powerup_pedido = 5;
+		Time.timeScale = 0;
+		ui_comprar_mas.SetActive(true);
+		return false;
+	}
+
+	// The missile sets off the growing blast (MisilTrigger) where the shot meets the street or a body.
+	void lanza_misil() {
+		SaveLoadData.saveInt("missiles", SaveLoadData.loadInt("missiles", 0) - 1, false);
+		Vector3 punto = mytransform.position + mytransform.forward * distancia_disparo;
+		RaycastHit hit;
+		if (Physics.Raycast(mytransform.position, mytransform.forward, out hit, distancia_disparo, capas_disparo)) {
+			punto = hit.point;
+		}
+		Instantiate(misil_prefab, punto, Quaternion.identity);
+		if (balas[arma] <= 0 && !endgame) {
+			action_recarga();
+		}
+		actualiza_paneles();
+	}
+
+	// A shot secret box opens its window (the reload waits for it to close when the shot emptied the weapon).
+	void impacto_caja(RaycastHit hit) {
+		boxhelp caja = hit.transform.GetComponent<boxhelp>();
+		if (caja) {
+			caja.oldstatus = DeadHunter.status_game;
+			caja.desactivarCaja(mytransform.forward, hit.point, balas[arma] <= 0);
+		}
+	}
+
+	// A zombie killed on a spawn with a bullet camera, while it is in that camera's view: the camera
+	// follows the shot into it, then the player's view comes back.
+	void camara_bala(PersonControl2 person, Vector3 punto) {
+		if (!bulletcam || !person.activar_cam_muerte || camara_bala_activa) {
+			return;
+		}
+		Camera cam = bulletcam.CameraFromSpawn(person.actual_spawnID);
+		if (!cam) {
+			return;
+		}
+		camara_bala_activa = cam;
+		cam.transform.position = mytransform.position;
+		cam.transform.LookAt(punto);
+		cam.enabled = true;
+		cameraplayer.enabled = false;
+		Vector3 fin = punto - mytransform.forward * 1.5f;
+		iTween.MoveTo(cam.gameObject, iTween.Hash("x", fin.x, "y", fin.y, "z", fin.z, "time", tiempo_camara_bala));
+		Invoke("fin_camara_bala", tiempo_camara_bala + 0.5f);
+	}
+
+	void fin_camara_bala() {
+		camara_bala_activa.enabled = false;
+		camara_bala_activa = null;
+		cameraplayer.enabled = true;
+	}
+
+	// The zoom slider: each touch zooms one step further in, with the scope, while the view does not turn.
+	void zoom_slider() {
+		if (endgame) {
+			return;
+		}
+		is_scroll_zooming = true;
+		zoom_activo = true;
+		gui_zoom_mirilla.enabled = true;
+		cameraplayer.fieldOfView = Mathf.Max(Weapon.selected_actual_zoom, cameraplayer.fieldOfView - paso_zoom);
+	}
+
+	// The arrows move the player along its spawn's side, within its limits.
+	void move_left() { mueve_jugador(-paso_movimiento); }
+	void move_right() { mueve_jugador(paso_movimiento); }
+
+	void mueve_jugador(float paso) {
+		if (endgame || DeadHunter.status_game != 2) {
+			return;
+		}
+		SpawnPlayerValues spawn = spawnplayervalues[spawnID];
+		Vector3 offset = player.position - spawn.transform.position;
+		if (spawn.offsetX_max != 0) {
+			offset.x = Mathf.Clamp(offset.x + paso, spawn.offsetX_min, spawn.offsetX_max);
+		} else {
+			offset.z = Mathf.Clamp(offset.z + paso, spawn.offsetZ_min, spawn.offsetZ_max);
+		}
+		player.position = spawn.transform.position + offset;
+		playerPOS = player.position;
+	}
 }

@@ -42,6 +42,8 @@ public class boxhelp : MonoBehaviour {
 		} else {
 			premio_valor = DeadHunter.secretbox_max_other [Random.Range (0, DeadHunter.secretbox_max_other.Length)];
 		}
+		// The secret boxes' multiplier (saved "multiplier_secretbox", read by the menu) multiplies every prize.
+		premio_valor = premio_valor * DeadHunter.multiplier_secretbox;
 		
 		
 		
