@@ -123,4 +123,118 @@ public class PowerUpTests : GameTest {
 		Shoot(Head(zombies[2]));
 		Assert.Equal(20, zombies[2].damage, 3);
 	}
+
+	[Fact]
+	public void TheDogRunsToAZombieBitesAndHoldsItThenLeaves() {
+		SaveLoadData.saveInt("dogs_received", 1, false);
+		StartRoom(1, 1);
+		PersonControl2 zombie = mutantes.zombiesPersonControl[0];
+		Press(Gui + "btn_extras/btn_dogs");
+		Press(Gui + "ui_aceptar_powerup/btn_si");
+		Assert.Equal(0, Saved("dogs_received"));
+		Assert.Equal(1, Metricas.played_dogs_consumidos);
+		dogControl dog = UnityEngine.Object.FindObjectOfType<dogControl>();
+		for (int i = 0; i < 300 && !zombie.GetComponent<Animator>().GetBool("ataca"); i++) EngineHost.Frames(1, 1f / 30);
+		Assert.True(zombie.GetComponent<Animator>().GetBool("ataca"));
+		Assert.True((dog.transform.position - zombie.transform.position).magnitude < 1);
+		Assert.Equal(0.15f * zombie.damage_objetive, zombie.damage, 3);
+
+		Frames(DeadHunter.action_dog_time + 0.5f);
+		Assert.False(zombie.GetComponent<Animator>().GetBool("ataca"));
+		Assert.True(dog.irse);
+		Frames(3);
+		Assert.False(dog.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void TheRadarMarksEveryoneAndTheBoxesWhileItLasts() {
+		SaveLoadData.saveInt("radarcells", 1, false);
+		StartRoom(1, 1);
+		Press(Gui + "btn_extras/btn_radar");
+		Press(Gui + "ui_aceptar_powerup/btn_si");
+		Assert.Equal(0, Saved("radarcells"));
+		Assert.Equal(1, Metricas.played_radar_consumidos);
+		Assert.Equal("thinRadarRed", Materials(mutantes.zombiesPersonControl[0]).Last());
+		Assert.Equal("thinRadarGreen", Materials(mutantes.humanPersonControl[0]).Last());
+		Frames(1);
+		Transform marks = Find(Gui + "ui_radar/player_mark").transform;
+		// The zombie, the three humans and the two boxes; the zombies' spare marks hidden.
+		int shown = 0;
+		foreach (Transform mark in marks) if (mark.gameObject.activeSelf) shown++;
+		Assert.Equal(6, shown);
+		Assert.True(Find(Gui + "ui_radar/map/map1").activeSelf);
+		Vector3 zombie = mutantes.zombiestr[0].position, player = autofire.player.position;
+		Vector3 expected = new Vector3(player.x - zombie.x, zombie.z - player.z, 0) * 0.0025f;
+		Frames(1);
+		Assert.Equal(expected.x, Find(Gui + "ui_radar/player_mark/zombie_mark(Clone)").transform.localPosition.x, 2);
+
+		Frames(DeadHunter.tiempo_para_consumibles);
+		Assert.False(Showing(Gui + "ui_radar"));
+		Assert.DoesNotContain("thinRadarRed", Materials(mutantes.zombiesPersonControl[0]));
+	}
+
+	// The rocket launcher as the secondary weapon, with missiles.
+	void StartWithLauncher(int missiles) {
+		SaveLoadData.saveInt("id_arma_secundaria", 5, false);
+		SaveLoadData.saveInt("missiles", missiles, false);
+		StartRoom(1, 1);
+		Press(Gui + "btn_swap");
+	}
+
+	[Fact]
+	public void AMissileKillsTheZombiesItsBlastReachesAndFailsTheMissionIfItCatchesAHuman() {
+		StartWithLauncher(2);
+		PersonControl2 zombie = mutantes.zombiesPersonControl[0];
+		// Away from the human beside its start (at x 6), a blast on the street beside it takes only the zombie.
+		for (int i = 0; i < 300 && zombie.transform.position.x > 3; i++) EngineHost.Frames(1, 1f / 30);
+		Shoot(zombie.transform.position - new Vector3(1.5f, 0, 0));
+		Frames(0.5f);
+		Assert.True(zombie.isdead);
+		Assert.Equal(1, DeadHunter.zombies_died);
+		Assert.Equal(1, Metricas.estadisticas_loadInt("zombies_killed_bymissiles", 0));
+		Assert.Equal(1, Saved("missiles"));
+		Assert.True(DeadHunter.iscompleted);
+
+		StartWithLauncher(1);
+		Shoot(Head(mutantes.zombiesPersonControl[0]));
+		Frames(0.5f);
+		Assert.True(DeadHunter.has_disparado_humano);
+		Assert.False(DeadHunter.iscompleted);
+		Assert.True(autofire.endgame);
+		Assert.Equal(0, DeadHunter.zombies_died);
+	}
+
+	[Fact]
+	public void WithNoneLeftTheOfferOpensTheStoreAndTheBackButtonClosesEach() {
+		StartRoom(1, 1);
+		Press(Gui + "btn_extras/btn_radar");
+		Assert.False(Showing(Gui + "ui_aceptar_powerup"));
+		Assert.True(Showing(Gui + "ui_comprar_mas"));
+		Assert.Equal(0f, Time.timeScale);
+		Press(Gui + "ui_comprar_mas/btn_comprar");
+		// Radar cells are bought with coins.
+		Assert.True(Showing("ui_iap(Clone)/coins"));
+		Assert.False(Showing("ui_iap(Clone)/gold"));
+		Back();
+		Assert.False(Showing("ui_iap(Clone)"));
+		Assert.True(Showing(Gui + "ui_comprar_mas"));
+		Back();
+		Assert.False(Showing(Gui + "ui_comprar_mas"));
+		Assert.Equal(1f, Time.timeScale);
+
+		// The question's "no" spends nothing; a missile with none left offers more (in gold).
+		SaveLoadData.saveInt("spankys", 1, false);
+		Press(Gui + "btn_extras/btn_slowmotion");
+		Press(Gui + "ui_aceptar_powerup/btn_no");
+		Assert.Equal(1, Saved("spankys"));
+		Assert.Equal(1f, Time.timeScale);
+		SaveLoadData.saveInt("id_arma_secundaria", 5, false);
+		Weapon.id_arma_secundaria = 5;
+		Press(Gui + "btn_swap");
+		Press(Gui + "btn_fire");
+		Assert.True(Showing(Gui + "ui_comprar_mas"));
+		Press(Gui + "ui_comprar_mas/btn_comprar");
+		Assert.True(Showing("ui_iap(Clone)/gold"));
+		Assert.Equal(0, Metricas.played_balas_secundarias_gastadas);
+	}
 }
