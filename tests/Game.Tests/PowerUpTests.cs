@@ -18,7 +18,7 @@ public class PowerUpTests : GameTest {
 	}
 
 	// A mission of the suburbs' diary, its tutorial already seen unless asked for.
-	void StartRoom(int type, int id, bool tutorial = false) {
+	void StartRoom(int type, int id, bool tutorial = false, bool play = true) {
 		if (!tutorial) SaveLoadData.saveInt("tutorial_status", 8, false);
 		LoadMission.load_regions_names();
 		LoadMission.actual_map_title = LoadMission.maps_titles[0];
@@ -28,6 +28,7 @@ public class PowerUpTests : GameTest {
 		EngineHost.Frames(2, 1f / 30);
 		autofire = UnityEngine.Object.FindObjectOfType<AutoFireCS>();
 		mutantes = UnityEngine.Object.FindObjectOfType<createmutantes>();
+		if (!play) return;
 		Press("UIGameInitial/btn_start");
 		EngineHost.Frames(2, 1f / 30);
 	}
@@ -236,5 +237,99 @@ public class PowerUpTests : GameTest {
 		Press(Gui + "ui_comprar_mas/btn_comprar");
 		Assert.True(Showing("ui_iap(Clone)/gold"));
 		Assert.Equal(0, Metricas.played_balas_secundarias_gastadas);
+	}
+
+	[Fact]
+	public void AShotSecretBoxOpensItsWindowWhichPausesPlayAndPaysThePrize() {
+		// Spankys (type 2) of 2, doubled by the secret boxes' multiplier.
+		DeadHunter.secretbox_master_types_series = new[] { 2, 2 };
+		DeadHunter.secretbox_max_other = new[] { 2 };
+		DeadHunter.multiplier_secretbox = 2;
+		StartRoom(1, 1);
+		Shoot(Find("secretbox").transform.position);
+		Frames(1);
+		Assert.True(Showing("boxhelp_ui(Clone)"));
+		Assert.Equal(99, DeadHunter.status_game);
+		Assert.Equal(0f, mutantes.zombiesPersonControl[0].GetComponent<Animator>().speed);
+		Assert.Equal(1, Metricas.played_secretbox_encontrados);
+		Press("boxhelp_ui(Clone)/btn_open");
+		Frames(1.5f);
+		Assert.Equal(4, Saved("spankys"));
+		Assert.Equal("4", Shown("boxhelp_ui(Clone)/valor"));
+		Assert.Equal("4", Shown(Gui + "btn_extras/btn_slowmotion/value"));
+		Assert.True(Showing("boxhelp_ui(Clone)/icon_spankys"));
+		Assert.Equal(1, Metricas.estadisticas_loadInt("secret_box_opened", 0));
+		Press("boxhelp_ui(Clone)/btn_ok");
+		Frames(0.1f);
+		Assert.False(Showing("boxhelp_ui(Clone)"));
+		Assert.Equal(2, DeadHunter.status_game);
+		Assert.Equal(1f, mutantes.zombiesPersonControl[0].GetComponent<Animator>().speed);
+		// Shot again, the open box pays nothing more.
+		Frames(1.5f);
+		Shoot(Find("secretbox").transform.position);
+		Frames(1);
+		Assert.False(Showing("boxhelp_ui(Clone)"));
+
+		// Each prize type: money (never below 0), gold, hollow bullets.
+		SaveLoadData.saveInt("money", 30, false);
+		string[] keys = { "money", "gold", "", "bullets_hollow" };
+		int[] values = { -50, 3, 0, 2 }, expected = { 0, 3, 0, 2 };
+		foreach (int type in new[] { 0, 1, 3 }) {
+			GameObject window = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/boxhelp_ui"));
+			window.GetComponent<boxhelp_ui>().tipo_premio = type;
+			window.GetComponent<boxhelp_ui>().premio_valor = values[type];
+			window.GetComponent<boxhelp_ui>().oldstatus = 2;
+			EngineHost.Frames(1, 1f / 30);
+			window.transform.Find("btn_open").GetComponent<tk2dUIItem>().Press();
+			Frames(1.5f);
+			Assert.Equal(expected[type], Saved(keys[type]));
+			window.transform.Find("btn_ok").GetComponent<tk2dUIItem>().Press();
+		}
+	}
+
+	[Fact]
+	public void TheIntroPathOverAZombiesWayAndTheKilledZombiesBulletCamera() {
+		StartRoom(1, 1, false, false);
+		// During the briefing the zombie camera goes from the zombie's objective (spawn 12) back along its
+		// waypoints (3, 2, 1) to the zombie (spawn 2).
+		CameraPathBezier path = UnityEngine.Object.FindObjectOfType<CameraPathBezier>();
+		Assert.Equal(5, path.points.Count);
+		Assert.Equal(Find("spawnpoints/spawn12").transform.position + Vector3.up, path.points[0]);
+		Assert.Equal(Find("spawnpoints/spawn2").transform.position + Vector3.up, path.points[4]);
+		Transform camera = Find("UIGameInitial/camerarender").transform;
+		// Played half a second after the start, halfway through its ten seconds: at the third point.
+		Frames(5.5f);
+		Assert.True((camera.position - path.points[2]).magnitude < 0.1f);
+		Frames(6);
+		Assert.Equal(path.points[4], camera.position);
+		Press("UIGameInitial/btn_start");
+		EngineHost.Frames(2, 1f / 30);
+
+		PersonControl2 zombie = mutantes.zombiesPersonControl[0];
+		Camera bullet = Find("TriggerBulletCam/BulletCam2").GetComponent<Camera>();
+		Shoot(Head(zombie));
+		Assert.True(zombie.isdead);
+		Assert.True(bullet.enabled);
+		Assert.False(autofire.cameraplayer.enabled);
+		Frames(autofire.tiempo_camara_bala);
+		Assert.True((bullet.transform.position - Head(zombie)).magnitude < 2);
+		Frames(1);
+		Assert.False(bullet.enabled);
+		Assert.True(autofire.cameraplayer.enabled);
+	}
+
+	[Fact]
+	public void WithNoDogsBeforeAnyFacebookLoginThePopUpsLoginAddsTheDogs() {
+		StartRoom(1, 1);
+		Press(Gui + "btn_extras/btn_dogs");
+		EngineHost.Frames(1, 1f / 30);
+		Assert.False(Showing(Gui + "ui_comprar_mas"));
+		Assert.True(autofire.login_to_fb_opened);
+		Assert.Equal(0f, Time.timeScale);
+		Find("ui_facebook_ingame").SendMessage("FacebookInit", SendMessageOptions.RequireReceiver);
+		Assert.Equal("3", Shown(Gui + "btn_extras/btn_dogs/value"));
+		Assert.False(Showing("ui_facebook_ingame"));
+		Assert.False(autofire.login_to_fb_opened);
+		Assert.Equal(1f, Time.timeScale);
 	}
 }
