@@ -84,7 +84,8 @@ public class AutoFireCS : MonoBehaviour {
 	public float paso_movimiento = 4f;
 	// The power-up asked about (1 spankys, 2 hollow bullets, 3 dogs, 4 radar, 5 missiles), its saved
 	// count's key and its pack in the shop (whose price is in coins or gold); those in use.
-	static readonly string[] claves_powerups = { "", "spankys", "bullets_hollow", "dogs_received", "radarcells", "missiles" };
+	static readonly string[] claves_powerups = { "", "spankys", "bullets_hollow", "dogs_received", "radarcells",
+		"missiles" };
 	static readonly int[] packs_powerups = { 0, 12, 13, 15, 16, 14 };
 	int powerup_pedido;
 	bool spankys_activos;
@@ -499,11 +500,11 @@ public class AutoFireCS : MonoBehaviour {
 		update_powers_from_secretbox();
 	}
 
-	// Play starts: the power-ups' counters, and the campaign's tutorial of the mission.
+	// Play starts: the power-ups' counters, and the campaign's next tutorial.
 	void inicia_powerups() {
 		update_powers_from_secretbox();
-		int tutorial = tutorial_de_mision();
-		if (tutorial > SaveLoadData.loadInt("tutorial_status", 0)) {
+		int tutorial = siguiente_tutorial();
+		if (tutorial > 0) {
 			GameObject tuto = Instantiate(Resources.Load("Prefabs/MODE_TUTORIAL")) as GameObject;
 			tuto.name = "MODE_TUTORIAL";
 			ModeTutorial mode = tuto.GetComponent<ModeTutorial>();
@@ -513,16 +514,14 @@ public class AutoFireCS : MonoBehaviour {
 		}
 	}
 
-	// The suburbs' first eight daily missions each teach one thing (the menus' tutorials follow the same
-	// numbers); a local or test mission teaches nothing.
-	int tutorial_de_mision() {
-		if (DeadHunter.MODE_TEST_LOCALMISSION || DeadHunter.MODE_LEVEL_TEST || LoadMission.mission_map != 1) {
+	// The first eight missions played each teach one thing, in order (ModeTutorial saves the last one shown
+	// as tutorial_status); a local or test mission teaches nothing.
+	int siguiente_tutorial() {
+		int tutorial = SaveLoadData.loadInt("tutorial_status", 0) + 1;
+		if (DeadHunter.MODE_TEST_LOCALMISSION || DeadHunter.MODE_LEVEL_TEST || tutorial > 8) {
 			return 0;
 		}
-		if (LoadMission.mission_type != 1 || LoadMission.number_mission > 8) {
-			return 0;
-		}
-		return LoadMission.number_mission;
+		return tutorial;
 	}
 
 	// The power-up buttons.
