@@ -7,18 +7,9 @@ public static class FacebookInGamePopup {
 		GameObject popup = new GameObject("ui_facebook_ingame");
 		DHFacebookInGame fb = popup.AddComponent<DHFacebookInGame>();
 		fb.mensaje = popup.AddComponent<tk2dTextMesh>();
-		fb.btn_login = Button("btn_login", popup, "FacebookInit");
-		fb.btn_no = Button("btn_no", popup, "close");
-		fb.bnt_close = Button("btn_close", popup, "close");
+		fb.btn_login = MainScene.Button("btn_login", popup.transform, popup, "FacebookInit").gameObject;
+		fb.btn_no = MainScene.Button("btn_no", popup.transform, popup, "close").gameObject;
+		fb.bnt_close = MainScene.Button("btn_close", popup.transform, popup, "close").gameObject;
 		return popup;
-	}
-
-	static GameObject Button(string name, GameObject popup, string message) {
-		GameObject button = new GameObject(name);
-		button.transform.parent = popup.transform;
-		tk2dUIItem item = button.AddComponent<tk2dUIItem>();
-		item.sendMessageTarget = popup;
-		item.SendMessageOnClickMethodName = message;
-		return button;
 	}
 }

@@ -47,12 +47,19 @@ public class DHStorekit : MonoBehaviour {
 			if (item.productidentifier == productIdentifier)
 				bought = item;
 		}
-		// type_product 1 is a gold pack, 2 a coin pack.
+		// type_product 1 is a gold pack, 2 a coin pack; they count up on the counters, or are only saved in
+		// a room, which shows no counter during play.
 		int amount = LoadIAP.IAPCoins[bought.IAPProductsList_index];
-		if (bought.type_product == 1)
-			FindObjectOfType<goldcontrol>().sumacoins(amount, false);
+		goldcontrol gold = FindObjectOfType<goldcontrol>();
+		moneycontrol money = FindObjectOfType<moneycontrol>();
+		if (bought.type_product == 1 && gold)
+			gold.sumacoins(amount, false);
+		else if (bought.type_product == 1)
+			SaveLoadData.saveInt("gold", SaveLoadData.loadInt("gold", 0) + amount, false);
+		else if (bought.type_product == 2 && money)
+			money.sumacoins(amount, false);
 		else if (bought.type_product == 2)
-			FindObjectOfType<moneycontrol>().sumacoins(amount, false);
+			SaveLoadData.saveInt("money", SaveLoadData.loadInt("money", 0) + amount, false);
 		SaveLoadData.saveInt("usuarioPago", 1, false);
 		int transactions = SaveLoadData.loadInt("transactions", 0) + 1;
 		SaveLoadData.saveInt("transactions", transactions, false);

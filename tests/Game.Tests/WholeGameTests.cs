@@ -5,19 +5,13 @@ using Xunit;
 // The screens as one game: every scene registered as the start registers them, each reached by the
 // game's own LoadLevel from the screen before.
 public class WholeGameTests : GameTest {
-	public WholeGameTests() {
-		MainScene.Register();
-		ShopScene.Register();
-		ImproveScene.Register();
-		MissionsScene.Register();
-		ServerMapsScene.Register();
-		RoomScene.Register();
-	}
+	public WholeGameTests() { Scenes.Register(); }
 
 	static void Press(string path) { GameObject.Find(path).GetComponent<tk2dUIItem>().Press(); }
 
 	[Fact]
 	public void FromTheMenuToAMissionAndBackToTheMissions() {
+		SaveLoadData.saveInt("tutorial_status", 8); // a player past the game's tutorials
 		Application.LoadLevel("main");
 		EngineHost.Frames(30, 1f / 30);
 		Press("MenuControl/btn_play");
