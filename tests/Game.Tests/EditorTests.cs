@@ -13,13 +13,9 @@ public class EditorTests : GameTest {
 
 	// The missions screen's editor button on a bundled mission: the missions go to the local folder.
 	void OpenEditor(int region, int type, int id) {
-		LoadMission.load_regions_names();
-		LoadMission.actual_map_title = LoadMission.maps_titles[region - 1];
-		LoadMission.busca_misiones_existentes(region);
-		LoadMission.carga_mision("", region, type, id);
 		DeadHunter.MODE_LEVEL_EDITOR = true;
 		SaveMissions.copyResourcesToDocuments();
-		Application.LoadLevel(LoadMission.scenename);
+		LoadRoom(region, type, id);
 		Frames(1);
 	}
 
@@ -39,7 +35,6 @@ public class EditorTests : GameTest {
 		Frames(1);
 	}
 
-	static void Press(string name) { GameObject.Find(name).GetComponent<tk2dUIItem>().Press(); }
 
 	static string LocalFile(string name) { return ServerMaps.filepath + "myLocalScenes/" + name + ".txt"; }
 
@@ -122,18 +117,7 @@ public class EditorTests : GameTest {
 
 	// Turns the view onto a point with one finger movement, then fires.
 	void Shoot(Vector3 target) {
-		AutoFireCS autofire = UnityEngine.Object.FindObjectOfType<AutoFireCS>();
-		Vector3 d = target - autofire.mytransform.position;
-		float yaw = (float)(Math.Atan2(d.x, d.z) * 180 / Math.PI);
-		float pitch = -(float)(Math.Asin(d.y / d.magnitude) * 180 / Math.PI);
-		Vector3 now = autofire.player.eulerAngles;
-		float grados = autofire.grados_por_unidad * autofire.move_sensibilidad * autofire.cameraplayer.fieldOfView / 60;
-		float dx = Mathf.Repeat(yaw - now.y + 180, 360) - 180;
-		float dy = Mathf.Repeat(now.x - pitch + 180, 360) - 180;
-		var move = new FingerMotionEvent { Phase = FingerMotionPhase.Updated,
-			Finger = new FingerGestures.Finger { DeltaPosition = new Vector2(dx / grados, dy / grados) } };
-		autofire.gameObject.SendMessage("OnFingerMove", move, SendMessageOptions.RequireReceiver);
-		EngineHost.Frames(1, 1f / 60);
+		Aim(target);
 		Press("PlayerAndCamerasPrefab/CameraGUI/btn_fire");
 		EngineHost.Frames(1, 1f / 60);
 	}

@@ -35,6 +35,42 @@ public abstract class GameTest : IDisposable {
 		Environment.SetEnvironmentVariable("GAME_LANGUAGE", null);
 	}
 
+	protected static void Press(string path) { GameObject.Find(path).GetComponent<tk2dUIItem>().Press(); }
+	protected static string Shown(string path) { return GameObject.Find(path).GetComponent<tk2dTextMesh>().shownText; }
+
+	// Android's back button, pressed for a frame.
+	protected static void Back() {
+		Input.SetKey(KeyCode.Escape, true);
+		EngineHost.Frames(1, 0.1f);
+		Input.SetKey(KeyCode.Escape, false);
+		EngineHost.Frames(4, 0.1f);
+	}
+
+	// Loads a built-in mission as the missions screen does, then its room.
+	protected static void LoadRoom(int region, int type, int id) {
+		LoadMission.load_regions_names();
+		LoadMission.actual_map_title = LoadMission.maps_titles[region - 1];
+		LoadMission.busca_misiones_existentes(region);
+		LoadMission.carga_mision("", region, type, id);
+		Application.LoadLevel(LoadMission.scenename);
+	}
+
+	// Turns the player's view onto a point as a finger drag does (one FingerGestures movement).
+	protected static void Aim(Vector3 target) {
+		AutoFireCS autofire = UnityEngine.Object.FindObjectOfType<AutoFireCS>();
+		Vector3 d = target - autofire.mytransform.position;
+		float yaw = (float)(Math.Atan2(d.x, d.z) * 180 / Math.PI);
+		float pitch = -(float)(Math.Asin(d.y / d.magnitude) * 180 / Math.PI);
+		Vector3 now = autofire.player.eulerAngles;
+		float grados = autofire.grados_por_unidad * autofire.move_sensibilidad * autofire.cameraplayer.fieldOfView / 60;
+		float dx = Mathf.Repeat(yaw - now.y + 180, 360) - 180;
+		float dy = Mathf.Repeat(now.x - pitch + 180, 360) - 180;
+		var move = new FingerMotionEvent { Phase = FingerMotionPhase.Updated,
+			Finger = new FingerGestures.Finger { DeltaPosition = new Vector2(dx / grados, dy / grados) } };
+		autofire.gameObject.SendMessage("OnFingerMove", move, SendMessageOptions.RequireReceiver);
+		EngineHost.Frames(1, 1f / 60);
+	}
+
 	public void Dispose() {
 		EngineHost.Reset();
 		try { Directory.Delete(dataPath, true); } catch (IOException) { }

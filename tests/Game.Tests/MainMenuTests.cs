@@ -18,15 +18,6 @@ public class MainMenuTests : GameTest {
 		menu = UnityEngine.Object.FindObjectOfType<MenuControl>();
 	}
 
-	static string Shown(string name) { return GameObject.Find(name).GetComponent<tk2dTextMesh>().shownText; }
-	static void Press(string name) { GameObject.Find(name).GetComponent<tk2dUIItem>().Press(); }
-
-	static void Back() {
-		Input.SetKey(KeyCode.Escape, true);
-		EngineHost.Frames(1, 0.1f);
-		Input.SetKey(KeyCode.Escape, false);
-		EngineHost.Frames(4, 0.1f);
-	}
 
 	[Fact]
 	public void ShowsThePrimaryWeaponAndSwipesToTheOther() {

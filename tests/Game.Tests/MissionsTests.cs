@@ -17,8 +17,6 @@ public class MissionsTests : GameTest {
 		control = UnityEngine.Object.FindObjectOfType<MissionControl>();
 	}
 
-	static string Shown(string path) { return GameObject.Find(path).GetComponent<tk2dTextMesh>().shownText; }
-	static void Press(string path) { GameObject.Find(path).GetComponent<tk2dUIItem>().Press(); }
 	static bool Shows(string path) { return GameObject.Find(path) != null; }
 	static int Hearts() { return EncryptedPlayerPrefs.GetInt("actual_hearts"); }
 	static long Now() { return ConvertTime.convert_seconds(DateTime.Now); }
@@ -382,7 +380,6 @@ public class ServerMapsTests : GameTest, IClassFixture<NetworkTests.StandIn> {
 		request = UnityEngine.Object.FindObjectOfType<ServerMapsRequest>();
 	}
 
-	static void Press(string path) { GameObject.Find(path).GetComponent<tk2dUIItem>().Press(); }
 
 	static void SaveMission(string name, string description, int region) {
 		SaveMissions.checkpath();

@@ -20,11 +20,7 @@ public class PowerUpTests : GameTest {
 	// A mission of the suburbs' diary, its tutorial already seen unless asked for.
 	void StartRoom(int type, int id, bool tutorial = false, bool play = true) {
 		if (!tutorial) SaveLoadData.saveInt("tutorial_status", 8, false);
-		LoadMission.load_regions_names();
-		LoadMission.actual_map_title = LoadMission.maps_titles[0];
-		LoadMission.busca_misiones_existentes(1);
-		LoadMission.carga_mision("", 1, type, id);
-		Application.LoadLevel(LoadMission.scenename);
+		LoadRoom(1, type, id);
 		EngineHost.Frames(2, 1f / 30);
 		autofire = UnityEngine.Object.FindObjectOfType<AutoFireCS>();
 		mutantes = UnityEngine.Object.FindObjectOfType<createmutantes>();
@@ -34,33 +30,9 @@ public class PowerUpTests : GameTest {
 	}
 
 	static GameObject Find(string name) { return GameObject.Find(name); }
-	static void Press(string name) { Find(name).GetComponent<tk2dUIItem>().Press(); }
-	static string Shown(string name) { return Find(name).GetComponent<tk2dTextMesh>().shownText; }
 	static bool Showing(string name) { return Find(name) != null; }
 	static int Saved(string key) { return SaveLoadData.loadInt(key, 0); }
 	static void Frames(float seconds) { EngineHost.Frames((int)(seconds * 30), 1f / 30); }
-
-	static void Back() {
-		Input.SetKey(KeyCode.Escape, true);
-		EngineHost.Frames(1, 0.1f);
-		Input.SetKey(KeyCode.Escape, false);
-		EngineHost.Frames(4, 0.1f);
-	}
-
-	// Turns the view onto a point as a finger drag does (one FingerGestures movement).
-	void Aim(Vector3 target) {
-		Vector3 d = target - autofire.mytransform.position;
-		float yaw = (float)(Math.Atan2(d.x, d.z) * 180 / Math.PI);
-		float pitch = -(float)(Math.Asin(d.y / d.magnitude) * 180 / Math.PI);
-		Vector3 now = autofire.player.eulerAngles;
-		float grados = autofire.grados_por_unidad * autofire.move_sensibilidad * autofire.cameraplayer.fieldOfView / 60;
-		float dx = Mathf.Repeat(yaw - now.y + 180, 360) - 180;
-		float dy = Mathf.Repeat(now.x - pitch + 180, 360) - 180;
-		var move = new FingerMotionEvent { Phase = FingerMotionPhase.Updated,
-			Finger = new FingerGestures.Finger { DeltaPosition = new Vector2(dx / grados, dy / grados) } };
-		autofire.gameObject.SendMessage("OnFingerMove", move, SendMessageOptions.RequireReceiver);
-		EngineHost.Frames(1, 1f / 60);
-	}
 
 	void Shoot(Vector3 target) {
 		Aim(target);

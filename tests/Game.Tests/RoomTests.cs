@@ -26,30 +26,12 @@ public class RoomTests : GameTest {
 		EngineHost.Frames(2, 1f / 30);
 	}
 
-	static string Shown(string name) { return GameObject.Find(name).GetComponent<tk2dTextMesh>().shownText; }
-	static void Press(string name) { GameObject.Find(name).GetComponent<tk2dUIItem>().Press(); }
 	const string Gui = "PlayerAndCamerasPrefab/CameraGUI/";
 	static void Hud(string button) { Press(Gui + button); }
 
-	static void Back() {
-		Input.SetKey(KeyCode.Escape, true);
-		EngineHost.Frames(1, 0.1f);
-		Input.SetKey(KeyCode.Escape, false);
-		EngineHost.Frames(4, 0.1f);
-	}
-
 	// Turns the view onto a point with one finger drag, presses fire, and waits for the weapon to be ready.
 	void Shoot(Vector3 target) {
-		Vector3 d = target - autofire.mytransform.position;
-		float yaw = (float)(Math.Atan2(d.x, d.z) * 180 / Math.PI);
-		float pitch = -(float)(Math.Asin(d.y / d.magnitude) * 180 / Math.PI);
-		Vector3 now = autofire.player.eulerAngles;
-		float degrees = autofire.grados_por_unidad * autofire.move_sensibilidad * autofire.cameraplayer.fieldOfView / 60;
-		Vector2 drag = new Vector2(Mathf.Repeat(yaw - now.y + 180, 360) - 180, Mathf.Repeat(now.x - pitch + 180, 360) - 180);
-		var move = new FingerMotionEvent { Phase = FingerMotionPhase.Updated,
-			Finger = new FingerGestures.Finger { DeltaPosition = new Vector2(drag.x / degrees, drag.y / degrees) } };
-		autofire.gameObject.SendMessage("OnFingerMove", move, SendMessageOptions.RequireReceiver);
-		EngineHost.Frames(1, 1f / 60);
+		Aim(target);
 		Hud("btn_fire");
 		EngineHost.Frames(1, 1f / 60);
 		EngineHost.Frames(40, 1f / 30);

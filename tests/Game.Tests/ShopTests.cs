@@ -26,19 +26,11 @@ public class ShopTests : GameTest {
 		EngineHost.Frames(5, 1f / 30);
 	}
 
-	static string Shown(string path) { return GameObject.Find(path).GetComponent<tk2dTextMesh>().shownText; }
 	static bool Showing(string path) { return GameObject.Find(path) != null; }
 
-	static void Press(string path) {
+	static new void Press(string path) {
 		GameObject.Find(path).GetComponent<tk2dUIItem>().Press();
 		EngineHost.Frames(2, 1f / 30);
-	}
-
-	static void Back() {
-		Input.SetKey(KeyCode.Escape, true);
-		EngineHost.Frames(1, 0.1f);
-		Input.SetKey(KeyCode.Escape, false);
-		EngineHost.Frames(4, 0.1f);
 	}
 
 	static void Swipe(FingerGestures.SwipeDirection direction) {

@@ -16,18 +16,13 @@ public class TutorialTests : GameTest {
 	// The first diary mission, after the tutorials up to the given one were seen.
 	void StartRoom(int seen) {
 		if (seen > 0) SaveLoadData.saveInt("tutorial_status", seen, false);
-		LoadMission.load_regions_names();
-		LoadMission.actual_map_title = LoadMission.maps_titles[0];
-		LoadMission.busca_misiones_existentes(1);
-		LoadMission.carga_mision("", 1, 1, 1);
-		Application.LoadLevel(LoadMission.scenename);
+		LoadRoom(1, 1, 1);
 		EngineHost.Frames(2, 1f / 30);
 		autofire = Object.FindObjectOfType<AutoFireCS>();
 		Press("UIGameInitial/btn_start");
 		EngineHost.Frames(2, 1f / 30);
 	}
 
-	static void Press(string name) { GameObject.Find(name).GetComponent<tk2dUIItem>().Press(); }
 	static bool Showing(string name) { return GameObject.Find(name) != null; }
 	static void Frames(float seconds) { EngineHost.Frames((int)(seconds * 30), 1f / 30); }
 

@@ -7,7 +7,6 @@ using Xunit;
 public class WholeGameTests : GameTest {
 	public WholeGameTests() { Scenes.Register(); }
 
-	static void Press(string path) { GameObject.Find(path).GetComponent<tk2dUIItem>().Press(); }
 
 	[Fact]
 	public void FromTheMenuToAMissionAndBackToTheMissions() {
