@@ -40,7 +40,10 @@ public static class EncryptedPlayerPrefs {
 	public static void DeleteKey(string key) { PlayerPrefs.DeleteKey(key); }
 	public static bool HasKey(string key) { return PlayerPrefs.HasKey(key); }
 	public static void SetString(string key, string value) { PlayerPrefs.SetString(key, Encrypt(value)); }
-	public static string GetString(string key) { return PlayerPrefs.HasKey(key) ? Decrypt(PlayerPrefs.GetString(key)) : string.Empty; }
+	public static string GetString(string key) {
+		if (!PlayerPrefs.HasKey(key)) return string.Empty;
+		return Decrypt(PlayerPrefs.GetString(key));
+	}
 	public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
 
 	public static int GetInt(string key) {

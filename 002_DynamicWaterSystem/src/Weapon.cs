@@ -180,7 +180,9 @@ public static class Weapon {
 
 	static float power_at(int id, int level) { return step(damageShoot[id], damageShoot_max[id], level); }
 
-	static float stability_at(int id, int level) { return step(stability_amplitude[id].x, stability_amplitude_max[id].x, level); }
+	static float stability_at(int id, int level) {
+		return step(stability_amplitude[id].x, stability_amplitude_max[id].x, level);
+	}
 
 	static float zoom_at(int id, int level) { return step(zoom_min[id], zoom_max[id], level); }
 
