@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The pause menu of a room (AutoFireCS.pause opens it and stops the clock): resume, or leave to the
-/// missions screen.
+/// missions screen (the editor, for a mission tried from it).
 /// </summary>
 public class ControlPause : MonoBehaviour {
 
@@ -11,8 +11,15 @@ public class ControlPause : MonoBehaviour {
 		gameObject.SetActive(false);
 	}
 
+	// A mission tried from the editor goes back to the editor, as the result window's exit does.
 	void salir() {
 		Time.timeScale = 1;
+		if (DeadHunter.MODE_LEVEL_TEST) {
+			DeadHunter.MODE_LEVEL_TEST = false;
+			DeadHunter.MODE_LEVEL_EDITOR = true;
+			Application.LoadLevel(LoadMission.scenename);
+			return;
+		}
 		Application.LoadLevel("missions");
 	}
 }

@@ -113,6 +113,17 @@ public class EditorTests : GameTest {
 		Assert.False(DeadHunter.MODE_LEVEL_TEST);
 		Assert.True(DeadHunter.MODE_LEVEL_EDITOR);
 		Assert.Equal(3, editor.personajes.Count);
+
+		// Leaving a second try through the pause menu also goes back to the editor.
+		Press("ModeEditor/ui_editor/btn_test");
+		Frames(1);
+		Press("UIGameInitial/btn_start");
+		Frames(2);
+		Press("PlayerAndCamerasPrefab/CameraGUI/btn_pause");
+		Press("PlayerAndCamerasPrefab/CameraGUI/ui_pause/btn_salir");
+		Frames(1);
+		Assert.False(DeadHunter.MODE_LEVEL_TEST);
+		Assert.NotNull(editor);
 	}
 
 	// Turns the view onto a point with one finger movement, then fires.
