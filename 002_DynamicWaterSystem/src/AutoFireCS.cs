@@ -210,12 +210,12 @@ public class AutoFireCS : MonoBehaviour {
 		if (bullettrail_prefab) {
 			Instantiate(bullettrail_prefab, mytransform.position, mytransform.rotation);
 		}
-		if (Weapon.id_arma_selected == 5) {
-			lanza_misil();
-			return;
-		}
 		RaycastHit hit;
-		if (Physics.Raycast(mytransform.position, mytransform.forward, out hit, distancia_disparo, capas_disparo)) {
+		Vector3 origen = mytransform.position;
+		bool alcanza = Physics.Raycast(origen, mytransform.forward, out hit, distancia_disparo, capas_disparo);
+		if (Weapon.id_arma_selected == 5) {
+			lanza_misil(alcanza, hit);
+		} else if (alcanza) {
 			if (hit.transform.gameObject.layer == 13) {
 				impacto_persona(hit);
 			} else {
@@ -287,8 +287,6 @@ public class AutoFireCS : MonoBehaviour {
 		SaveLoadData.saveIntIncremental("zombies_killed", 1);
 		alerta_panel_zombies();
 		if (DeadHunter.zombies_objetivo >= LoadMission.mission_zombies_objetive && !endgame) {
-			endgame = true;
-			CancelInvoke("disparar");
 			final(true);
 		}
 	}
@@ -375,7 +373,6 @@ public class AutoFireCS : MonoBehaviour {
 		DeadHunter.humanos_alcanzados++;
 		actualiza_paneles();
 		if (DeadHunter.humanos_alcanzados > LoadMission.human_died_permitted && !endgame) {
-			endgame = true;
 			final(false);
 		}
 	}
@@ -625,11 +622,8 @@ public class AutoFireCS : MonoBehaviour {
 
 	List<PersonControl2> personas_vivas() {
 		List<PersonControl2> people = new List<PersonControl2>();
-		foreach (PersonControl2 person in mutantes.zombiesPersonControl) {
-			if (person && !person.isdead) people.Add(person);
-		}
-		foreach (PersonControl2 person in mutantes.humanPersonControl) {
-			if (person && !person.isdead) people.Add(person);
+		foreach (PersonControl2 person in mutantes.todos()) {
+			if (!person.isdead) people.Add(person);
 		}
 		return people;
 	}
@@ -719,18 +713,13 @@ public class AutoFireCS : MonoBehaviour {
 	}
 
 	// The missile sets off the growing blast (MisilTrigger) where the shot meets the street or a body.
-	void lanza_misil() {
+	void lanza_misil(bool alcanza, RaycastHit hit) {
 		SaveLoadData.saveInt("missiles", SaveLoadData.loadInt("missiles", 0) - 1, false);
 		Vector3 punto = mytransform.position + mytransform.forward * distancia_disparo;
-		RaycastHit hit;
-		if (Physics.Raycast(mytransform.position, mytransform.forward, out hit, distancia_disparo, capas_disparo)) {
+		if (alcanza) {
 			punto = hit.point;
 		}
 		Instantiate(misil_prefab, punto, Quaternion.identity);
-		if (balas[arma] <= 0 && !endgame) {
-			action_recarga();
-		}
-		actualiza_paneles();
 	}
 
 	// A shot secret box opens its window (the reload waits for it to close when the shot emptied the weapon).

@@ -145,7 +145,7 @@ public class createmutantes : MonoBehaviour {
 	}
 
 	// The people still in the room (a dead one is destroyed a while after it falls).
-	List<PersonControl2> todos() {
+	internal List<PersonControl2> todos() {
 		List<PersonControl2> people = new List<PersonControl2>();
 		foreach (PersonControl2 person in zombiesPersonControl) {
 			if (person) people.Add(person);
