@@ -20,6 +20,9 @@ namespace UnityEngine {
 			Vector3 s = transform.lossyScale;
 			return Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
 		}
+
+		internal static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Min(a.z, b.z)); }
+		internal static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y), Mathf.Max(a.z, b.z)); }
 	}
 	public class BoxCollider : Collider {
 		public Vector3 size { get; set; } = new Vector3(1, 1, 1);
@@ -58,9 +61,6 @@ namespace UnityEngine {
 			}
 			return b;
 		}
-
-		static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Min(a.z, b.z)); }
-		static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y), Mathf.Max(a.z, b.z)); }
 	}
 	public class SphereCollider : Collider {
 		public float radius { get; set; } = 0.5f;
@@ -108,9 +108,9 @@ namespace UnityEngine {
 			Vector3 a, b;
 			Ends(out a, out b);
 			float r = radius * Scale();
+			Vector3 grow = new Vector3(r, r, r);
 			Bounds bounds = new Bounds();
-			bounds.SetMinMax(new Vector3(Mathf.Min(a.x, b.x) - r, Mathf.Min(a.y, b.y) - r, Mathf.Min(a.z, b.z) - r),
-				new Vector3(Mathf.Max(a.x, b.x) + r, Mathf.Max(a.y, b.y) + r, Mathf.Max(a.z, b.z) + r));
+			bounds.SetMinMax(Min(a, b) - grow, Max(a, b) + grow);
 			return bounds;
 		}
 
@@ -175,12 +175,16 @@ namespace UnityEngine {
 
 		internal static void Triggers() {
 			Collider[] all = Object.FindObjectsOfType<Collider>();
+			// Each collider's box, worked out once a frame when there is a trigger.
+			Bounds[] boxes = null;
 			var now = new HashSet<(Collider, Collider)>();
-			foreach (Collider trigger in all) {
+			for (int i = 0; i < all.Length; i++) {
+				Collider trigger = all[i];
 				if (!trigger.enabled || !trigger.isTrigger) continue;
-				Bounds a = trigger.WorldBounds();
-				foreach (Collider other in all) {
-					if (other == trigger || !other.enabled || !Overlap(a, other.WorldBounds())) continue;
+				if (boxes == null) boxes = Array.ConvertAll(all, c => c.WorldBounds());
+				for (int j = 0; j < all.Length; j++) {
+					Collider other = all[j];
+					if (other == trigger || !other.enabled || !Overlap(boxes[i], boxes[j])) continue;
 					now.Add((trigger, other));
 					if (touching.Contains((trigger, other))) continue;
 					trigger.gameObject.SendMessage("OnTriggerEnter", other, SendMessageOptions.DontRequireReceiver);
