@@ -12,8 +12,11 @@ public class HeartsControl : MonoBehaviour {
 	public GameObject btn_more_energy;
 	public bool presstoplay;
 	private const int max_hearts = 7;
+	// "hearts_next_time" as saved, read once when the screen opens.
+	private long next_time;
 
 	void Awake() {
+		next_time = EncryptedPlayerPrefs.GetInt("hearts_next_time");
 		if (EncryptedPlayerPrefs.HasKey("actual_hearts"))
 			actual_hearts = EncryptedPlayerPrefs.GetInt("actual_hearts");
 		else
@@ -28,19 +31,18 @@ public class HeartsControl : MonoBehaviour {
 	// Adds the hearts whose time has come and keeps the seconds left to the next one.
 	void refill() {
 		long now = ConvertTime.convert_seconds(DateTime.Now);
-		long next = EncryptedPlayerPrefs.GetInt("hearts_next_time");
 		int period = DeadHunter.heart_every_minutes * 60;
 		int hearts = actual_hearts;
-		while (hearts < max_hearts && now >= next) {
+		while (hearts < max_hearts && now >= next_time) {
 			hearts++;
-			next += period;
+			next_time += period;
 		}
 		if (hearts != actual_hearts) {
-			EncryptedPlayerPrefs.SetInt("hearts_next_time", (int)next);
+			EncryptedPlayerPrefs.SetInt("hearts_next_time", (int)next_time);
 			save_hearts(hearts);
 		}
 		if (actual_hearts < max_hearts)
-			DeadHunter.tempHeartsControltimeleft = next - now;
+			DeadHunter.tempHeartsControltimeleft = next_time - now;
 		else
 			DeadHunter.tempHeartsControltimeleft = 0;
 	}
@@ -55,8 +57,8 @@ public class HeartsControl : MonoBehaviour {
 			return;
 		// A full energy starts counting the time to the next heart now.
 		if (actual_hearts >= max_hearts) {
-			long now = ConvertTime.convert_seconds(DateTime.Now);
-			EncryptedPlayerPrefs.SetInt("hearts_next_time", (int)now + DeadHunter.heart_every_minutes * 60);
+			next_time = ConvertTime.convert_seconds(DateTime.Now) + DeadHunter.heart_every_minutes * 60;
+			EncryptedPlayerPrefs.SetInt("hearts_next_time", (int)next_time);
 		}
 		save_hearts(actual_hearts - 1);
 		refill();

@@ -222,7 +222,7 @@ public class MissionsTests : GameTest {
 		Assert.InRange(DeadHunter.tempHeartsControltimeleft, 590, 600);
 
 		EncryptedPlayerPrefs.SetInt("hearts_next_time", (int)Now() - 1810); // two hearts came back while away
-		EngineHost.Frames(1, 1f / 30);
+		Open();
 		Assert.Equal(2, Hearts());
 		Press(Control + "btn_play");
 		Assert.Equal(1, Hearts());
