@@ -361,12 +361,14 @@ public static class RoomScene {
 		return box;
 	}
 
-	// The money, gold, rank and hearts shown over the result window.
-	// A person: the body parts of its ragdoll with their colliders on layer 13 and their damage zone
-	// (1 head, 3 chest, 2 hips, 4 limbs), its mesh and materials, its health bar.
+	// A person: its animator controller (a human's bite plays human_mordido), the body parts of its
+	// ragdoll with their colliders on layer 13 and their damage zone (1 head, 3 chest, 2 hips, 4 limbs),
+	// its mesh and materials, its health bar.
 	static GameObject Person() {
 		GameObject person = new GameObject("person");
-		person.AddComponent<Animator>();
+		RuntimeAnimatorController controller = new RuntimeAnimatorController();
+		controller.AddTransition("mordido", "iszombie", false, "Base Layer.human_mordido");
+		person.AddComponent<Animator>().runtimeAnimatorController = controller;
 		PersonControl2 control = person.AddComponent<PersonControl2>();
 		control.onlyRaycast = 1 << suelo;
 		person.layer = personaje;

@@ -368,11 +368,11 @@ public class AutoFireCS : MonoBehaviour {
 		ui_pausa.SetActive(true);
 	}
 
-	// A bitten human is lost; more than the mission allows fails it.
+	// A bitten human is lost; losing as many as the mission names fails it.
 	public void humano_atacado() {
 		DeadHunter.humanos_alcanzados++;
 		actualiza_paneles();
-		if (DeadHunter.humanos_alcanzados > LoadMission.human_died_permitted && !endgame) {
+		if (DeadHunter.humanos_alcanzados >= LoadMission.human_died_permitted && !endgame) {
 			final(false);
 		}
 	}

@@ -386,6 +386,7 @@ public class ModeTutorial : MonoBehaviour
 
 	}
 	private void tutorial_main_screen_3_1(){
+		SaveLoadData.saveInt("show_improve_tutorial",1,false);
 		steps_menu_main[2].SetActive(true);
 		if(main_screen_ui_powerups_dogs){
 			main_screen_ui_powerups_dogs.SetActive(false);

@@ -22,7 +22,7 @@ public class FingerUpEvent : FingerEvent {
 public class FingerMotionEvent : FingerEvent {
 	public FingerMotionPhase Phase { get; set; }
 }
-public enum FingerMotionPhase { Started, Updated }
+public enum FingerMotionPhase { Started, Updated, Ended }
 public class SwipeGesture {
 	public FingerGestures.SwipeDirection Direction { get; set; }
 }

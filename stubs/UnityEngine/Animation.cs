@@ -1,6 +1,6 @@
 // Stand-in for Unity 4's legacy Animation and its Animator. The clips and the state machine are engine
 // assets: an Animation plays the clips the host gave it by name (nothing moves); an Animator keeps its
-// parameters, triggers, speed and enabled flag and reports the current state the host sets.
+// parameters, triggers, speed and enabled flag, and each frame its controller's transitions set its state.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -50,6 +50,7 @@ namespace UnityEngine {
 		int state;
 
 		public float speed { get; set; } = 1;
+		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
 		// A name's hash (FNV-1a), the same in every run.
 		public static int StringToHash(string name) {
@@ -65,13 +66,35 @@ namespace UnityEngine {
 		public void SetInteger(string name, int value) { parameters[name] = value; }
 		public void SetTrigger(string name) { triggers.Add(name); }
 		public void ResetTrigger(string name) { triggers.Remove(name); }
-		// Stand-in only: whether a trigger is set and not yet reset (the host's state machine reads it).
-		public bool IsTriggerSet(string name) { return triggers.Contains(name); }
 
-		// Stand-in only: the host puts the state machine in a state, by its full path ("Base Layer.x").
-		public void SetState(string fullPath) { state = StringToHash(fullPath); }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { nameHash = state }; }
 		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
+
+		// The engine's frame: the first transition whose trigger is set and whose bool matches takes the
+		// state machine to its state, using up the trigger.
+		internal void Evaluate() {
+			if (runtimeAnimatorController == null) return;
+			foreach (RuntimeAnimatorController.Transition t in runtimeAnimatorController.transitions) {
+				if (!triggers.Contains(t.trigger) || GetBool(t.boolName) != t.boolValue) continue;
+				triggers.Remove(t.trigger);
+				state = StringToHash(t.toState);
+				return;
+			}
+		}
+	}
+	// The state machine asset, as far as the host builds it: transitions from any state.
+	public class RuntimeAnimatorController : Object {
+		internal readonly List<Transition> transitions = new List<Transition>();
+
+		internal class Transition {
+			public string trigger, boolName, toState;
+			public bool boolValue;
+		}
+
+		// Stand-in only: on the trigger, while the bool parameter has the value, the state becomes toState.
+		public void AddTransition(string trigger, string boolName, bool boolValue, string toState) {
+			transitions.Add(new Transition { trigger = trigger, boolName = boolName, boolValue = boolValue, toState = toState });
+		}
 	}
 	public struct AnimatorStateInfo {
 		public int nameHash { get; set; }

@@ -82,6 +82,8 @@ namespace UnityEngine {
 					if (!b.started && b.isActiveAndEnabled && !b.destroyed) { b.started = true; Call(b, "Start", null); }
 				foreach (MonoBehaviour b in behaviours)
 					if (b.started && b.isActiveAndEnabled && !b.destroyed) Call(b, "Update", null);
+				foreach (GameObject g in SceneObjects())
+					foreach (Animator a in g.components.OfType<Animator>()) if (g.activeInHierarchy && a.enabled) a.Evaluate();
 				Physics.Triggers();
 				foreach (MonoBehaviour b in Behaviours(false)) RunInvokes(b);
 				foreach (MonoBehaviour b in Behaviours(true)) {

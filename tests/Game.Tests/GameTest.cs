@@ -55,7 +55,7 @@ public abstract class GameTest : IDisposable {
 		Application.LoadLevel(LoadMission.scenename);
 	}
 
-	// Turns the player's view onto a point as a finger drag does (one FingerGestures movement).
+	// Turns the player's view onto a point as a finger drag does (one FingerGestures movement), then lifts the finger.
 	protected static void Aim(Vector3 target) {
 		AutoFireCS autofire = UnityEngine.Object.FindObjectOfType<AutoFireCS>();
 		Vector3 d = target - autofire.mytransform.position;
@@ -69,6 +69,14 @@ public abstract class GameTest : IDisposable {
 			Finger = new FingerGestures.Finger { DeltaPosition = new Vector2(dx / grados, dy / grados) } };
 		autofire.gameObject.SendMessage("OnFingerMove", move, SendMessageOptions.RequireReceiver);
 		EngineHost.Frames(1, 1f / 60);
+		Lift();
+	}
+
+	// The finger leaves the screen: the drag ends.
+	protected static void Lift() {
+		var end = new FingerMotionEvent { Phase = FingerMotionPhase.Ended, Finger = new FingerGestures.Finger() };
+		GameObject player = UnityEngine.Object.FindObjectOfType<AutoFireCS>().gameObject;
+		player.SendMessage("OnFingerMove", end, SendMessageOptions.RequireReceiver);
 	}
 
 	public void Dispose() {

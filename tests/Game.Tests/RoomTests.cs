@@ -79,12 +79,8 @@ public class RoomTests : GameTest {
 		PersonControl2 human = mutantes.humanPersonControl[0];
 		EngineHost.Frames(400, 1f / 30);
 		Assert.Equal(3, zombie.actual_spawnID);
-		Assert.True(human.GetComponent<Animator>().IsTriggerSet("mordido"));
-		Assert.Equal(0, DeadHunter.humanos_alcanzados);
-
-		// The state machine plays the bite: the human is lost, then turns zombie.
-		human.GetComponent<Animator>().SetState("Base Layer.human_mordido");
-		EngineHost.Frames(30, 1f / 30);
+		// The bite plays: the human is lost, then turns zombie.
+		Assert.False(human.ishuman);
 		Assert.Equal(1, DeadHunter.humanos_alcanzados);
 		Assert.Equal("1/3", Shown(Gui + "ui_rightup/humanos"));
 		EngineHost.Frames(300, 1f / 30);
@@ -188,17 +184,29 @@ public class RoomTests : GameTest {
 	}
 
 	[Fact]
-	public void LosingMoreHumansThanAllowedFailsTheMission() {
-		StartRoom(1, 1, 1, true, _ => LoadMission.human_died_permitted = 2);
+	public void LosingAsManyHumansAsTheMissionNamesFailsIt() {
+		StartRoom(1, 1, 1);
+		PersonControl2 zombie = mutantes.zombiesPersonControl[0];
+		EngineHost.Frames(60, 1f / 30);
 		foreach (PersonControl2 human in mutantes.humanPersonControl.ToArray()) {
 			Assert.False(autofire.endgame);
-			human.GetComponent<Animator>().SetState("Base Layer.human_mordido");
+			zombie.transform.position = human.transform.position; // its walk reaches the human
 			EngineHost.Frames(30, 1f / 30);
 		}
 		Assert.Equal(3, DeadHunter.humanos_alcanzados);
 		Assert.True(autofire.endgame);
 		Result();
 		Assert.Equal("MISSION FAILED", Shown("ui_resultado/final"));
+	}
+
+	[Fact]
+	public void LiftingTheFingerFromTheZoomSliderLetsTheViewTurnAgain() {
+		StartRoom(1, 1, 1);
+		Hud("btn_slider");
+		Lift();
+		Vector3 before = autofire.player.eulerAngles;
+		Aim(new Vector3(0, 100, -50));
+		Assert.NotEqual(before, autofire.player.eulerAngles);
 	}
 
 	[Fact]

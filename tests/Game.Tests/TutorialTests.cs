@@ -51,6 +51,7 @@ public class TutorialTests : GameTest {
 			Finger = new FingerGestures.Finger { DeltaPosition = new Vector2(dx / grados, dy / grados) } };
 		autofire.gameObject.SendMessage("OnFingerMove", move, SendMessageOptions.RequireReceiver);
 		Frames(0.3f);
+		Lift();
 		Assert.True(Showing("MODE_TUTORIAL/step_game1"));
 		Assert.Equal(0f, zombie.GetComponent<Animator>().speed);
 		Press(Gui + "btn_zoom");
@@ -111,15 +112,21 @@ public class TutorialTests : GameTest {
 		Assert.True(Showing("MODE_TUTORIAL/step_main1"));
 		Assert.False(Showing("MODE_TUTORIAL/step_main0"));
 
-		SaveLoadData.saveInt("show_improve_tutorial", 1, false);
-		Application.LoadLevel("improveweapon");
+		// The step that leaves only the improve button working leads to the improve screen's tutorial, once.
+		SaveLoadData.saveInt("last_mission_number_unblocked", 8, false);
+		Application.LoadLevel("main");
 		EngineHost.Frames(5, 1f / 30);
-		Assert.False(SaveLoadData.exist("show_improve_tutorial"));
+		Assert.True(Showing("MODE_TUTORIAL/step_main2"));
+		Press("UI/ui_downcenter/button_mejorarweapon");
+		EngineHost.Frames(5, 1f / 30);
 		for (int i = 0; i < 4; i++) {
 			Assert.True(Showing("MODE_TUTORIAL/step_improve" + i));
 			Press("MODE_TUTORIAL/step_improve" + i + "/btn_ok");
 		}
 		Assert.False(Showing("MODE_TUTORIAL/step_improve3"));
 		Assert.False(DeadHunter.is_ui_window_opened);
+		Application.LoadLevel("improveweapon");
+		EngineHost.Frames(5, 1f / 30);
+		Assert.False(Showing("MODE_TUTORIAL"));
 	}
 }
