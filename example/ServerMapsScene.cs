@@ -56,6 +56,7 @@ public static class ServerMapsScene {
 		create.btn_create.AddComponent<BoxCollider>();
 		create.btn_share = Button("btn_share", t, ui, "share_level").gameObject;
 		create.btn_save = Button("btn_save", t, ui, "save_level").gameObject;
+		Button("btn_close", t, ui, "close_ui");
 		return ui;
 	}
 

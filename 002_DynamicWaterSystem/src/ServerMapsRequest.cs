@@ -88,6 +88,7 @@ public class ServerMapsRequest: MonoBehaviour {
 		// Does nothing until a mission has been selected.
 		if(local_mapainfo_selected == null)return;
 		DeadHunter.MODE_LEVEL_LOCAL_EDITOR = true;
+		ServerMaps.newemptymission = false;
 
 		ServerMaps.carga_local_mision_inLoadMission (local_mapainfo_selected.path,local_mapainfo_selected.region);
 		async = Application.LoadLevelAsync (LoadMission.scenename);

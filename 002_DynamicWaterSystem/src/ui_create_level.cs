@@ -22,6 +22,8 @@ public class ui_create_level : MonoBehaviour
 	public tk2dSlicedSprite bnt_create_sprite;
 	public GameObject btn_share;
 	public GameObject btn_save;
+	// The file of the mission in myLocalScenes, without ".txt".
+	string fichero;
 
 	void Start()
 	{
@@ -135,13 +137,36 @@ public class ui_create_level : MonoBehaviour
 
 	void share_level()
 	{
+		save_level();
+		StartCoroutine(ServerMaps.UploadLevel(fichero));
 	}
 
 	void close_ui()
 	{
+		DeadHunter.is_ui_window_opened = false;
+		Destroy(gameObject);
 	}
 
+	// The mission as it stands in LoadMission goes to the file it was opened from, or a new one named as typed.
 	void save_level()
 	{
+		fichero = ServerMaps.newemptymission ? LoadMission.mission_description : ServerMaps.local_map_for_edit.path;
+		ServerMaps.reset_local_lines();
+		ServerMaps.local_add_line_1(LoadMission.mission_id + "", "0", LoadMission.mission_description, fichero,
+			LoadMission.mission_map, (int)LoadMission.mission_recomended_power, LoadMission.mission_zombies_objetive,
+			LoadMission.human_died_permitted, LoadMission.weather, 1);
+		ServerMaps.local_add_line_2(LoadMission.initialposXoffset, LoadMission.initialrotation,
+			LoadMission.SpawnPlayerID);
+		for (int i = 0; i < LoadMission.person_type_human.Count; i++)
+		{
+			ServerMaps.local_add_line_zombie(LoadMission.person_initial_position[i],
+				LoadMission.person_objetive_position[i], LoadMission.waypoint_intermedio_1[i],
+				LoadMission.waypoint_intermedio_2[i], LoadMission.waypoint_intermedio_3[i],
+				LoadMission.person_initial_rotation[i], LoadMission.person_type_human[i], LoadMission.is_objetive[i],
+				LoadMission.person_initial_animation_id[i], LoadMission.person_cuerpo[i], LoadMission.initial_speed[i],
+				LoadMission.start_to_up[i], LoadMission.start_to_walk[i], LoadMission.waittimes0[i],
+				LoadMission.waittimes1[i], LoadMission.waittimes2[i]);
+		}
+		ServerMaps.save_local_mission(fichero);
 	}
 }
