@@ -173,9 +173,6 @@ public static class LoadMission {
 			waittimes1.Add(F(d[26]));
 			waittimes2.Add(F(d[27]));
 		}
-		last_map_played = mission_map;
-		last_type_mission_played = type;
-		last_number_mission_played = mission_id;
 		DeadHunter.es_arma_cedida = armamento_especifico;
 	}
 

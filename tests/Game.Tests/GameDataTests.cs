@@ -79,7 +79,6 @@ public class GameDataTests : GameTest {
 		Assert.Equal("A zombie walks among the neighbours.", LoadMission.mission_description);
 		Assert.Equal(new[] { 2, 0, 0, 0 }, LoadMission.person_type_human);
 		Assert.Equal(new[] { 1, 0, 0, 0 }, LoadMission.is_objetive);
-		Assert.Equal((1, 1, 1), (LoadMission.last_map_played, LoadMission.last_type_mission_played, LoadMission.last_number_mission_played));
 
 		SaveLoadData.saveInt("last_diary_day_unblocked_1", 2, false);
 		LoadMission.busca_misiones_existentes(1);

@@ -117,6 +117,23 @@ public class MissionsTests : GameTest {
 	}
 
 	[Fact]
+	public void ALockedRegionOnlyLookedAtIsNotWhereTheScreenReopens() {
+		MainScene.Register();
+		Application.LoadLevel("main");
+		EngineHost.Frames(2, 1f / 30);
+		Press("MenuControl/btn_play");
+		EngineHost.Frames(2, 1f / 30);
+		Press(Control + "btn_next_region");
+		Assert.False(Shows(Control + "btn_play"));
+		Press(Control + "btn_back");
+		EngineHost.Frames(2, 1f / 30);
+		Press("MenuControl/btn_play");
+		EngineHost.Frames(2, 1f / 30);
+		Assert.Equal("THE SUBURBS", Shown(Control + "title_region"));
+		Assert.True(Shows(Control + "btn_play"));
+	}
+
+	[Fact]
 	public void MissionTypesSwitchWhenOpenAndTheDailyOneAfterEnoughGames() {
 		SaveLoadData.saveInt("last_type_mission_unblocked", 2, false);
 		SaveLoadData.saveInt("last_daily_day_unblocked_1", 1, false);
