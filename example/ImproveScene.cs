@@ -61,11 +61,7 @@ public static class ImproveScene {
 		improve.txtcountergold_power = golds[0]; improve.txtcountergold_stability = golds[1];
 		improve.txtcountergold_zoom = golds[2]; improve.txtcountergold_capacity = golds[3];
 
-		GameObject checker = new GameObject("CheckUpgradeWeapons");
-		CheckUpgradeWeapons check = checker.AddComponent<CheckUpgradeWeapons>();
-		check.uibtn = Child("ui_upgrade_done", checker.transform);
-		Button("btn_close", check.uibtn.transform, checker, "cerrar");
-		check.uibtn.SetActive(false);
+		UpgradeDone();
 	}
 
 	// A bar of one box for each upgrade level from 0 to the top, and its yellow boxes up to the mission's need.

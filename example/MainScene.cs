@@ -73,6 +73,16 @@ public static class MainScene {
 		Transform down = Child("ui_downcenter", ui.transform).transform;
 		Button("button_fire", down, menuObject, "load_next_scene");
 		Button("button_mejorarweapon", down, menuObject, "load_mejora_scene");
+		UpgradeDone();
+	}
+
+	// The timed upgrades' check and its window that tells of one done, shut until one is (the improve screen's too).
+	internal static void UpgradeDone() {
+		GameObject checker = new GameObject("CheckUpgradeWeapons");
+		CheckUpgradeWeapons check = checker.AddComponent<CheckUpgradeWeapons>();
+		check.uibtn = Child("ui_upgrade_done", checker.transform);
+		Button("btn_close", check.uibtn.transform, checker, "cerrar");
+		check.uibtn.SetActive(false);
 	}
 
 	// The friends' leaderboard: the login offer, a row template that the list is built from, the pop-up of

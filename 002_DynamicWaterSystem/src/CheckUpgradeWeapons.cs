@@ -17,15 +17,18 @@ public class CheckUpgradeWeapons : MonoBehaviour {
 	public List<string> weapon_mejora = new List<string>();
 	private static readonly string[] mejoras = { "power", "stability", "zoom", "capacity" };
 	private MejoraArmaMenuControl screen;
+	private MenuControl menu;
 
-	// Runs before the improve screen's Start, which reads the lists and the levels.
+	// Runs before the improve screen's Start, which reads the lists; the first Update saves the due ones.
 	void Awake() {
 		updateCheckings();
-		finish_due();
 	}
 
+	// Again once the menu's Start has loaded the weapons, on the game's first scene.
 	void Start() {
 		screen = FindObjectOfType<MejoraArmaMenuControl>();
+		menu = FindObjectOfType<MenuControl>();
+		updateCheckings();
 	}
 
 	void Update() {
@@ -103,6 +106,8 @@ public class CheckUpgradeWeapons : MonoBehaviour {
 			screen.update_show_hide_buttons();
 			screen.updateWeaponTexts();
 		}
+		if (menu)
+			menu.updateWeaponTexts();
 	}
 
 	// The time left of the selected weapon's upgrades, on the improve screen's wait panels.

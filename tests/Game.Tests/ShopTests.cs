@@ -312,7 +312,6 @@ public class ShopTests : GameTest {
 		Assert.True(Lit("power", "box4"));
 		Assert.False(Showing(Improve + "power/upgrade/btn_upgrade"));
 		Assert.False(Showing(Improve + "power/wait"));
-		Assert.True(Showing("CheckUpgradeWeapons/ui_upgrade_done"));
 		Assert.True(Showing(Improve + "zoom/wait"));
 		Assert.InRange(TimeLeft("zoom"), 3590, 3600);
 
@@ -321,6 +320,25 @@ public class ShopTests : GameTest {
 		Assert.True(Showing(Store + "gold"));
 		Assert.Equal(0, SaveLoadData.loadInt("status_weapon_0_zoom"));
 		Assert.True(Showing(Improve + "zoom/wait"));
+	}
+
+	[Fact]
+	public void AnUpgradeDoneWhileTheGameWasClosedIsAppliedOnTheMenu() {
+		SaveLoadData.saveInt("money", 150);
+		Open("btn_improve");
+		Press(Improve + "power/upgrade/btn_upgrade");
+		EngineHost.Reset(); // the game closed: its scenes and loaded weapons go, the save stays
+		Weapon.id_arma.Clear();
+		Weapon.weapons_loaded = false;
+		MainScene.Register();
+		SaveLoadData.saveInt("future_weapon_0_power_timestamp", (int)Now() - 1, true);
+		Application.LoadLevel("main");
+		EngineHost.Frames(5, 1f / 30);
+		Assert.Equal("25", Shown("power_value"));
+		Assert.True(Showing("CheckUpgradeWeapons/ui_upgrade_done"));
+		Back();
+		Assert.False(Showing("CheckUpgradeWeapons/ui_upgrade_done"));
+		Assert.Null(EtceteraAndroid.alert);
 	}
 
 	[Fact]
