@@ -100,6 +100,14 @@ public class ShopTests : GameTest {
 	}
 
 	[Fact]
+	public void APacksDescriptionIsTheLanguagesText() {
+		Environment.SetEnvironmentVariable("GAME_LANGUAGE", "es");
+		Open("btn_shop");
+		Press(Shop + "ui_select_category/btn_consumables");
+		Assert.Equal("Un paquete de spankys que ralentizan el tiempo.", Shown(Desc + "weapon_description"));
+	}
+
+	[Fact]
 	public void ShopOpensOnTheAskedProductOrTheBestWeaponForTheMission() {
 		DeadHunter.shop_show_id_weapon = 14;
 		Open("btn_shop");
