@@ -101,6 +101,7 @@ public static class MainScene {
 		fb.ui_container_login_gold = Child("reward", fb.ui_container_login.transform);
 		fb.ui_login_gold_value = Text("gold_reward", fb.ui_container_login_gold.transform);
 		fb.ui_login_dogs_value = Text("dogs_reward", fb.ui_container_login_gold.transform);
+		fb.ui_container_login.SetActive(false); // NoConnection shows it to a player without publish permission
 		fb.ui_container_login_noconection = Child("noconnection", r);
 		fb.loading_player_obj = Child("loading", r);
 

@@ -193,6 +193,15 @@ public class FacebookTests : GameTest {
 	}
 
 	[Fact]
+	public void OfflineAfterALoginOnlyTheNoConnectionPanelShows() {
+		LogIn();
+		Application.internetReachability = NetworkReachability.NotReachable;
+		StartMenu();
+		Assert.True(fb.ui_container_login_noconection.activeSelf);
+		Assert.False(fb.ui_container_login.activeSelf);
+	}
+
+	[Fact]
 	public void SampleModeShowsSampleFriendsAndRequestsWithoutASession() {
 		Application.LoadLevel("main");
 		fb = UnityEngine.Object.FindObjectOfType<DHFacebook>();
