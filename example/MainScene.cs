@@ -73,6 +73,16 @@ public static class MainScene {
 		Transform down = Child("ui_downcenter", ui.transform).transform;
 		Button("button_fire", down, menuObject, "load_next_scene");
 		Button("button_mejorarweapon", down, menuObject, "load_mejora_scene");
+		UpgradeDone();
+	}
+
+	// The timed upgrades' check and its window that tells of one done, shut until one is (the improve screen's too).
+	internal static void UpgradeDone() {
+		GameObject checker = new GameObject("CheckUpgradeWeapons");
+		CheckUpgradeWeapons check = checker.AddComponent<CheckUpgradeWeapons>();
+		check.uibtn = Child("ui_upgrade_done", checker.transform);
+		Button("btn_close", check.uibtn.transform, checker, "cerrar");
+		check.uibtn.SetActive(false);
 	}
 
 	// The friends' leaderboard: the login offer, a row template that the list is built from, the pop-up of
@@ -91,6 +101,7 @@ public static class MainScene {
 		fb.ui_container_login_gold = Child("reward", fb.ui_container_login.transform);
 		fb.ui_login_gold_value = Text("gold_reward", fb.ui_container_login_gold.transform);
 		fb.ui_login_dogs_value = Text("dogs_reward", fb.ui_container_login_gold.transform);
+		fb.ui_container_login.SetActive(false); // NoConnection shows it to a player without publish permission
 		fb.ui_container_login_noconection = Child("noconnection", r);
 		fb.loading_player_obj = Child("loading", r);
 
