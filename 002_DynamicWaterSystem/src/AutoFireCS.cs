@@ -144,6 +144,7 @@ public class AutoFireCS : MonoBehaviour {
 		DeadHunter.spankys_usados = 0;
 		DeadHunter.hollowbullets_usados = 0;
 		DeadHunter.status_game = 2;
+		marca_mision_jugada();
 		Metricas.resetall();
 		Metricas.played_region = LoadMission.mission_map;
 		Metricas.played_type_mission = LoadMission.mission_type;
@@ -386,6 +387,13 @@ public class AutoFireCS : MonoBehaviour {
 		actualiza_paneles();
 	}
 
+	// The mission being played, when it starts and when it ends (the missions screen opens on its region).
+	void marca_mision_jugada() {
+		LoadMission.last_map_played = LoadMission.mission_map;
+		LoadMission.last_type_mission_played = LoadMission.mission_type;
+		LoadMission.last_number_mission_played = LoadMission.number_mission;
+	}
+
 	void actualiza_paneles() {
 		ui_balas.text = balas[arma] + "/" + capacidad();
 		ui_balas.Commit();
@@ -425,9 +433,7 @@ public class AutoFireCS : MonoBehaviour {
 		if (completed) {
 			guarda_progreso();
 		}
-		LoadMission.last_map_played = LoadMission.mission_map;
-		LoadMission.last_type_mission_played = LoadMission.mission_type;
-		LoadMission.last_number_mission_played = LoadMission.number_mission;
+		marca_mision_jugada();
 		zoom_activo = false;
 		gui_zoom_mirilla.enabled = false;
 		cameraplayer.fieldOfView = DeadHunter.zoom_max_value;

@@ -92,9 +92,6 @@ public class UIGameInitialControl : MonoBehaviour {
 	void startGame2(){
 		CameraUI.SetActive (true);
 		CameraPlayer.enabled = true;
-		LoadMission.last_map_played = LoadMission.mission_map;
-		LoadMission.last_type_mission_played = LoadMission.mission_type;
-		LoadMission.last_number_mission_played = LoadMission.number_mission;
 		autofire.startgame ();
 		// Destroying the briefing also stops its pending invokes.
 		Destroy (gameObject);
