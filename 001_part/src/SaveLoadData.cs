@@ -101,6 +101,10 @@ public class SaveLoadData : MonoBehaviour {
 			Datos.Add(key,stvalue);
 		}
 		Debug.Log("saved " + key + " to: " + value);
+		
+		if(savingtofile){
+			save_to_file();
+		}
 	}
 	
 	public static string loadString(string key,string defaultvalue){
@@ -143,6 +147,10 @@ public class SaveLoadData : MonoBehaviour {
 			string sotrovalue = value;
 			Datos.Add(key,sotrovalue);
 		}
+		
+		if(savingtofile){
+			save_to_file();
+		}
 	}
 	
 	public static void saveInt(string key,int value,bool savingtofile = false){
@@ -170,7 +178,7 @@ public class SaveLoadData : MonoBehaviour {
 	}
 	
 	public static void saveIntIncremental(string key,int value){
-		int leido = 1 + loadInt(key,0);
+		int leido = value + loadInt(key,0);
 		saveInt(key,leido,false);
 	}
 	
@@ -310,6 +318,10 @@ public class SaveLoadData : MonoBehaviour {
 			if(texto.Length > 0){
 				Datos = new Dictionary<string,string>();
 				texto = Decrypt(texto);
+				if(ErrorFile){
+					sr.Close();
+					return;
+				}
 				string [] lifielements = texto.Split('=');
 				foreach(string s in lifielements){
 					string [] minilifielement = s.Split(';');
@@ -318,6 +330,7 @@ public class SaveLoadData : MonoBehaviour {
 						EncryptedPlayerPrefs.SetString(minilifielement[0], minilifielement[1]);
 					}
 				}
+				PlayerPrefs.SetInt("savePrefs", 1);
 				fileloaded = true;
 			}
 			sr.Close();

@@ -81,6 +81,7 @@ public class ServerMaps : MonoBehaviour
 		
 		StreamReader st = new StreamReader(fullnameeditor);
 		byte[] levelData = System.Text.Encoding.UTF8.GetBytes(st.ReadToEnd());
+		st.Close();
 		
 		
 		WWWForm form = new WWWForm();

@@ -18,6 +18,9 @@ public class SaveDataTests : GameTest {
 		Assert.DoesNotContain("money", saved);
 		Assert.Contains("money;150=", SaveLoadData.Decrypt(saved));
 		Assert.Equal(saved, File.ReadAllText(BackupFile));
+		SaveLoadData.saveString("player", "Eva", true);
+		SaveLoadData.saveFloat("volume", 0.5f, true);
+		Assert.Contains("player;Eva=volume;0.500=", SaveLoadData.Decrypt(File.ReadAllText(MainFile)));
 
 		SaveLoadData.Datos.Clear();
 		SaveLoadData.load_from_file();
@@ -50,6 +53,15 @@ public class SaveDataTests : GameTest {
 			Assert.Equal(340, SaveLoadData.loadInt("money"));
 			Assert.Equal("Ana", SaveLoadData.loadString("name", ""));
 		}
+
+		// With the main file gone the backup is loaded, and a later save is what loads.
+		File.Delete(MainFile);
+		File.Delete(Path.Combine(dataPath, "playerprefs.json"));
+		EngineHost.Reset();
+		SaveLoadData.load_from_file();
+		Assert.Equal(340, SaveLoadData.loadInt("money"));
+		SaveLoadData.saveInt("money", 90);
+		Assert.Equal(90, SaveLoadData.loadInt("money"));
 	}
 
 	[Fact]
