@@ -255,7 +255,7 @@ public static class RoomScene {
 		TriggerLinkMove link = Trigger("trigger", truck.transform).AddComponent<TriggerLinkMove>();
 		link.linkTransform = truck.transform;
 		link.linkRotation = true;
-		spawns[11].gameObject.AddComponent<SpawnLinkMove>().linkTransform = truck.transform;
+		spawns[11].gameObject.AddComponent<SpawnLinkMove>().linkTransform = link.transform;
 
 		GameObject boat = new GameObject("boat");
 		boat.transform.position = spawns[23].position;

@@ -499,8 +499,6 @@ public class MissionControl : MonoBehaviour
         dailyday_btn.update_button();
 
 
-        // Type 4 has no case here, so the type text and mission_max_value keep whatever they held
-        // before.
         switch (LoadMission.last_type_mission_selected)
         {
             case 1:
@@ -514,6 +512,10 @@ public class MissionControl : MonoBehaviour
             case 3:
                 type_mission_text.text = LoadLanguage.gettext("RANDOM SERIES");
                 mission_max_value = LoadMission.ids_type_mission_3.Count;
+                break;
+            case 4:
+                type_mission_text.text = LoadLanguage.gettext("DAILY MISSION");
+                mission_max_value = LoadMission.ids_type_mission_4.Count;
                 break;
 
         }

@@ -92,14 +92,13 @@ public class ModeTutorial : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Hides every game step when the game ends. It subscribes itself again to OnEndGame, so each
-	/// end-of-game event adds one more handler.
+	/// Hides every game step when the game ends, then leaves OnEndGame.
 	/// </summary>
 	private void final_tut_game(){
 		foreach(GameObject go in steps_games){
 			if(go)		go.SetActive(false);
 		}
-		myautofire.OnEndGame += final_tut_game;
+		myautofire.OnEndGame -= final_tut_game;
 	}
 	/// <summary>
 	/// Resolves the in-game controls by absolute scene path. Find returns null for a missing or
@@ -656,7 +655,7 @@ public class ModeTutorial : MonoBehaviour
 	}
 	private void raycastzombies_tutorial(){
 		// Unlike raycastzombies, this uses a thin ray from player and only shows the warning when
-		// a human is hit. Looking at a non-human on layer 8 leaves it in its current state.
+		// a human is hit.
 		Physics.Raycast(myautofire.player.position , myautofire.player.forward, out hitInfo, 10000, HitLayers.value);
 
 		if(hitInfo.transform){
@@ -672,6 +671,8 @@ public class ModeTutorial : MonoBehaviour
 						if(!ishuman.activeSelf){ishuman.SetActive(true);}
 
 					
+				}else if(ishuman.activeSelf){
+					ishuman.SetActive(false);
 				}
 			}
 		}else{
@@ -703,8 +704,7 @@ public class ModeTutorial : MonoBehaviour
 		}
 		//------------------
 		myautofire.update_powers_from_secretbox ();
-		// Reuses the lesson-5 cleanup, which only cancels tutorial_game_5_2. The pending
-		// tutorial_game_8_2 timer is left running.
+		// Reuses the lesson-5 cleanup, which also cancels the pending tutorial_game_8_2.
 		myautofire.OnEndGame += OnDisable_tut_5_1;
 		myautofire.open_question_powerups = false;
 
@@ -783,6 +783,7 @@ public class ModeTutorial : MonoBehaviour
 	private void OnDisable_tut_5_1(){
 		myautofire.OnEndGame -= OnDisable_tut_5_1;
 		CancelInvoke("tutorial_game_5_2");
+		CancelInvoke("tutorial_game_8_2");
 	}
 
 	private void tutorial_game_5_2(){

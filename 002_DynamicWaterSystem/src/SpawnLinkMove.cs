@@ -19,9 +19,9 @@ public class SpawnLinkMove : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (linkTransform) {
-			// Copies only position, not rotation, so this object sits exactly at the link's
-			// origin.
-			mytr.position = linkTransform.position;
+			// Copies only position, not rotation, so this object keeps its starting offset from
+			// the link.
+			mytr.position = linkTransform.position + initialpos_diference;
 		}
 	}
 }

@@ -167,7 +167,7 @@ public class WeaponShopControl : MonoBehaviour
 		weapons_primary_loaded = new List<GameObject>();
 		weapons_secundary_loaded = new List<GameObject>();
 		weapons_primary_loaded_idpos=new List<int>();
-		weapons_primary_loaded_idpos=new List<int>();
+		weapons_secundary_loaded_idpos=new List<int>();
 		
 		weapons_consumibles_loaded = new List<GameObject>();
 		weapons_consumibles_loaded_idpos=new List<int>();
@@ -257,6 +257,7 @@ public class WeaponShopControl : MonoBehaviour
 	{
 		Debug.Log("ir a producto:"+idshow);
 		Int32 listpos=Weapon.id_arma.IndexOf(idshow);
+		destroyArmas();
 		
 		switch(Weapon.is_primary [listpos])
 		{

@@ -24,9 +24,8 @@ public class boxhelp : MonoBehaviour {
 	void Start () {
 
 		
-		// The int Range upper bound is exclusive, so with the "- 1" the last series entry is never
-		// picked.
-		int rand = Random.Range (0, DeadHunter.secretbox_master_types_series.Length - 1);
+		// The int Range upper bound is exclusive, so any series entry may be picked.
+		int rand = Random.Range (0, DeadHunter.secretbox_master_types_series.Length);
 		tipo_premio = DeadHunter.secretbox_master_types_series [rand];
 		
 		if (tipo_premio == 0) {

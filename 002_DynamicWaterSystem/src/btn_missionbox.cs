@@ -225,9 +225,9 @@ public class btn_missionbox : MonoBehaviour
 			
 			btn_box_sprite.spriteId = spriteIndex;
 			btn_box_highlighted_sprite.spriteId=spriteIndex;
-			}else{
+			}else if(LoadMission.special_zombies_ID.Count>0){
 				Debug.Log("boton zombie bloqueado:");
-				// Throws if special_zombies_ID is empty.
+				// With no special zombies the sprite stays as it is.
 				string spriteName = "btn_missions_z_" + LoadMission.special_zombies_ID [0];
 				int spriteIndex = btn_box_sprite.GetSpriteIdByName (spriteName);
 				

@@ -42,7 +42,7 @@ public class car_control : MonoBehaviour {
 	public void desactiva_alarma(){
 		CancelInvoke("alarma");
 		intermitentes.enabled = false;
-		if(alarm_sound && DeadHunter.effects_volumen>0){
+		if(alarm_sound){
 			alarm_sound.Stop();
 		}
 	}

@@ -1274,6 +1274,7 @@ public class DHFacebook : MonoBehaviour
 			else
 			{
 				FBParameters.sample_notifications();
+				isApprequestCompleted = true;
 				update_notifications_ui();
 				
 			}
@@ -1297,7 +1298,7 @@ public class DHFacebook : MonoBehaviour
 			
 			}
 			
-			// This is set only after a successful reply, which is what unlocks player selection.
+			// This is set after a successful reply or the sample requests, which unlocks player selection.
 			isApprequestCompleted = true;
 			
 			var dict =  result as IDictionary;
@@ -1333,7 +1334,6 @@ public class DHFacebook : MonoBehaviour
 				
 				Debug.Log("id: "+id+" ,fromID"+fromid+" , toID: "+toid+ " , data: "+type);
 				
-				FBParameters.notifications_counter++;
 				FBParameters.notification_id.Add(id);
 				FBParameters.notification_type.Add(type);
 				FBParameters.notification_fromid.Add(fromid);

@@ -49,7 +49,7 @@ public class dogControl : MonoBehaviour {
 				waypoints_intermedios.RemoveAt(0);
 			}
 		}else{
-			float sqrdistance=(targetOfthePerson.position-tr.position).sqrMagnitude;
+			float sqrdistance=(destination-tr.position).sqrMagnitude;
 			sqrDistmax=sqrdistance;
 			// Reaching the target clears it, and the next frame sets the target speed to zero.
 			if(sqrdistance<0.2f){
@@ -69,6 +69,8 @@ public class dogControl : MonoBehaviour {
 			tr.position=Vector3.Lerp(tr.position,new Vector3(tr.position.x,destination.y,tr.position.z),Time.deltaTime*1f);
 		}
 		Vector3 lookvector=destination-tr.position;
+		// At the destination there is no way to face, so the dog keeps its facing.
+		if(lookvector==Vector3.zero){return;}
 		Quaternion newrot=Quaternion.LookRotation(lookvector);
 		
 		// Turn rate scales with speed, so a stopped dog does not turn.

@@ -54,8 +54,8 @@ public class notes : MonoBehaviour {
 			new_unlocked.SetActive(false);
 		}
 	
-		// Arrow buttons are set before clamping, so a -1 index still shows the left arrow.
-		if(indice_actual==0){
+		// Arrow buttons are set before clamping, so a -1 index counts as the first note.
+		if(indice_actual<=0){
 			btn_left.SetActive(false);
 		}else{
 			btn_left.SetActive(true);

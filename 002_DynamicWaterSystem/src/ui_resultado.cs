@@ -463,9 +463,7 @@ public class ui_resultado : MonoBehaviour
 			DeadHunter.show_note_unlocked = 1;
 		}
 
-		// Note 2 has no already-unlocked check, so it is granted and shown again every time the
-		// condition holds.
-		if (LoadMission.last_type_mission_played == 3 && LoadMission.last_number_mission_played ==  5  && DeadHunter.iscompleted)
+		if (LoadMission.last_type_mission_played == 3 && LoadMission.last_number_mission_played ==  5  && DeadHunter.iscompleted && PlayerPrefs.GetInt("note_2_unlocked") == 0)
 		{
 			PlayerPrefs.SetInt("note_2_unlocked",1);
 			DeadHunter.show_note_unlocked = 2;

@@ -66,6 +66,12 @@ public class MainMenuTests : GameTest {
 		menu.moneycontroller.restacoins(100);
 		EngineHost.Frames(40, 1f / 30);
 		Assert.Equal("600", Shown("money"));
+		// Spent while a gain still counts up: the count-down ends on the new total.
+		menu.moneycontroller.sumacoins(200, true);
+		EngineHost.Frames(3, 1f / 30);
+		menu.moneycontroller.restacoins(200);
+		EngineHost.Frames(40, 1f / 30);
+		Assert.Equal("600", Shown("money"));
 		UnityEngine.Object.FindObjectOfType<goldcontrol>().sumacoins(5, false);
 		EngineHost.Frames(40, 1f / 30);
 		Assert.Equal("25", Shown("gold"));

@@ -117,6 +117,18 @@ public class PowerUpTests : GameTest {
 		Assert.True(dog.irse);
 		Frames(3);
 		Assert.False(dog.gameObject.activeSelf);
+
+		// At a slow frame rate the dog reaches its zombie's spot exactly, and still faces it.
+		SaveLoadData.saveInt("dogs_received", 1, false);
+		StartRoom(1, 1);
+		zombie = mutantes.zombiesPersonControl[0];
+		Press(Gui + "btn_extras/btn_dogs");
+		Press(Gui + "ui_aceptar_powerup/btn_si");
+		dog = UnityEngine.Object.FindObjectOfType<dogControl>();
+		Vector3 way = zombie.transform.position - dog.transform.position;
+		for (int i = 0; i < 100 && !zombie.GetComponent<Animator>().GetBool("ataca"); i++) EngineHost.Frames(1, 0.2f);
+		Vector3 facing = dog.transform.forward;
+		Assert.True(facing.x * way.x + facing.z * way.z > 0.9f * way.magnitude, facing.ToString());
 	}
 
 	[Fact]

@@ -121,6 +121,13 @@ public class ShopTests : GameTest {
 		Open("btn_shop");
 		Assert.Equal("Marksman Rifle", Shown(Desc + "weapon_name"));
 		Assert.False(DeadHunter.shop_show_best_weapon);
+
+		// Both asked: the best weapon is shown, and the asked product's model is gone.
+		DeadHunter.shop_show_id_weapon = 14;
+		DeadHunter.shop_show_best_weapon = true;
+		Open("btn_shop");
+		Assert.Equal("Marksman Rifle", Shown(Desc + "weapon_name"));
+		Assert.Null(GameObject.Find("missiles_menu(Clone)"));
 	}
 
 	[Fact]
