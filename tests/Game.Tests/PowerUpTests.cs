@@ -97,16 +97,21 @@ public class PowerUpTests : GameTest {
 		Assert.Equal(20, zombies[2].damage, 3);
 	}
 
-	[Fact]
-	public void TheDogRunsToAZombieBitesAndHoldsItThenLeaves() {
+	// A mission with one dog, which the player sends.
+	dogControl SendDog() {
 		SaveLoadData.saveInt("dogs_received", 1, false);
 		StartRoom(1, 1);
-		PersonControl2 zombie = mutantes.zombiesPersonControl[0];
 		Press(Gui + "btn_extras/btn_dogs");
 		Press(Gui + "ui_aceptar_powerup/btn_si");
+		return UnityEngine.Object.FindObjectOfType<dogControl>();
+	}
+
+	[Fact]
+	public void TheDogRunsToAZombieBitesAndHoldsItThenLeaves() {
+		dogControl dog = SendDog();
+		PersonControl2 zombie = mutantes.zombiesPersonControl[0];
 		Assert.Equal(0, Saved("dogs_received"));
 		Assert.Equal(1, Metricas.played_dogs_consumidos);
-		dogControl dog = UnityEngine.Object.FindObjectOfType<dogControl>();
 		for (int i = 0; i < 300 && !zombie.GetComponent<Animator>().GetBool("ataca"); i++) EngineHost.Frames(1, 1f / 30);
 		Assert.True(zombie.GetComponent<Animator>().GetBool("ataca"));
 		Assert.True((dog.transform.position - zombie.transform.position).magnitude < 1);
@@ -119,12 +124,8 @@ public class PowerUpTests : GameTest {
 		Assert.False(dog.gameObject.activeSelf);
 
 		// At a slow frame rate the dog reaches its zombie's spot exactly, and still faces it.
-		SaveLoadData.saveInt("dogs_received", 1, false);
-		StartRoom(1, 1);
+		dog = SendDog();
 		zombie = mutantes.zombiesPersonControl[0];
-		Press(Gui + "btn_extras/btn_dogs");
-		Press(Gui + "ui_aceptar_powerup/btn_si");
-		dog = UnityEngine.Object.FindObjectOfType<dogControl>();
 		Vector3 way = zombie.transform.position - dog.transform.position;
 		for (int i = 0; i < 100 && !zombie.GetComponent<Animator>().GetBool("ataca"); i++) EngineHost.Frames(1, 0.2f);
 		Vector3 facing = dog.transform.forward;
