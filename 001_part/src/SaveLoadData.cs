@@ -75,8 +75,7 @@ public class SaveLoadData : MonoBehaviour {
 		}
 		
 		if(Datos.ContainsKey(key)){
-			float outfo = (float)float.Parse(Datos[key]);
-			return outfo;
+			return float.Parse(Datos[key]);
 		}else{
 			return defaultvalue;
 		}
@@ -109,8 +108,7 @@ public class SaveLoadData : MonoBehaviour {
 	
 	public static string loadString(string key,string defaultvalue){
 		if(PlayerPrefs.HasKey(key)){
-			string outs = EncryptedPlayerPrefs.GetString(key);
-			return  outs;
+			return EncryptedPlayerPrefs.GetString(key);
 		}
 		
 		if(PlayerPrefs.GetInt("savePrefs") == 1)
@@ -122,8 +120,7 @@ public class SaveLoadData : MonoBehaviour {
 		}
 		
 		if(Datos.ContainsKey(key)){
-			string outfo = Datos[key];
-			return outfo;
+			return Datos[key];
 		}else{
 			return defaultvalue;
 		}
@@ -144,8 +141,7 @@ public class SaveLoadData : MonoBehaviour {
 		if(Datos.ContainsKey(key)){
 			Datos[key] = value;
 		}else{
-			string sotrovalue = value;
-			Datos.Add(key,sotrovalue);
+			Datos.Add(key,value);
 		}
 		
 		if(savingtofile){
@@ -168,8 +164,7 @@ public class SaveLoadData : MonoBehaviour {
 		if(Datos.ContainsKey(key)){
 			Datos[key] = value + string.Empty;
 		}else{
-			string sotrovalue = string.Empty + value;
-			Datos.Add(key,sotrovalue);
+			Datos.Add(key,string.Empty + value);
 		}
 		
 		if(savingtofile){
@@ -178,8 +173,7 @@ public class SaveLoadData : MonoBehaviour {
 	}
 	
 	public static void saveIntIncremental(string key,int value){
-		int leido = value + loadInt(key,0);
-		saveInt(key,leido,false);
+		saveInt(key,value + loadInt(key,0),false);
 	}
 	
 	public static int loadInt(string key,int defaultvalue = 0){
@@ -200,8 +194,7 @@ public class SaveLoadData : MonoBehaviour {
 		}
 		
 		if(Datos.ContainsKey(key)){
-			int outfo = (int)int.Parse(Datos[key]); 
-			return outfo;
+			return int.Parse(Datos[key]);
 		}else{
 			return defaultvalue;
 		}
@@ -448,8 +441,7 @@ public class SaveLoadData : MonoBehaviour {
 				}
 				memoryStream.Close();
 			}
-			string chaintocode = System.Convert.ToBase64String(cipherTextBytes);
-			return chaintocode;
+			return System.Convert.ToBase64String(cipherTextBytes);
 		} catch(Exception) {
 			Debug.Log("Error al encryptar o codigo no puede ser encryptado");
 			ErrorAlEncryptar = true;
