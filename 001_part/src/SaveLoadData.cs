@@ -230,11 +230,11 @@ public class SaveLoadData : MonoBehaviour {
 		
 		DatosCheck.Clear();
 		DatosCheck = new Dictionary<string,string>();
-		string [] lifielements = texto.Split('=');
-		foreach(string s in lifielements){
-			string [] minilifielement = s.Split(';');
-			if(minilifielement.Length == 2){
-				DatosCheck.Add(minilifielement[0],minilifielement[1]);
+		string [] pairs = texto.Split('=');
+		foreach(string s in pairs){
+			string [] pair = s.Split(';');
+			if(pair.Length == 2){
+				DatosCheck.Add(pair[0],pair[1]);
 			}
 		}
 
@@ -275,13 +275,13 @@ public class SaveLoadData : MonoBehaviour {
 					load_from_backupfile();
 				}
 				
-				string [] lifielements = texto.Split('=');
-				foreach(string s in lifielements){
-					string [] minilifielement = s.Split(';');
+				string [] pairs = texto.Split('=');
+				foreach(string s in pairs){
+					string [] pair = s.Split(';');
 					
-					if(minilifielement.Length == 2){
-						Datos.Add(minilifielement[0],minilifielement[1]);
-						EncryptedPlayerPrefs.SetString(minilifielement[0], minilifielement[1]);
+					if(pair.Length == 2){
+						Datos.Add(pair[0],pair[1]);
+						EncryptedPlayerPrefs.SetString(pair[0], pair[1]);
 					}
 				}
 				PlayerPrefs.SetInt("savePrefs", 1);
@@ -315,12 +315,12 @@ public class SaveLoadData : MonoBehaviour {
 					sr.Close();
 					return;
 				}
-				string [] lifielements = texto.Split('=');
-				foreach(string s in lifielements){
-					string [] minilifielement = s.Split(';');
-					if(minilifielement.Length == 2){
-						Datos.Add(minilifielement[0],minilifielement[1]);
-						EncryptedPlayerPrefs.SetString(minilifielement[0], minilifielement[1]);
+				string [] pairs = texto.Split('=');
+				foreach(string s in pairs){
+					string [] pair = s.Split(';');
+					if(pair.Length == 2){
+						Datos.Add(pair[0],pair[1]);
+						EncryptedPlayerPrefs.SetString(pair[0], pair[1]);
 					}
 				}
 				PlayerPrefs.SetInt("savePrefs", 1);
