@@ -51,9 +51,9 @@ public class ServerMaps : MonoBehaviour
 			// Entries are split on ';' and fields on ','. Any entry without exactly five fields,
 			// such as the empty piece after a trailing ';', is skipped. A non-numeric fifth field
 			// throws and ends the coroutine.
-			string[] ps = w.text.Split(';');
+			string[] entries = w.text.Split(';');
 			
-			foreach(string line in ps){			
+			foreach(string line in entries){			
 				string[] dataline = line.Split(',');
 				if(dataline.Length==5){
 					mapainfo newmap=new mapainfo();
@@ -133,12 +133,12 @@ public class ServerMaps : MonoBehaviour
 	{
 		checkLocalPath();
 		
-		string url=filepath+"myDownloadedScenes/"+filename+".txt";
+		string localfile=filepath+"myDownloadedScenes/"+filename+".txt";
 		
 		// Both paths are resolved in full, so a filename that climbs out with "../" fails the
 		// prefix test and nothing is downloaded.
 		string downloadFolder=Path.GetFullPath(filepath+"myDownloadedScenes/");
-		if(!Path.GetFullPath(url).StartsWith(downloadFolder, System.StringComparison.Ordinal))
+		if(!Path.GetFullPath(localfile).StartsWith(downloadFolder, System.StringComparison.Ordinal))
 		{
 			Debug.Log("Nombre de archivo no valido: " + filename);
 			yield break;
@@ -146,7 +146,7 @@ public class ServerMaps : MonoBehaviour
 		
 		// An existing local copy is never overwritten; it must be deleted before a newer one can
 		// be fetched.
-		if(System.IO.File.Exists(url))
+		if(System.IO.File.Exists(localfile))
 		{
 			Debug.Log("El archivo que quiere descargar ya existe en local");
 			yield break;
@@ -169,8 +169,8 @@ public class ServerMaps : MonoBehaviour
 		{
 			// The response bytes are written unchanged, and the myDownloadedScenes folder must
 			// already exist.
-			System.IO.File.WriteAllBytes(url,w.bytes);
-			Debug.Log("Downloaded Succesfully: " + url);
+			System.IO.File.WriteAllBytes(localfile,w.bytes);
+			Debug.Log("Downloaded Succesfully: " + localfile);
 			
 			
 		}
@@ -205,23 +205,23 @@ public class ServerMaps : MonoBehaviour
 		filesFromPath = new List<string>();
 		filesFromPath.Clear();
 		local_maps=new List<mapainfo>();
-		string _tmp = filepath + "myLocalScenes/";
+		string localfolder = filepath + "myLocalScenes/";
 		
 		
-		DirectoryInfo dir = new DirectoryInfo(_tmp);
+		DirectoryInfo dir = new DirectoryInfo(localfolder);
 		
 		
 		// The folder is created on first use, so a missing folder gives an empty listing rather
 		// than an error.
-		if(!Directory.Exists(_tmp))
+		if(!Directory.Exists(localfolder))
 		{
-			Debug.Log("creado directorio:"+_tmp);
-			System.IO.Directory.CreateDirectory(_tmp);
+			Debug.Log("creado directorio:"+localfolder);
+			System.IO.Directory.CreateDirectory(localfolder);
 			
 		}
 		
 		
-		if (System.IO.Directory.Exists(_tmp)) { 
+		if (System.IO.Directory.Exists(localfolder)) { 
 			
 			
 			// Only .txt files count. filesFromPath and local_maps are filled in the same order, so
