@@ -39,13 +39,13 @@ public class SendHTTPGIF : MonoBehaviour {
 			}
 
 		}
-		var filePath = "http://logs.example/1.bmp?id="+idplayer+
+		var url = "http://logs.example/1.bmp?id="+idplayer+
 			"&mail="+email+"&gold="+gold+
 			"&coins="+coins+"&dinerogastado="+dinerogastado+
 			"&ultimamisionjugada="+lastmissionplayed+
 			"&ultimamisiondesbloqueada="+lastmissionunlocked+string.Empty
 			+transactions;
-		var w = new WWW(filePath);
+		var w = new WWW(url);
 		yield return w;
 		if (w.error != null)
 		{
