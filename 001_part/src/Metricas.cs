@@ -280,7 +280,6 @@ public class Metricas : UnityEngine.MonoBehaviour {
         }
         
         string datosactuales = null;
-        bool miarchivo = System.IO.File.Exists (Metricas.filepath + Metricas.myfilename);
         try
         {
             StreamReader SaveRead = new StreamReader(Metricas.filepath + Metricas.myfilename);
@@ -312,7 +311,6 @@ public class Metricas : UnityEngine.MonoBehaviour {
         }
         
         string datosactuales = null;
-        bool miarchivo = System.IO.File.Exists (Metricas.filepath + Metricas.myfilename);
         try
         {
             StreamReader SaveRead = new StreamReader(Metricas.filepath + Metricas.myfilename);
@@ -345,7 +343,6 @@ public class Metricas : UnityEngine.MonoBehaviour {
         }
         
         string datosactuales = null;
-        bool miarchivo = System.IO.File.Exists (Metricas.filepath + Metricas.myfilename);
         try
         {
             StreamReader SaveRead = new StreamReader(Metricas.filepath + Metricas.myfilename);
@@ -503,8 +500,7 @@ public class Metricas : UnityEngine.MonoBehaviour {
         parameters.Add("hollowbullets", SaveLoadData.loadInt("bullets_hollow", 0).ToString());
         parameters.Add("dogs", SaveLoadData.loadInt("dogs_received", 0).ToString());
         parameters.Add("radar", SaveLoadData.loadInt("radarcells", 0).ToString());
-        int shearts= EncryptedPlayerPrefs.GetInt("actual_hearts");
-        parameters.Add("energia", shearts.ToString());
+        parameters.Add("energia", EncryptedPlayerPrefs.GetInt("actual_hearts").ToString());
         
         int usuarioPago = SaveLoadData.loadInt("usuarioPago", 0);
         
@@ -562,8 +558,7 @@ public class Metricas : UnityEngine.MonoBehaviour {
         parameters.Add("arma_primaria", Weapon.arma_name[Weapon.id_arma_primaria]);
         parameters.Add("gold", SaveLoadData.loadInt("gold", 0).ToString());
         parameters.Add("billetes", SaveLoadData.loadInt("money", 0).ToString());
-        int shearts= EncryptedPlayerPrefs.GetInt("actual_hearts");
-        parameters.Add("energia", shearts.ToString());
+        parameters.Add("energia", EncryptedPlayerPrefs.GetInt("actual_hearts").ToString());
         parameters.Add("radar", SaveLoadData.loadInt("radarcells", 0).ToString());
         
         int usuarioPago = SaveLoadData.loadInt("usuarioPago", 0);
@@ -587,8 +582,7 @@ public class Metricas : UnityEngine.MonoBehaviour {
         parameters.Add("sesiones", UnityEngine.PlayerPrefs.GetInt("sesiones").ToString());
         parameters.Add("gold", SaveLoadData.loadInt("gold", 0).ToString());
         parameters.Add("billetes", SaveLoadData.loadInt("money", 0).ToString());
-        int shearts= EncryptedPlayerPrefs.GetInt("actual_hearts");
-        parameters.Add("energia", shearts.ToString());
+        parameters.Add("energia", EncryptedPlayerPrefs.GetInt("actual_hearts").ToString());
 
         string FBenabled="false";
         if (UnityEngine.PlayerPrefs.GetInt("fblogged")==1)
@@ -819,8 +813,7 @@ public class Metricas : UnityEngine.MonoBehaviour {
             checkpath ();
         }
         if (Datos.ContainsKey (key)) {
-            int ret = int.Parse (Metricas.Datos [key]);
-            return ret;
+            return int.Parse (Metricas.Datos [key]);
         }
         return defaultvalue;
     }
@@ -836,8 +829,7 @@ public class Metricas : UnityEngine.MonoBehaviour {
         if (Datos.ContainsKey (key)) {
             Metricas.Datos [key] = value + string.Empty;
         } else {
-            string val = string.Empty + value;
-            Datos.Add (key, val);
+            Datos.Add (key, string.Empty + value);
         }
     }
 
@@ -855,8 +847,7 @@ public class Metricas : UnityEngine.MonoBehaviour {
             ret = ret + value;
             Metricas.Datos [key] = ret+ string.Empty;
         } else {
-            string val = string.Empty + value;
-            Datos.Add (key, val);
+            Datos.Add (key, string.Empty + value);
         }
     }
 
