@@ -206,7 +206,7 @@ public class Metricas : UnityEngine.MonoBehaviour {
         string datosactuales = null;
         // Checked before opening the writer, since opening it creates the file; this decides
         // whether the header line is written.
-        bool miarchivo = System.IO.File.Exists (Metricas.filepath + Metricas.myfilename);
+        bool archivoexistia = System.IO.File.Exists (Metricas.filepath + Metricas.myfilename);
         try
         {
             StreamReader SaveRead = new StreamReader(Metricas.filepath + Metricas.myfilename);
@@ -257,7 +257,7 @@ public class Metricas : UnityEngine.MonoBehaviour {
 
         // A null content from a failed read writes nothing, so a missing file starts empty.
         togamemetricas.Write(datosactuales);
-        if (!miarchivo) {
+        if (!archivoexistia) {
 
             string cabecera = "region;type_mission;mission_number;mission_completada;tiempousado;arma_primaria_usada;arma_secundaria_usada;balas_primarias_gastadas;balas_secundarias_gastadas;disparos_alcanzados_primaria;disparos_alcanzados_secundaria;zombies_matados_primaria;zombies_matados_secundaria;monedas_ganadas;headshots_primaria;headshots_secundaria;potencia_arma_primaria;potencia_recomendada;estabilidad_arma_primaria;estabilidad_recomendada;zoom_arma_primaria;zoom_recomendada;capacidad_arma_primaria;capacidad_recomendada;spankys_consumidos;bulletshollows_consumidos;secretboxs_encontrados;secretbox_abierto;secretbox_contenido;secretbox_tipo";
 
@@ -522,12 +522,12 @@ public class Metricas : UnityEngine.MonoBehaviour {
         // progress for the region.
         string campaign_notif_id = region + "." + "1" + "." + last_diary_day_unblocked;
         string special_notif_id = region + "." + "3" + "." + last_special_day_unblocked;
-        string dialy_notif_id = region + "." + "4" + "." + last_daily_day_unblocked;
+        string daily_notif_id = region + "." + "4" + "." + last_daily_day_unblocked;
         
         Dictionary<string, string> parameters = new Dictionary<string, string>();
         parameters.Add("last_campaign_mission", campaign_notif_id);
         parameters.Add("last_wherearezombie_mission", special_notif_id);
-        parameters.Add("last_weapondaily_mission", dialy_notif_id);
+        parameters.Add("last_weapondaily_mission", daily_notif_id);
         parameters.Add("arma_primaria", Weapon.arma_name[Weapon.id_arma_primaria]);
         parameters.Add("arma_secundaria", Weapon.arma_name[Weapon.id_arma_secundaria]);
         parameters.Add("spankys", SaveLoadData.loadInt("spankys", 0).ToString());
@@ -748,12 +748,10 @@ public class Metricas : UnityEngine.MonoBehaviour {
 
         string datasfile = SaveRead.ReadToEnd();
         if (datasfile.Length > 0) {
-            // Splits on the first character of the string, so the separator is the single char
-            // '='.
-            string[] datalines = datasfile.Split ("=" [0]);
+            string[] datalines = datasfile.Split ('=');
 
             foreach (string el in datalines) {
-                string[] elquery = el.Split (";" [0]);
+                string[] elquery = el.Split (';');
                 if (elquery.Length == 2) {
                     Metricas.Datos.Add (elquery [0], elquery [1]);
                 }
