@@ -513,8 +513,7 @@ public class DHFacebook : MonoBehaviour
 		{
 			
 			Debug.Log("paso_gettoken");
-			string fbAccesToken = FacebookAndroid.getAccessToken();
-			FBParameters.fbtoken = fbAccesToken;
+			FBParameters.fbtoken = FacebookAndroid.getAccessToken();
 			
 		}
 		
@@ -614,8 +613,7 @@ public class DHFacebook : MonoBehaviour
 						return;
 			
 			
-			string FIELDS_STRING = "/" + FBParameters.fbAppID + "/scores";
-			Facebook.instance.graphRequest(FIELDS_STRING, OnLeaderboardComplete);
+			Facebook.instance.graphRequest("/" + FBParameters.fbAppID + "/scores", OnLeaderboardComplete);
 			
 		}
 		
@@ -1268,8 +1266,7 @@ public class DHFacebook : MonoBehaviour
 			if(!sample_notifications)
 			{
 			Debug.Log("Facebook >> GetAppRequest");
-			string FIELDS_STRING = "me/apprequests";
-			Facebook.instance.graphRequest(FIELDS_STRING, OnAppRequestComplete);
+			Facebook.instance.graphRequest("me/apprequests", OnAppRequestComplete);
 			}
 			else
 			{
@@ -1409,8 +1406,7 @@ public class DHFacebook : MonoBehaviour
 			Debug.Log("Deleting AppRequests...");
 			
 			Debug.Log("Facebook >> deleteAppRequest");
-			string FIELDS_STRING = "/"+id;
-			Facebook.instance.graphRequest(FIELDS_STRING, HTTPVerb.DELETE , OnDeleteRequestComplete);
+			Facebook.instance.graphRequest("/"+id, HTTPVerb.DELETE , OnDeleteRequestComplete);
 		}
 		
 		
