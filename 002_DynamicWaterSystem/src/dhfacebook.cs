@@ -889,7 +889,7 @@ public class DHFacebook : MonoBehaviour
 			{
 				int last_datetime = (int)ConvertTime.convert_seconds(DateTime.Now);
 				EncryptedPlayerPrefs.SetInt("last_dog_date",last_datetime);
-				lastdog_sent_date = (int)last_datetime + DeadHunter.OneDogEverySeconds;
+				lastdog_sent_date = last_datetime + DeadHunter.OneDogEverySeconds;
 			}
 			
 			long current_datetime = ConvertTime.convert_seconds(DateTime.Now);
