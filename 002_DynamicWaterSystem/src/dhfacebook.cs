@@ -706,8 +706,8 @@ public class DHFacebook : MonoBehaviour
 			{	
 				
 				int maxfriends = SaveLoadData.loadInt("maxfbfriends",1);
-				int bestscore = Mathf.Max(maxfriends,FBParameters.userListScores.Count);
-				SaveLoadData.saveInt("maxfbfriends",bestscore);
+				int newmaxfriends = Mathf.Max(maxfriends,FBParameters.userListScores.Count);
+				SaveLoadData.saveInt("maxfbfriends",newmaxfriends);
 				
 				// The paid reward is capped at max_friends_rewards friends, even though the panel
 				// showed the full count. The stored maximum only ever grows, so the same friends
@@ -1315,19 +1315,19 @@ public class DHFacebook : MonoBehaviour
 			
 			for(var i = 0; i < data.Count; i ++ )
 			{
-				var ids = data[i] as IDictionary;
+				var request = data[i] as IDictionary;
 				
-				string id = ids["id"] as string;
+				string id = request["id"] as string;
 				
-				var from = ids["from"] as IDictionary;
+				var from = request["from"] as IDictionary;
 				
 				string fromid = from["id"] as string;
 				
-				var to = ids["to"] as IDictionary;
+				var to = request["to"] as IDictionary;
 				
 				string toid = to["id"] as string;
 				
-				string type = ids["data"] as string;	//dog
+				string type = request["data"] as string;	//dog
 				
 				Debug.Log("id: "+id+" ,fromID"+fromid+" , toID: "+toid+ " , data: "+type);
 				
