@@ -123,8 +123,7 @@ public class DHFacebookInGame : MonoBehaviour
 		if (Application.internetReachability != NetworkReachability.NotReachable)
 		{
 			FacebookAndroid.init(true);
-			bool flag = FacebookAndroid.isSessionValid();
-			if (!flag)
+			if (!FacebookAndroid.isSessionValid())
 			{
 				string[] permissions = new string[]
 				{
@@ -189,14 +188,12 @@ public class DHFacebookInGame : MonoBehaviour
 		}
 		// Only the first login that reaches this point grants rewards and closes; on later logins
 		// the pop-up stays open.
-		int @int = PlayerPrefs.GetInt("fblogged");
-		if (@int == 0)
+		if (PlayerPrefs.GetInt("fblogged") == 0)
 		{
 			PlayerPrefs.SetInt("fblogged", 1);
-			int i = SaveLoadData.loadInt("fbinitialgold", 0);
 			// A separate saved flag guards the gold and dogs, so even if "fblogged" is reset the
 			// reward is paid once per save.
-			if (i == 0)
+			if (SaveLoadData.loadInt("fbinitialgold", 0) == 0)
 			{
 				SaveLoadData.saveInt("fbinitialgold", 1, false);
 				int j = SaveLoadData.loadInt("gold", 0);
