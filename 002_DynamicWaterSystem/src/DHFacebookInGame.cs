@@ -196,12 +196,12 @@ public class DHFacebookInGame : MonoBehaviour
 			if (SaveLoadData.loadInt("fbinitialgold", 0) == 0)
 			{
 				SaveLoadData.saveInt("fbinitialgold", 1, false);
-				int j = SaveLoadData.loadInt("gold", 0);
-				j += DeadHunter.gold_for_login_facebook;
-				SaveLoadData.saveInt("gold", j, false);
-				int k = SaveLoadData.loadInt("dogs_received", 0);
-				k += DeadHunter.dogs_for_login_facebook;
-				SaveLoadData.saveInt("dogs_received", k, false);
+				int gold = SaveLoadData.loadInt("gold", 0);
+				gold += DeadHunter.gold_for_login_facebook;
+				SaveLoadData.saveInt("gold", gold, false);
+				int dogs_received = SaveLoadData.loadInt("dogs_received", 0);
+				dogs_received += DeadHunter.dogs_for_login_facebook;
+				SaveLoadData.saveInt("dogs_received", dogs_received, false);
 				if (this.myautofire)
 				{
 					this.myautofire.add_dogs_from_fb();
