@@ -235,8 +235,7 @@ public class DHGamecenter : MonoBehaviour
 
 	private void getPlayerInfo()
 	{
-		GPGPlayerInfo localPlayerInfo = PlayGameServices.getLocalPlayerInfo();
-		this.name_text.text = localPlayerInfo.name;
+		this.name_text.text = PlayGameServices.getLocalPlayerInfo().name;
 		this.name_text.Commit();
 	}
 }
