@@ -189,7 +189,7 @@ public class DHGamecenter : MonoBehaviour
 		{
 			this.score = 0;
 		}
-		PlayGameServices.submitScore("YOUR_LEADERBOARD_ID", (long)this.score);
+		PlayGameServices.submitScore("YOUR_LEADERBOARD_ID", this.score);
 		Debug.Log("report Score: " + this.score + " to GOOGLE PLAY");
 	}
 
