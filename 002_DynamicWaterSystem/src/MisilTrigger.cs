@@ -38,7 +38,7 @@ public class MisilTrigger : MonoBehaviour {
 		// 6.
 		radio_onda=Weapon.selected_actual_capacity * 0.75f;
 		foreach (var i in ondasystem) {
-			i.startSize=(float)i.startSize*muliplier_bomba;
+			i.startSize=i.startSize*muliplier_bomba;
 		}
 		// Grows by 0.5 every 0.025 s, which is about 20 units per second.
 		InvokeRepeating ("grow", 0.01f, 0.025f);

@@ -1343,7 +1343,7 @@ public class PersonControl2 : MonoBehaviour
             brazo2.gameObject.AddComponent("Rigidbody");
             CharacterJoint cj10 = (CharacterJoint)brazo2.gameObject.AddComponent("CharacterJoint");
             cj10.connectedBody = hombro2.rigidbody;
-            Rigidbody bodyRigidbody = objeto.GetComponent<Rigidbody>() as Rigidbody;
+            Rigidbody bodyRigidbody = objeto.GetComponent<Rigidbody>();
 
             if (bodyRigidbody)
             {
