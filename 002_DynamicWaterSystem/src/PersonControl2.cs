@@ -400,7 +400,7 @@ public class PersonControl2 : MonoBehaviour
             // cuerpo_id must index human_bodies and both texture arrays.
             meshrenderer.sharedMesh = human_bodies[cuerpo_id];
         }
-        if (DeadHunter.resolucion == 0)
+        if (DeadHunter.resolucion == DeadHunter.calidad.baja)
         {
             meshrenderer.quality = SkinQuality.Bone1;
         }
