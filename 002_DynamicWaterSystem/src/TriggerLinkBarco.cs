@@ -24,15 +24,15 @@ public class TriggerLinkBarco : MonoBehaviour {
 	void OnTriggerEnter(Collider other){
 		if (other.gameObject.layer == 13) {//jugadores ragdoll
 			
-			PersonControl2 humanstr = other.transform.root.GetComponent<PersonControl2>();
-			if (humanstr && (!humanstr.isdead) && linkTransform) {			
+			PersonControl2 person = other.transform.root.GetComponent<PersonControl2>();
+			if (person && (!person.isdead) && linkTransform) {			
 				// A new marker at the trigger's position is parented to linkTransform, so the
 				// player follows it as it moves.
 				GameObject brc = new GameObject();
 				brc.name = "linkbarco";
 				brc.transform.position = transform.position;
-				humanstr.barcotransf = brc.transform;
-				humanstr.islinktobarco = true;
+				person.barcotransf = brc.transform;
+				person.islinktobarco = true;
 				brc.transform.root.parent = linkTransform;
 				hidecollider();
 			}

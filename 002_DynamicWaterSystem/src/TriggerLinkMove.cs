@@ -26,12 +26,12 @@ public class TriggerLinkMove : MonoBehaviour {
 	void OnTriggerEnter(Collider other){
 		if (other.gameObject.layer == 13) {//jugadores ragdoll
 			
-			PersonControl2 humanstr = other.transform.root.GetComponent<PersonControl2>();
-			if (humanstr && (!humanstr.isdead) && linkTransform) {			
-				humanstr.linkRotationBool = linkRotation;
+			PersonControl2 person = other.transform.root.GetComponent<PersonControl2>();
+			if (person && (!person.isdead) && linkTransform) {			
+				person.linkRotationBool = linkRotation;
 				// The player is linked to this trigger's own transform.
-				humanstr.linkMovementTransform = transform;
-				humanstr.linkMovementBool = true;
+				person.linkMovementTransform = transform;
+				person.linkMovementBool = true;
 				hidecollider();
 			}
 		}
