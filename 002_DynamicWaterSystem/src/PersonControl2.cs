@@ -585,8 +585,8 @@ public class PersonControl2 : MonoBehaviour
         }
         else
         {
-            Material newMaterialred = (Material)Resources.Load("materials/thinRadarGreen", typeof(Material));
-            materials[materiales_preradar.Length] = newMaterialred;
+            Material newMaterialgreen = (Material)Resources.Load("materials/thinRadarGreen", typeof(Material));
+            materials[materiales_preradar.Length] = newMaterialgreen;
         }
         bodyrenderer.sharedMaterials = materials; // put new ones into renderer.
     }

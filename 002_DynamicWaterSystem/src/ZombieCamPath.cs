@@ -78,9 +78,9 @@ public class ZombieCamPath : MonoBehaviour
 		bool close_victim = false;
 		foreach (Transform person in mycreatemutantes.humanstr) {
 			
-			GameObject layer_zombie = Instantiate (human_layer_template, person.transform.position, person.transform.rotation) as GameObject;
-			layer_zombie.transform.parent = human_layer_template.transform.parent;
-			layer_zombie.SetActive (true);
+			GameObject layer_human = Instantiate (human_layer_template, person.transform.position, person.transform.rotation) as GameObject;
+			layer_human.transform.parent = human_layer_template.transform.parent;
+			layer_human.SetActive (true);
 			
 			
 			// A human within 2 units of the camera start delays the path start to 2 seconds

@@ -70,9 +70,9 @@ public class ZombieControl : MonoBehaviour
 	/// </summary>
 	void desactivaBody ()
 	{
-		Rigidbody[] lastbodypart = gameObject.GetComponentsInChildren<Rigidbody> ();
+		Rigidbody[] bodyparts = gameObject.GetComponentsInChildren<Rigidbody> ();
 		
-		foreach (Rigidbody child in lastbodypart) {
+		foreach (Rigidbody child in bodyparts) {
 			
 			
 			child.transform.rigidbody.Sleep ();
