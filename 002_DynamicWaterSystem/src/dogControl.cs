@@ -13,7 +13,7 @@ public class dogControl : MonoBehaviour {
 	public bool irse;
 	public Transform initialpos;
 	public Transform targetOfthePerson;	
-	private float old_anim_speed;
+	private float old_targetspeed;
 	public List<Transform> waypoints_intermedios;
 
 	private float actualspeed=3f,targetspeed=3f;
@@ -80,7 +80,7 @@ public class dogControl : MonoBehaviour {
 	public void freeze_animation(){
 		if(doganimation){
 			// Saves the target speed so unfreeze can restore it.
-			old_anim_speed=targetspeed;
+			old_targetspeed=targetspeed;
 			actualspeed=0;
 			doganimation.Stop();
 			isActive=false;
@@ -89,8 +89,8 @@ public class dogControl : MonoBehaviour {
 	
 	public void unfreeze_animation(){
 		if(doganimation){
-			targetspeed=old_anim_speed;
-			actualspeed=old_anim_speed;
+			targetspeed=old_targetspeed;
+			actualspeed=old_targetspeed;
 			isActive=true;
 			doganimation.Play();
 
@@ -107,14 +107,14 @@ public class dogControl : MonoBehaviour {
 
 void rayYaxis(){
 		Ray myray=new Ray(dog_raycast.position+Vector3.up,-Vector3.up);//rayo que lanzaré hacia abajo
-		RaycastHit newoutput=new RaycastHit();//el rayo de impacto
+		RaycastHit hit=new RaycastHit();//el rayo de impacto
 
 		//lanzo el rayo hacia abajo
-		if(Physics.Raycast(myray,out newoutput,100f,onlyRaycast)){ 
-			Debug.DrawLine(myray.origin,newoutput.point,Color.red);
+		if(Physics.Raycast(myray,out hit,100f,onlyRaycast)){ 
+			Debug.DrawLine(myray.origin,hit.point,Color.red);
 			// Ground hits closer than 0.15 are ignored, so posY keeps its last value.
-			if(newoutput.distance>0.15f){
-					posY=newoutput.point.y;
+			if(hit.distance>0.15f){
+					posY=hit.point.y;
 			}
 		
 		}
