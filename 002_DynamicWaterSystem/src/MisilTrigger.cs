@@ -37,8 +37,8 @@ public class MisilTrigger : MonoBehaviour {
 		// The blast stops growing at 0.75 times the weapon capacity, e.g. capacity 8 gives radius
 		// 6.
 		radio_onda=Weapon.selected_actual_capacity * 0.75f;
-		foreach (var i in ondasystem) {
-			i.startSize=i.startSize*muliplier_bomba;
+		foreach (var onda in ondasystem) {
+			onda.startSize=onda.startSize*muliplier_bomba;
 		}
 		// Grows by 0.5 every 0.025 s, which is about 20 units per second.
 		InvokeRepeating ("grow", 0.01f, 0.025f);
