@@ -122,8 +122,7 @@ public class MisilTrigger : MonoBehaviour {
 				// The push direction is tilted upward by 5 units so that bodies are thrown up and
 				// away from the centre.
 				Vector3 difference=other.transform.position-mytr.position+Vector3.up*5.0f;
-				float m = difference.magnitude;
-	     		Vector3 Direction=difference/m;
+	     		Vector3 Direction=difference/difference.magnitude;
 
 				// Dead bodies are still pushed but not counted, and each zombie is counted only
 				// once even if several of its colliders enter.
