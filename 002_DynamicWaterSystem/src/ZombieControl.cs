@@ -80,7 +80,7 @@ public class ZombieControl : MonoBehaviour
 			
 		}
 		
-		Invoke ("hidemutante", 3f);	
+		Invoke ("hidemutante", DeadHunter.time_to_destroy_zombies_fired);	
 	}
 
 	void hidemutante ()
