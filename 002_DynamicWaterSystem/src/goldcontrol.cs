@@ -35,7 +35,7 @@ public class goldcontrol : MonoBehaviour {
 		SaveLoadData.saveInt("gold",actual_coins,guardar);
 		// The display steps a fifth of the amount every 0.05 seconds; for example, 100 goes up by
 		// 20 per tick. Amounts under 5 give a step of 0, so only finalsuma shows the total.
-		diference_coins=(int)((counter)/5);
+		diference_coins=counter/5;
 		InvokeRepeating("sumandoCoins",0.05f,0.05f);
 		// Shows the exact total after 1 second whatever the step reached.
 		Invoke("finalsuma",1.0f);

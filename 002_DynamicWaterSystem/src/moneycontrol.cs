@@ -37,7 +37,7 @@ public class moneycontrol : MonoBehaviour {
 		}
 		// The display climbs by a twentieth of the amount every 0.05 seconds, at least 1; for
 		// example, 200 steps by 10.
-		diference_coins=Mathf.Max(1,(int)((counter)/20));
+		diference_coins=Mathf.Max(1,counter/20);
 		CancelInvoke("restandoCoins");
 		InvokeRepeating("sumandoCoins",0.05f,0.05f);
 	}
@@ -68,7 +68,7 @@ public class moneycontrol : MonoBehaviour {
 			SaveLoadData.saveInt(variabletoload,actual_coins,guardar);
 		}
 		// The display drops by a thirtieth of the amount every 0.02 seconds, at least 1.
-		diference_coins=Mathf.Max(1,(int)((counter)/30));
+		diference_coins=Mathf.Max(1,counter/30);
 		CancelInvoke("sumandoCoins");
 		InvokeRepeating("restandoCoins",0.02f,0.02f);
 	}
