@@ -16,10 +16,10 @@ public class rankcontrol : MonoBehaviour {
 		show(actual_rank);
 	}
 
-	public void suma(int amount, float time, bool flag) {
+	public void suma(int amount, float time, bool savingtofile) {
 		shown_rank = SaveLoadData.loadInt("rank", 0);
 		actual_rank = shown_rank + amount;
-		SaveLoadData.saveInt("rank", actual_rank, flag);
+		SaveLoadData.saveInt("rank", actual_rank, savingtofile);
 		// One step every 0.05 s; for example, 20 points over 0.5 s go up by 2.
 		step = Mathf.Max(1, (int)(amount / Mathf.Max(1, time / 0.05f)));
 		CancelInvoke("sumando");
