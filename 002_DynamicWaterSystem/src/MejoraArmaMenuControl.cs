@@ -84,10 +84,10 @@ public class MejoraArmaMenuControl : MonoBehaviour {
 			Weapon.id_arma_selected = SaveLoadData.loadInt("id_arma_selected", 1);
 		}
 		
-		int test = SaveLoadData.loadInt("weapon_"+Weapon.id_arma_selected+"_unlocked", 0);
+		int unlocked = SaveLoadData.loadInt("weapon_"+Weapon.id_arma_selected+"_unlocked", 0);
 		// A selected weapon that is not unlocked falls back to the primary weapon, so the menu
 		// never shows a locked one.
-		if(test == 0)
+		if(unlocked == 0)
 		{
 			Weapon.id_arma_selected = Weapon.id_arma_primaria;
 		}
