@@ -312,8 +312,7 @@ public class MejoraArmaMenuControl : MonoBehaviour {
 		{
 			// The notification time is measured from app start, not from the wall clock used in
 			// the saved timestamp.
-			int temptime = time_to_upgrade + (int)Time.realtimeSinceStartup;
-			DeadHunter.notif_upgrade_weapon.Add(temptime);
+			DeadHunter.notif_upgrade_weapon.Add(time_to_upgrade + (int)Time.realtimeSinceStartup);
 			DeadHunter.notif_upgrade_mejoraname.Add(LoadLanguage.gettext(mejora));
 			DeadHunter.notif_upgrade_mejoraarmaname.Add(arma_name);
 			DeadHunter.notif_id.Add(id_arma_upgrade);
