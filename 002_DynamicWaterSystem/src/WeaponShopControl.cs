@@ -416,19 +416,19 @@ public class WeaponShopControl : MonoBehaviour
 		
 		string route = "Prefabs/" + Weapon.arma_prefab_name[idpos]+"_menu";
 		
-		GameObject aaa = Instantiate( Resources.Load(route), arma_pos_ref_Right.position,  Quaternion.Euler(new Vector3(9,223,16)) ) as GameObject;
+		GameObject arma = Instantiate( Resources.Load(route), arma_pos_ref_Right.position,  Quaternion.Euler(new Vector3(9,223,16)) ) as GameObject;
 		
 		if(Weapon.is_primary[idpos]==1)
 		{
-			weapons_primary_loaded.Add(aaa);
+			weapons_primary_loaded.Add(arma);
 		}
 		else if(Weapon.is_primary[idpos]==0)
 		{
-			weapons_secundary_loaded.Add(aaa);
+			weapons_secundary_loaded.Add(arma);
 		}
 		else if(Weapon.is_primary[idpos]==2)
 		{
-			weapons_consumibles_loaded.Add(aaa);
+			weapons_consumibles_loaded.Add(arma);
 		}
 		
 	}
