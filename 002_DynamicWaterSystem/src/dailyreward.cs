@@ -120,8 +120,7 @@ public class dailyreward : MonoBehaviour {
 		}
 
 		// Refreshes every consumable display so the new item counts show before the window hides.
-		ui_consumibles[] mylist=FindObjectsOfType<ui_consumibles>();
-		foreach(ui_consumibles myui in mylist){
+		foreach(ui_consumibles myui in FindObjectsOfType<ui_consumibles>()){
 			myui.update_values();
 		}
 		gameObject.SetActive(false);
@@ -135,7 +134,6 @@ public class dailyreward : MonoBehaviour {
 		System.DateTime start = new System.DateTime (1970, 1, 1, 0, 0, 0, 0);
 		System.TimeSpan diff = mytime - start;
 		// Whole seconds since 1970-01-01; for example, 1 day and 2 seconds gives 86402.
-		long np=((diff.Days*86400)+(diff.Hours*3600)+(diff.Minutes*60)+(diff.Seconds));
-		return np;
+		return ((diff.Days*86400)+(diff.Hours*3600)+(diff.Minutes*60)+(diff.Seconds));
 	}
 }

@@ -24,8 +24,7 @@ public class ui_box_arma : MonoBehaviour
 
 		arma.transform.parent = arma_ref_pos;
 
-		Transform[] allMyChildren=arma.GetComponentsInChildren<Transform>();
-		foreach(Transform child in allMyChildren){
+		foreach(Transform child in arma.GetComponentsInChildren<Transform>()){
 			// Layer 10 is applied to every child too, since setting only the root layer leaves the
 			// children on their old layer.
 			child.gameObject.layer=10;
