@@ -108,8 +108,8 @@ public class dailyreward : MonoBehaviour {
 				SaveLoadData.saveInt("bullets_hollow",mytotal3,false);
 				break;
 			case 5://radar
-				int myrado_already=SaveLoadData.loadInt("radarcells");
-				int mytotal2=myrado_already+DeadHunter.daily_reward_value[day];
+				int myradar_already=SaveLoadData.loadInt("radarcells");
+				int mytotal2=myradar_already+DeadHunter.daily_reward_value[day];
 				SaveLoadData.saveInt("radarcells",mytotal2,false);
 				break;
 			case 6://dogs
