@@ -20,7 +20,7 @@ public class ui_box_arma : MonoBehaviour
 		// The menu model prefab is found by the weapon's prefab name plus "_menu" under
 		// Resources/Prefabs.
 		string path = "Prefabs/" + Weapon.arma_prefab_name[id_arma_cedida] + "_menu";
-		GameObject arma = Instantiate(Resources.Load(path), ( arma_ref_pos).transform.position, Quaternion.Euler( new Vector3(9f,223f,16f))) as GameObject;
+		GameObject arma = Instantiate(Resources.Load(path), arma_ref_pos.position, Quaternion.Euler( new Vector3(9f,223f,16f))) as GameObject;
 
 		arma.transform.parent = arma_ref_pos;
 
