@@ -258,10 +258,10 @@ public class MissionControl : MonoBehaviour
         if (iscopy != 1) { SaveMissions.copyResourcesToDocuments(); SaveLoadData.saveInt("isCopyScenes", 1); }
 
 
-        string nombrerecord = "room";
+        string nombreescena = "room";
         // Falls back to "room" when the current mission has no scene name.
-        if (!string.IsNullOrEmpty(LoadMission.scenename)) { nombrerecord = LoadMission.scenename; } ;
-        Application.LoadLevel(nombrerecord);
+        if (!string.IsNullOrEmpty(LoadMission.scenename)) { nombreescena = LoadMission.scenename; } ;
+        Application.LoadLevel(nombreescena);
     }
 
     void next_region()
@@ -290,16 +290,16 @@ public class MissionControl : MonoBehaviour
         int region_position = LoadMission.available_regions.IndexOf(region);
         // The index is clamped at 0, so on the first region the previous region is the same
         // region.
-        int next_position = Mathf.Max(0, region_position - 1);
-        int next_region = LoadMission.available_regions[next_position];
-        int next_region_unlocked = SaveLoadData.loadInt("region_unlocked_" + next_region, 0);
+        int previous_position = Mathf.Max(0, region_position - 1);
+        int previous_region = LoadMission.available_regions[previous_position];
+        int previous_region_unlocked = SaveLoadData.loadInt("region_unlocked_" + previous_region, 0);
 
-        if (LoadMission.existeregion(next_region))
+        if (LoadMission.existeregion(previous_region))
         {
-            region_unlocked = next_region_unlocked;
-            region = next_region;
+            region_unlocked = previous_region_unlocked;
+            region = previous_region;
             // Region 1 is saved even without its unlock key, because it is always playable.
-            if (region_unlocked == 1 || region == 1) { SaveLoadData.saveInt("last_map_selected", next_region); }
+            if (region_unlocked == 1 || region == 1) { SaveLoadData.saveInt("last_map_selected", previous_region); }
             LoadMission.last_type_mission_selected = 1;
             update_mission();
         }
@@ -567,9 +567,9 @@ public class MissionControl : MonoBehaviour
             // region or type does not stack duplicates.
             if (ui_recomended.Count > 0)
             {
-                foreach (GameObject barere in ui_recomended)
+                foreach (GameObject barra in ui_recomended)
                 {
-                    Destroy(barere);
+                    Destroy(barra);
                 }
             }
             else
@@ -888,10 +888,10 @@ public class MissionControl : MonoBehaviour
 
     void load_game_scene()
     {
-        string nombrerecord = "room";
+        string nombreescena = "room";
 
-        if (!string.IsNullOrEmpty(LoadMission.scenename)) { nombrerecord = LoadMission.scenename; } ;
-		async = Application.LoadLevelAsync(nombrerecord);
+        if (!string.IsNullOrEmpty(LoadMission.scenename)) { nombreescena = LoadMission.scenename; } ;
+		async = Application.LoadLevelAsync(nombreescena);
 
     }
 
