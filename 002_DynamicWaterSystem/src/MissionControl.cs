@@ -931,8 +931,7 @@ public class MissionControl : MonoBehaviour
     {
         DateTime startTime = new DateTime(1970, 1, 1, 0, 0, 0, 0);
         TimeSpan span = mytime - startTime;
-        long seconds = ((span.Days * 24 * 3600) + (span.Hours * 3600) + (span.Minutes * 60) + (span.Seconds));
-        return seconds;
+        return ((span.Days * 24 * 3600) + (span.Hours * 3600) + (span.Minutes * 60) + (span.Seconds));
     }
 
 }

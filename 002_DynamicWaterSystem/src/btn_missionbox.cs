@@ -290,9 +290,7 @@ public class btn_missionbox : MonoBehaviour
 		
 		System.TimeSpan diff = mytime - givenDate;		
 		
-		long totalseconds = diff.Days * 86400 + diff.Hours * 3600 + diff.Minutes * 60 + diff.Seconds;
-		
-		return totalseconds;
+		return diff.Days * 86400 + diff.Hours * 3600 + diff.Minutes * 60 + diff.Seconds;
 		
 	}
 
