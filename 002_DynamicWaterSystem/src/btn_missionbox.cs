@@ -209,12 +209,12 @@ public class btn_missionbox : MonoBehaviour
 			btn_box_highlighted_sprite.spriteId=spriteIndex;
 
 		} else {
-			// 99 stands for the last special zombie; other numbers are 1-based indexes.
+			// nivel_id_completado stands for the last special zombie; other numbers are 1-based indexes.
 			if(number_mission != 0 && LoadMission.special_zombies_ID.Count>0)
 			{
 				Debug.Log("boton zombie:  "+number_mission+" -  "+LoadMission.special_zombies_ID.Count);
 
-			if(number_mission == 99)
+			if(number_mission == DeadHunter.nivel_id_completado)
 			{
 				number_mission = LoadMission.special_zombies_ID.Count;
 			}
