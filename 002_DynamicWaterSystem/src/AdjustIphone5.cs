@@ -32,9 +32,9 @@ public class AdjustIphone5 : MonoBehaviour {
 		if (!CameraUI)
 			return;
 		
-		float aux = CameraUI.aspect;
+		float aspect = CameraUI.aspect;
 		// Only aspects between 1.7 and 1.8 qualify: 16:9 is 1.78, while 4:3 at 1.33 stays put.
-		if (aux > 1.7f && aux < 1.8f)
+		if (aspect > 1.7f && aspect < 1.8f)
 		{
 			tr.position += new Vector3(offsetX,0,0);
 		}

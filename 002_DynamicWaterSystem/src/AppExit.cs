@@ -19,13 +19,13 @@ public class AppExit : MonoBehaviour {
         if (pauseStatus && DeadHunter.ALLOW_NOTIFICATIONS) {
         	// Cancels first so that repeated pauses do not stack duplicate reminders.
         	EtceteraAndroid.cancelAllNotifications();
-			// hh is the number of hearts missing from 7; zero or fewer means no energy reminder.
-			int hh = 7 - EncryptedPlayerPrefs.GetInt("actual_hearts");
-			if (hh > 0){
+			// missing_hearts is the number of hearts missing from 7; zero or fewer means no energy reminder.
+			int missing_hearts = 7 - EncryptedPlayerPrefs.GetInt("actual_hearts");
+			if (missing_hearts > 0){
         		// Whole refill periods for all but one missing heart, plus the time left on the
         		// current one. For example, 3 missing at 30 min with 120 s left gives 2*1800+120 =
         		// 3720 s.
-        		int left_sec = ((hh-1) * DeadHunter.heart_every_minutes * 60) + (int)DeadHunter.tempHeartsControltimeleft;
+        		int left_sec = ((missing_hearts-1) * DeadHunter.heart_every_minutes * 60) + (int)DeadHunter.tempHeartsControltimeleft;
 				EtceteraAndroid.scheduleNotification(left_sec,LoadLanguage.gettext("Your energy is completelly filled!"),LoadLanguage.gettext("Play now!"),string.Empty,string.Empty);
         	}
         	if(DeadHunter.notif_id.Count > 0){

@@ -18,13 +18,13 @@ public class UIDragPosition : MonoBehaviour {
 	/// without a name.
 	/// </summary>
 	void updatePos(){
-		Vector3 npost = CameraUI.WorldToViewportPoint(transform.position);
+		Vector3 viewportpos = CameraUI.WorldToViewportPoint(transform.position);
 
-		Debug.Log (ui_name + "_x:" + npost.x);
-		Debug.Log (ui_name + "_y:" + npost.y);
+		Debug.Log (ui_name + "_x:" + viewportpos.x);
+		Debug.Log (ui_name + "_y:" + viewportpos.y);
 		if (ui_name.Length > 0) {
-			SaveLoadData.saveFloat (ui_name + "_x", npost.x, false);
-			SaveLoadData.saveFloat (ui_name + "_y", npost.y, false);
+			SaveLoadData.saveFloat (ui_name + "_x", viewportpos.x, false);
+			SaveLoadData.saveFloat (ui_name + "_y", viewportpos.y, false);
 		}
 	}
 

@@ -39,10 +39,10 @@ public class UIGameInitialControl : MonoBehaviour {
 
 		// Singular text for exactly 1, otherwise the count plus a plural; e.g. 3 gives 3 followed
 		// by the translated "zombies".
-		string mzombibies = LoadMission.mission_zombies_objetive == 1 ? LoadLanguage.gettext("one zombie") : LoadMission.mission_zombies_objetive + " " + LoadLanguage.gettext("zombies");
+		string mzombies = LoadMission.mission_zombies_objetive == 1 ? LoadLanguage.gettext("one zombie") : LoadMission.mission_zombies_objetive + " " + LoadLanguage.gettext("zombies");
 		string mhumans = LoadMission.human_died_permitted == 1 ? LoadLanguage.gettext("a human dies") : LoadMission.human_died_permitted + " " + LoadLanguage.gettext("humans die");
 
-		description_mission_text.text = LoadLanguage.gettext ("Kill") + " " + mzombibies + " " + LoadLanguage.gettext ("before") + " " + mhumans + string.Empty;
+		description_mission_text.text = LoadLanguage.gettext ("Kill") + " " + mzombies + " " + LoadLanguage.gettext ("before") + " " + mhumans + string.Empty;
 		description_mission_text.Commit ();
 		reward_mission_text.text = LoadMission.mission_reward + string.Empty;
 		reward_mission_text.Commit ();
