@@ -90,11 +90,11 @@ public class button_onoff : MonoBehaviour {
 			}
 			
 			// Music volume is pushed to every MusicVolume now, not only on next load.
-			MusicVolume[] myself = FindObjectsOfType<MusicVolume>();
+			MusicVolume[] musicvolumes = FindObjectsOfType<MusicVolume>();
 			
-			foreach (MusicVolume myone  in myself ){
+			foreach (MusicVolume musicvolume  in musicvolumes ){
 				
-				myone.updateVolume();
+				musicvolume.updateVolume();
 			}
 			
 			

@@ -27,12 +27,12 @@ public class warning : MonoBehaviour {
 		isactive = true;
 
 
-		foreach (Renderer gg in objects)
+		foreach (Renderer rend in objects)
 		{
 			if (isvisible)
-				gg.enabled = true;
+				rend.enabled = true;
 			else
-				gg.enabled = false;
+				rend.enabled = false;
 		}
 
 		// Ticks every 0.05 seconds; calling activate twice adds a second repeat that deactivate
@@ -42,9 +42,9 @@ public class warning : MonoBehaviour {
 
 	public void deactivate()
 	{
-		foreach (Renderer gg in objects)
+		foreach (Renderer rend in objects)
 		{
-			gg.enabled = false;
+			rend.enabled = false;
 		}
 
 		CancelInvoke("updating");
@@ -79,9 +79,9 @@ public class warning : MonoBehaviour {
 		if (isvisible)
 		{
 			alert.color = c1;
-			foreach (Renderer gg in objects)
+			foreach (Renderer rend in objects)
 			{
-				gg.enabled = true;
+				rend.enabled = true;
 			}
 
 			if (isscale)
@@ -89,9 +89,9 @@ public class warning : MonoBehaviour {
 		}
 		else
 		{
-			foreach (Renderer gg in objects)
+			foreach (Renderer rend in objects)
 			{
-				gg.enabled = false;
+				rend.enabled = false;
 			}
 		}
 	}
