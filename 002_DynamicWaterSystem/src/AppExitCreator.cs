@@ -5,8 +5,7 @@ public class AppExitCreator : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Creates the persistent AppExit only if none exists yet, then removes itself.
-		AppExit ap = FindObjectOfType<AppExit>();
-		if (!ap){
+		if (!FindObjectOfType<AppExit>()){
 			GameObject go = Instantiate(AppExitPrefab) as GameObject;
 			go.name = "AppExit";
 		}

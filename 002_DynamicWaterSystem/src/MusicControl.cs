@@ -8,8 +8,7 @@ public class MusicControl : MonoBehaviour {
 		if(myaudio){
 			// The integer Range excludes the maximum, so any index from 0 to Length - 1 can be
 			// picked. An empty clips array throws here.
-			int myrandom = Random.Range(0,clips.Length);
-			myaudio.clip = clips[myrandom];
+			myaudio.clip = clips[Random.Range(0,clips.Length)];
 			
 		}
 	}

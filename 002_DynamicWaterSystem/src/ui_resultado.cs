@@ -46,8 +46,7 @@ public class ui_resultado : MonoBehaviour
 	void Awake()
 	{
 		// The upper menu is created only when the scene has none, so a single copy exists.
-		GameObject _upper = GameObject.Find("UIUpperMenu");
-		if (!_upper)
+		if (!GameObject.Find("UIUpperMenu"))
 		{
 			Debug.Log ("create menu upper");
 			GameObject menu_upper = Instantiate (uiuppermenu_prefab) as GameObject;
