@@ -49,7 +49,6 @@ public class LoadingScreen : MonoBehaviour {
 		}
 		
 		///////CALCULATE SIZE PLANE
-		Vector3 oldposition = thistransform.position;
 		// Depth along z from the UI camera; the viewport corners are projected at this depth so
 		// the plane exactly fills the view.
 		distancefromCam = thistransform.position.z - CameraUI.transform.position.z;

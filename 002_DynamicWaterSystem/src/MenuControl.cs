@@ -106,13 +106,13 @@ public class MenuControl : MonoBehaviour {
 		// The unlock popup is shown once; the flag is cleared as soon as it is shown.
 		if (DeadHunter.show_MODE_EXTREME) {
 			DeadHunter.show_MODE_EXTREME=false;
-			GameObject objeto_cajaextreme=Instantiate (Resources.Load ("Prefabs/ui_box_unlockEXTREME")) as GameObject;
+			Instantiate (Resources.Load ("Prefabs/ui_box_unlockEXTREME"));
 		}
 		
 		
 		DeadHunter.MODE_EXTREME= SaveLoadData.loadInt("mode_extreme",0)>0?true:false;
 		if (DeadHunter.MODE_EXTREME) {
-			GameObject modeextremetext=Instantiate(Resources.Load("Prefabs/modeextreme")) as GameObject;
+			Instantiate(Resources.Load("Prefabs/modeextreme"));
 			LoadMission.activar_mapa4_updates ();
 		}
 

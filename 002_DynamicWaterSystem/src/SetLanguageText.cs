@@ -30,7 +30,6 @@ public class SetLanguageText : MonoBehaviour {
 
 	void updatetext(){
 		string textvalue = LoadLanguage.gettext (textKey);
-		int numcharacters = textvalue.Length;
 		if (tk2dtext) {
 			tk2dtext.text = textvalue;
 			tk2dtext.Commit ();

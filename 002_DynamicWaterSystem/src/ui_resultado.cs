@@ -49,7 +49,7 @@ public class ui_resultado : MonoBehaviour
 		if (!GameObject.Find("UIUpperMenu"))
 		{
 			Debug.Log ("create menu upper");
-			GameObject menu_upper = Instantiate (uiuppermenu_prefab) as GameObject;
+			Instantiate (uiuppermenu_prefab);
 		}
 	}
 
@@ -102,7 +102,7 @@ public class ui_resultado : MonoBehaviour
 				if (DeadHunter.es_arma_cedida)
 				{
 					id_weapon = LoadMission.temporal_arma_cedida_id;
-					GameObject test = Instantiate(ui_arma_cedida_prefab) as GameObject;
+					Instantiate(ui_arma_cedida_prefab);
 				}
 				//fin arma cedida
 
@@ -136,7 +136,7 @@ public class ui_resultado : MonoBehaviour
 				if (DeadHunter.es_arma_cedida)
 				{
 					id_weapon = LoadMission.temporal_arma_cedida_id;
-					GameObject test = Instantiate(ui_arma_cedida_prefab) as GameObject;
+					Instantiate(ui_arma_cedida_prefab);
 				}
 				//fin arma cedida
 				else
