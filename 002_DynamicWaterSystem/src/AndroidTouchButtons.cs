@@ -83,7 +83,7 @@ public class AndroidTouchButtons : MonoBehaviour {
 						dailyreward mydailyreward = FindObjectOfType<dailyreward>();
 						DHStorekit ui_store = FindObjectOfType<DHStorekit>();
 						HeartsControl hearts = FindObjectOfType<HeartsControl>();
-						UICONFIGURATOR ui_score = FindObjectOfType<UICONFIGURATOR>();
+						UICONFIGURATOR ui_configurator = FindObjectOfType<UICONFIGURATOR>();
 
 						if (menucontrol && menucontrol.ui_options.activeSelf == true)
 							menucontrol.open_options();
@@ -107,8 +107,8 @@ public class AndroidTouchButtons : MonoBehaviour {
 						if (hearts && hearts.btn_more_energy.activeSelf){
 							hearts.SendMessage("hide_more_energy",SendMessageOptions.DontRequireReceiver);
 						}
-						if (ui_score && ui_score.gameObject.activeSelf){
-							ui_score.SendMessage("close",SendMessageOptions.DontRequireReceiver);
+						if (ui_configurator && ui_configurator.gameObject.activeSelf){
+							ui_configurator.SendMessage("close",SendMessageOptions.DontRequireReceiver);
 						}
 					
 					}else if(DeadHunter.is_ui_window_opened == false && question_kill == false){
@@ -225,9 +225,9 @@ public class AndroidTouchButtons : MonoBehaviour {
 							if (autofire.ui_aceptar_powerup.activeSelf || autofire.ui_comprar_mas.activeSelf)
 								autofire.SendMessage("no_activate_powerup",SendMessageOptions.DontRequireReceiver);
 						}
-						DHFacebookInGame buy = FindObjectOfType<DHFacebookInGame>();
-						if (buy)
-							buy.SendMessage("close",SendMessageOptions.DontRequireReceiver);
+						DHFacebookInGame fb_ingame = FindObjectOfType<DHFacebookInGame>();
+						if (fb_ingame)
+							fb_ingame.SendMessage("close",SendMessageOptions.DontRequireReceiver);
 						boxhelp_ui boxhelpui = FindObjectOfType<boxhelp_ui>();
 						if (boxhelpui)
 							boxhelpui.SendMessage("close_box",SendMessageOptions.DontRequireReceiver);
