@@ -113,14 +113,14 @@ public static class LoadMission {
 		mission_daytext = h[1];
 		mission_description = h[5];
 		mission_map = int.Parse(h[9]);
-		mission_recomended_power = F(h[11]);
+		mission_recomended_power = to_float(h[11]);
 		mission_zombies_objetive = int.Parse(h[13]);
 		human_died_permitted = int.Parse(h[15]);
 		weather = h[17];
 		mission_reward = int.Parse(h[21]);
-		mission_recomended_stability = F(h[23]);
-		mission_recomended_zoom = F(h[25]);
-		mission_recomended_capacity = F(h[27]);
+		mission_recomended_stability = to_float(h[23]);
+		mission_recomended_zoom = to_float(h[25]);
+		mission_recomended_capacity = to_float(h[27]);
 		mission_recomended_infrared = int.Parse(h[29]);
 		mission_recomended_obligatorio = int.Parse(h[31]);
 		aumento_rank = int.Parse(h[33]);
@@ -134,8 +134,8 @@ public static class LoadMission {
 		temporal_level_capacity_arma_cedida = int.Parse(h[46]);
 		scenename = mission_map == 1 ? "room" : "room" + mission_map;
 		string[] p = lines[1].Split(';');
-		initialposXoffset = F(p[1]);
-		initialrotation = new Vector3(F(p[3]), F(p[4]), F(p[5]));
+		initialposXoffset = to_float(p[1]);
+		initialrotation = new Vector3(to_float(p[3]), to_float(p[4]), to_float(p[5]));
 		SpawnPlayerID = int.Parse(p[7]);
 		person_initial_position = new List<int>();
 		person_objetive_position = new List<int>();
@@ -161,17 +161,17 @@ public static class LoadMission {
 			waypoint_intermedio_1.Add(int.Parse(d[5]));
 			waypoint_intermedio_2.Add(int.Parse(d[6]));
 			waypoint_intermedio_3.Add(int.Parse(d[7]));
-			person_initial_rotation.Add(F(d[9]));
+			person_initial_rotation.Add(to_float(d[9]));
 			person_type_human.Add(int.Parse(d[11]));
 			is_objetive.Add(int.Parse(d[13]));
 			person_initial_animation_id.Add(int.Parse(d[15]));
 			person_cuerpo.Add(int.Parse(d[17]));
-			initial_speed.Add(F(d[19]));
-			start_to_up.Add(F(d[21]));
-			start_to_walk.Add(F(d[23]));
-			waittimes0.Add(F(d[25]));
-			waittimes1.Add(F(d[26]));
-			waittimes2.Add(F(d[27]));
+			initial_speed.Add(to_float(d[19]));
+			start_to_up.Add(to_float(d[21]));
+			start_to_walk.Add(to_float(d[23]));
+			waittimes0.Add(to_float(d[25]));
+			waittimes1.Add(to_float(d[26]));
+			waittimes2.Add(to_float(d[27]));
 		}
 		DeadHunter.es_arma_cedida = armamento_especifico;
 	}
@@ -190,7 +190,7 @@ public static class LoadMission {
 			maps_titles.Add(LoadLanguage.gettext(regiones[region]));
 	}
 
-	static float F(string value) { return float.Parse(value, CultureInfo.InvariantCulture); }
+	static float to_float(string value) { return float.Parse(value, CultureInfo.InvariantCulture); }
 
 	// The text of a built-in mission, or null when there is none of that name.
 	internal static string texto_mision(string name) {

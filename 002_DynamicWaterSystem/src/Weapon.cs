@@ -93,20 +93,20 @@ public static class Weapon {
 			orden_listado_arma.Add(int.Parse(d[4]));
 			price.Add(int.Parse(d[5]));
 			ismoneyorgold.Add(int.Parse(d[6]));
-			damageShoot.Add(F(d[7]));
-			damageShoot_max.Add(F(d[8]));
-			forceShoot.Add(F(d[9]));
-			zoom_min.Add(F(d[10]));
-			zoom_max.Add(F(d[11]));
-			stability_amplitude.Add(new Vector2(F(d[12]), F(d[12])));
-			stability_amplitude_max.Add(new Vector2(F(d[13]), F(d[13])));
+			damageShoot.Add(to_float(d[7]));
+			damageShoot_max.Add(to_float(d[8]));
+			forceShoot.Add(to_float(d[9]));
+			zoom_min.Add(to_float(d[10]));
+			zoom_max.Add(to_float(d[11]));
+			stability_amplitude.Add(new Vector2(to_float(d[12]), to_float(d[12])));
+			stability_amplitude_max.Add(new Vector2(to_float(d[13]), to_float(d[13])));
 			bullets_max.Add(int.Parse(d[14]));
 			bullets_max_max.Add(int.Parse(d[15]));
-			time_infrared_min.Add(F(d[16]));
-			time_infrared_max.Add(F(d[17]));
-			time_next_recarga.Add(F(d[18]));
+			time_infrared_min.Add(to_float(d[16]));
+			time_infrared_max.Add(to_float(d[17]));
+			time_next_recarga.Add(to_float(d[18]));
 			tipo_recarga.Add(int.Parse(d[19]));
-			time_next_fire.Add(F(d[20]));
+			time_next_fire.Add(to_float(d[20]));
 			mejora_1.Add(int.Parse(d[21]));
 			mejora_2.Add(int.Parse(d[22]));
 			mejora_3.Add(int.Parse(d[23]));
@@ -164,7 +164,7 @@ public static class Weapon {
 		shop_actual_capacity = capacity_at(id_weapon, level(id_weapon, "capacity"));
 	}
 
-	static float F(string value) { return float.Parse(value, CultureInfo.InvariantCulture); }
+	static float to_float(string value) { return float.Parse(value, CultureInfo.InvariantCulture); }
 
 	// The saved upgrade level of a stat ("power", "stability", "zoom", "capacity") of a weapon.
 	static int level(int id, string stat) { return SaveLoadData.loadInt("status_weapon_" + id + "_" + stat, 0); }
