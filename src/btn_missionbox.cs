@@ -209,7 +209,7 @@ public class btn_missionbox : MonoBehaviour
 			btn_box_highlighted_sprite.spriteId=spriteIndex;
 
 		} else {
-			// nivel_id_completado stands for the last special zombie; other numbers are 1-based indexes.
+			// A finished type (nivel_id_completado) shows the last special zombie; other numbers are 1-based indexes.
 			if(number_mission != 0 && LoadMission.special_zombies_ID.Count>0)
 			{
 				Debug.Log("boton zombie:  "+number_mission+" -  "+LoadMission.special_zombies_ID.Count);
